@@ -1,0 +1,38 @@
+using System;
+
+public class DateUtil
+{
+	
+	//将服务器毫秒时间转换为c#datetime对象 
+	public static DateTime ConvertServerTimeToDateTime(long milliseconds){
+		DateTime startTime = new DateTime(1970,1,1);
+		long startTick = startTime.Ticks;
+		// Converts epoch milliseconds to ticks (1 ms = 10000 ticks) and adds 8 hours for UTC+8;
+		// e.g. 0 gives 1970-01-01 08:00.
+		long ServerTimeTick = startTick + (milliseconds + 8* 60*60*1000)*10000;
+		DateTime ServerTimeDate = new DateTime(ServerTimeTick);
+		return ServerTimeDate ;
+	}
+	
+
+
+	public static bool isSameWeek(DateTime a, DateTime b){
+		TimeSpan c;
+		if (a > b) {
+			c = a - b;
+		} else {
+			c = b - a;
+		}
+		double days = c.TotalDays;
+		// The week starts on Sunday: dates count as the same week only if they are under 7 days
+		// apart and no further apart than b's weekday number.
+		int weekdays = Convert.ToInt32(b.DayOfWeek);
+		if(days>=7 || days>weekdays){
+			return false;
+		}
+		return true;
+	}
+	
+	
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class IOSPlatformPay : BasePlatformPay {
+
+	public override void Pay (Goods goods) {
+
+	}
+
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// The main menu's modules, in the order of MainSceneScript.modules.
+/// </summary>
+public enum Module
+{
+    Main,
+    Buy,
+    WeekRankReward,
+    Setting,
+    Tutorial
+}
+
+/// <summary>
+/// The main scene's controller on "UIRoot/Camera/Panel": it owns the menu modules and shows one at
+/// a time; the main module is open when the scene starts.
+/// </summary>
+public class MainSceneScript : MonoBehaviour
+{
+    /// <summary>
+    /// One module for each Module value, by index; null where the scene has none.
+    /// </summary>
+    public BaseModuleScript[] modules = new BaseModuleScript[5];
+    private Module openedModule = Module.Main;
+
+    /// <summary>
+    /// Closes the module that is open and opens the one asked for.
+    /// </summary>
+    public void OpenModule(Module module, object param)
+    {
+        BaseModuleScript target = modules[(int)module];
+        if (target == null)
+        {
+            Debugger.LogError("No module " + module + " in the scene");
+            return;
+        }
+        BaseModuleScript opened = modules[(int)openedModule];
+        if (opened != null && opened != target)
+            opened.Close();
+        openedModule = module;
+        target.Open();
+    }
+
+    public void CloseWeekRankRewardModule()
+    {
+        OpenModule(Module.Main, null);
+    }
+}

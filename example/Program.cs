@@ -1,0 +1,67 @@
+// The start: the host's part, as the Unity player would be. It registers the scenes, loads the
+// main scene and runs the frame loop at 30 frames a second of game time, reading commands:
+//   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
+//   show       prints each active label's path and text
+//   quit       (or the end of input) stops
+// Each command is followed by one second of game time.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    public const float FrameTime = 1f / 30f;
+
+    public static int Main()
+    {
+        Run(Console.In);
+        return 0;
+    }
+
+    public static void Run(TextReader input)
+    {
+        Scenes.Register();
+        Engine.LoadScene("MainScene");
+        Frames(1f);
+        string line;
+        while ((line = input.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line == "quit") break;
+            if (line.StartsWith("tap "))
+                Tap(line.Substring(4).Trim());
+            else if (line == "show")
+                Show();
+            else if (line.Length > 0)
+                Console.WriteLine("unknown command: " + line);
+            Frames(1f);
+        }
+        Engine.Quit();
+    }
+
+    public static void Frames(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Engine.Frame(FrameTime);
+    }
+
+    static void Tap(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        if (go == null)
+        {
+            Console.WriteLine("tap: no active object at " + path);
+            return;
+        }
+        go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    static void Show()
+    {
+        foreach (GameObject go in Engine.SceneObjects().Where(g => g.activeInHierarchy))
+        {
+            UILabel label = go.GetComponent<UILabel>();
+            if (label != null && label.enabled) Console.WriteLine(Engine.PathOf(go) + ": " + label.text);
+        }
+    }
+}

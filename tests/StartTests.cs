@@ -1,0 +1,15 @@
+using System;
+using System.IO;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void TheStartLoadsTheMainSceneAndTakesTaps()
+    {
+        string output = Host.Capture(() => Program.Run(new StringReader(
+            "tap UIRoot/Camera/Panel/Nothing\ntap UIRoot/Camera/Panel/Top/SettingButton\nshow\nquit\ntap never")));
+        Assert.Contains("tap: no active object at UIRoot/Camera/Panel/Nothing", output);
+        Assert.Contains("UIRoot/Camera/Panel/SettingModule/Title: Settings", output);
+    }
+}

@@ -41,6 +41,9 @@ public static class Scenes
 
         GameObject top = Child(panel.transform, "Top");
         Button(top.transform, "SettingButton", () => main.OpenModule(Module.Setting, null));
+        top.AddComponent<GoldInfosScript>().goldLabel = Label(top.transform, "Gold", "");
+        top.AddComponent<DiamondInfosScript>().diamondLabel = Label(top.transform, "Diamond", "");
+        top.AddComponent<LiveInfos>().liveLabel = Label(top.transform, "Live", "");
 
         SettingModuleScript setting = Child(panel.transform, "SettingModule").AddComponent<SettingModuleScript>();
         setting.topObj = top;

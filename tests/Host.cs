@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -19,5 +21,21 @@ public static class Host
             try { action(); } finally { Console.SetOut(old); }
             return w.ToString();
         }
+    }
+
+    /// <summary>A new, empty persistentDataPath, as on a first start of the program.</summary>
+    public static string FreshStart()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
+        Restart();
+        return dir;
+    }
+
+    /// <summary>Forgets what the program holds in memory, as a new run of it would.</summary>
+    public static void Restart()
+    {
+        typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(Player).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 }

@@ -62,9 +62,6 @@ namespace UnityEngine
             if (values == null) return;
             System.IO.File.WriteAllLines(File, values.Select(p => Uri.EscapeDataString(p.Key) + "\t" + Uri.EscapeDataString(p.Value)));
         }
-
-        /// <summary>Forgets what was read, so the next call reads the file again (as a new run of the program).</summary>
-        public static void Reload() { values = null; }
     }
 
     public class TextAsset : Object

@@ -370,7 +370,7 @@ namespace UnityEngine
             return dst;
         }
 
-        /// <summary>The fields Unity serializes: public ones and [SerializeField] ones, references into the copied tree pointing at the copies.</summary>
+        /// <summary>The fields Unity serializes (public ones, [SerializeField] ones, and the engine's and plug-ins' own), references into the copied tree pointing at the copies.</summary>
         static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
         {
             for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
@@ -378,7 +378,8 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly) continue;
-                    if (!f.IsPublic && f.GetCustomAttributes(typeof(SerializeField), true).Length == 0) continue;
+                    bool serialized = f.IsPublic || f.GetCustomAttributes(typeof(SerializeField), true).Length > 0 || t.Assembly == typeof(Object).Assembly;
+                    if (!serialized) continue;
                     object v;
                     if (TryCopy(f.GetValue(src), map, out v)) f.SetValue(dst, v);
                 }

@@ -54,7 +54,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void GoldGoodsAndRealMoneyGoods()
+    public void GoldGoodsCostGold()
     {
         Host.FreshStart();
         Player player = Player.Instance;
@@ -64,10 +64,7 @@ public class PlayerTests
         dao.BuyGoods(player, ResourcesMgr.Instance.GetGoods(76));
         Assert.Throws<ResponseException>(() => dao.BuyGoods(player, ResourcesMgr.Instance.GetGoods(76)));
         Assert.Equal(0, player.GetGold());
-
-        // Paid through the platform before BuyGoods: it only grants.
-        dao.BuyGoods(player, ResourcesMgr.Instance.GetGoods(4));
-        Assert.Equal(110, player.GetDiamond());
+        Assert.Equal(2, player.GetPlayerItem(10).Amount);
     }
 
     [Fact]

@@ -190,7 +190,7 @@ namespace UnityEngine
                 if (!i.owner.m_Destroyed) Call(i.owner, i.method, null);
             }
             foreach (Routine r in routines.ToList())
-                if (routines.Contains(r) && r.Ready()) r.Step();
+                if (routines.Contains(r) && r.steppedFrame != Time.frameCount && r.Ready()) r.Step();
             foreach (MonoBehaviour b in Running())
                 if (!b.m_Destroyed && b.isActiveAndEnabled && started.Contains(b)) Call(b, "LateUpdate", null);
             while (toDestroy.Count > 0)
@@ -246,6 +246,7 @@ namespace UnityEngine
         public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         public object wait;
         public Coroutine handle;
+        public int steppedFrame = -1;
 
         public bool Ready()
         {
@@ -264,6 +265,7 @@ namespace UnityEngine
         /// <summary>Runs the routine to its next yield.</summary>
         public void Step()
         {
+            steppedFrame = Time.frameCount;
             wait = null;
             while (stack.Count > 0)
             {

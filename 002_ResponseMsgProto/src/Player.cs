@@ -10,7 +10,6 @@ using UnityEngine;
 public class Player
 {
     public const string PrefsKey = "player";
-    public const int MaxLive = 30;
 
     private static Player instance;
 

@@ -320,34 +320,27 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName); }
-        public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
 
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.invocations.Add(new Invocation { owner = this, method = methodName, at = Time.time + time, repeat = repeatRate });
         }
-        public void CancelInvoke() { Engine.invocations.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { Engine.invocations.RemoveAll(i => i.owner == this && i.method == methodName); }
         public bool IsInvoking(string methodName) { return Engine.invocations.Any(i => i.owner == this && i.method == methodName); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public sealed class Time
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
-            realtimeSinceStartup += dt;
             frameCount++;
         }
     }
@@ -377,7 +370,6 @@ namespace UnityEngine
             Engine.pendingOperation = new AsyncOperation();
             return Engine.pendingOperation;
         }
-        public static void Quit() { Engine.Quit(); }
     }
 
     public sealed class Debug

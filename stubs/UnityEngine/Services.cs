@@ -37,7 +37,6 @@ namespace UnityEngine
         static void Set(string key, string value) { Values[key] = value; Save(); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static string GetString(string key, string defaultValue = "")
         {
             string v;
@@ -48,14 +47,8 @@ namespace UnityEngine
             int v;
             return int.TryParse(GetString(key, null), out v) ? v : defaultValue;
         }
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            float v;
-            return float.TryParse(GetString(key, null), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
-        }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
         {
@@ -113,7 +106,6 @@ namespace UnityEngine
     {
         public float orthographicSize { get; set; } = 1f;
         public float depth { get; set; }
-        public static Camera main { get { return FindObjectOfType(typeof(Camera)) as Camera; } }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
@@ -143,7 +135,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material sharedMaterial { get; set; } = new Material();
-        public bool enabled { get; set; } = true;
     }
 
     public class Collider : Component
@@ -166,16 +157,7 @@ namespace UnityEngine
     }
 
     /// <summary>No sound is played.</summary>
-    public sealed class AudioSource : Behaviour
-    {
-        public AudioClip clip;
-        public bool loop;
-        public float volume = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-    }
-    public sealed class AudioClip : Object { }
+    public sealed class AudioSource : Behaviour { }
 
     /// <summary>A blank placeholder: nothing is drawn.</summary>
     public class Texture : Object

@@ -8,7 +8,6 @@ public class Cannon
     private List<CannonLevelInfo> levelInfoList = new List<CannonLevelInfo>();
 
     public int Id { get; set; }
-    public string Name { get; set; }
 
     public List<CannonLevelInfo> LevelInfoList
     {

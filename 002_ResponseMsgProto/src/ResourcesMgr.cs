@@ -47,7 +47,7 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
         }
         foreach (Dictionary<string, object> d in List("cannons"))
         {
-            Cannon cannon = new Cannon { Id = Int(d, "id"), Name = Str(d, "name") };
+            Cannon cannon = new Cannon { Id = Int(d, "id") };
             foreach (Dictionary<string, object> l in (List<object>)d["levels"])
             {
                 CannonLevelInfo info = new CannonLevelInfo { Level = Int(l, "level") };
@@ -82,7 +82,7 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
         foreach (Dictionary<string, object> d in List("tasks"))
         {
             taskList.Add(new Task {
-                Id = Int(d, "id"), Name = Str(d, "name"), Type = Int(d, "type"), Completion = Int(d, "completion"),
+                Id = Int(d, "id"), Type = Int(d, "type"), Completion = Int(d, "completion"),
                 Activeness = Int(d, "activeness") });
         }
         foreach (Dictionary<string, object> d in List("itemGifts"))

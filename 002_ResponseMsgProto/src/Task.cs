@@ -12,7 +12,6 @@ public enum TaskType
 public class Task
 {
     public int Id { get; set; }
-    public string Name { get; set; }
     public int Type { get; set; }
     /// <summary>
     /// Progress needed.

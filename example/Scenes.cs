@@ -2,7 +2,7 @@
 // by path or are wired to, with the real components, as the scene file would hold them.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {

@@ -23,6 +23,7 @@ namespace UnityEngine
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<Invocation> invocations = new List<Invocation>();
+        static readonly Queue<string[]> nativeMessages = new Queue<string[]>();
         internal static string pendingLevel;
         internal static AsyncOperation pendingOperation;
         internal static bool BuildingAsset;
@@ -45,6 +46,27 @@ namespace UnityEngine
             try { o = build(); } finally { BuildingAsset = false; }
             prefabs[path] = o;
             return o;
+        }
+
+        internal static void UnloadPrefabs() { prefabs.Clear(); }
+
+        /// <summary>UnitySendMessage, as native code calls it (from any thread): at the start of the next
+        /// frame, the root object of that name gets the message with the string argument.</summary>
+        public static void UnitySendMessage(string objectName, string methodName, string message)
+        {
+            lock (nativeMessages) nativeMessages.Enqueue(new[] { objectName, methodName, message });
+        }
+
+        static void DeliverNativeMessages()
+        {
+            string[][] messages;
+            lock (nativeMessages) { messages = nativeMessages.ToArray(); nativeMessages.Clear(); }
+            foreach (string[] m in messages)
+            {
+                GameObject go = GameObject.Find("/" + m[0]);
+                if (go == null) Debug.LogError("UnitySendMessage: no object " + m[0] + " for " + m[1]);
+                else go.SendMessage(m[1], m[2]);
+            }
         }
 
         /// <summary>The live game objects of the scene, in creation order.</summary>
@@ -179,6 +201,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.Advance(deltaTime);
+            DeliverNativeMessages();
             foreach (MonoBehaviour b in Running())
                 if (!b.m_Destroyed && b.isActiveAndEnabled && started.Add(b)) Call(b, "Start", null);
             foreach (MonoBehaviour b in Running())

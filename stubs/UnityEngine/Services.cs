@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): PlayerPrefs kept in a file, Resources read from the
 // Resources/ folder beside the program (or built by a registered prefab builder), WWW over HTTP,
 // and the plain parts with nothing to compute here: screen, input, camera, renderer, particles,
-// sound, textures, immediate-mode GUI and the Android bridge (which only logs its calls).
+// sound, textures and immediate-mode GUI.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,6 +81,13 @@ namespace UnityEngine
             return new TextAsset { name = Path.GetFileName(path), bytes = bytes, text = Encoding.UTF8.GetString(bytes) };
         }
 
+        /// <summary>Forgets the prefabs loaded so far; the next Load builds them anew.</summary>
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            Engine.UnloadPrefabs();
+            return new AsyncOperation { isDone = true, progress = 1f };
+        }
+
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object o = Load(path);
@@ -156,8 +163,16 @@ namespace UnityEngine
         public void Clear() { }
     }
 
-    /// <summary>No sound is played.</summary>
-    public sealed class AudioSource : Behaviour { }
+    /// <summary>No sound is played; the source keeps its settings and whether it plays.</summary>
+    public sealed class AudioSource : Behaviour
+    {
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
 
     /// <summary>A blank placeholder: nothing is drawn.</summary>
     public class Texture : Object
@@ -251,25 +266,5 @@ namespace UnityEngine
             }
         }
         public void Dispose() { }
-    }
-
-    /// <summary>The bridge to Android's Java classes: there is no Java here, so calls are only logged and statics come back empty.</summary>
-    public class AndroidJavaObject : IDisposable
-    {
-        protected readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
-        public void Call(string methodName, params object[] args) { Debug.Log("Android call " + className + "." + methodName); }
-        public void CallStatic(string methodName, params object[] args) { Debug.Log("Android call " + className + "." + methodName); }
-        public FieldType GetStatic<FieldType>(string fieldName)
-        {
-            if (typeof(FieldType) == typeof(AndroidJavaObject)) return (FieldType)(object)new AndroidJavaObject(className + "." + fieldName);
-            return default(FieldType);
-        }
-        public void Dispose() { }
-    }
-
-    public class AndroidJavaClass : AndroidJavaObject
-    {
-        public AndroidJavaClass(string className) : base(className) { }
     }
 }

@@ -334,11 +334,13 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         internal static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {
+            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             frameCount++;

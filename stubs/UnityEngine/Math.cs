@@ -157,6 +157,30 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
         public Vector3 min { get { return m_Center - m_Extents; } }
         public Vector3 max { get { return m_Center + m_Extents; } }
+
+        /// <summary>Whether the ray meets the box, and how far along it (0 when it starts inside).</summary>
+        public bool IntersectRay(Ray ray, out float distance)
+        {
+            float near = 0, far = float.MaxValue;
+            Vector3 lo = min, hi = max;
+            float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
+            float[] a = { lo.x, lo.y, lo.z }, b = { hi.x, hi.y, hi.z };
+            distance = 0;
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(d[i]) < 1E-06f)
+                {
+                    if (o[i] < a[i] || o[i] > b[i]) return false;
+                    continue;
+                }
+                float t1 = (a[i] - o[i]) / d[i], t2 = (b[i] - o[i]) / d[i];
+                near = Math.Max(near, Math.Min(t1, t2));
+                far = Math.Min(far, Math.Max(t1, t2));
+                if (near > far) return false;
+            }
+            distance = near;
+            return true;
+        }
     }
 
     public struct Ray

@@ -140,19 +140,40 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+        /// <summary>The box the collider takes in the world; a point at its object's position here.</summary>
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
-    public class BoxCollider : Collider { }
 
-    /// <summary>No particles are drawn; the settings and the play state are kept.</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+        /// <summary>The box in the world, under its object's position and scale (rotation left out).</summary>
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = Vector3.Scale(transform.lossyScale, size);
+                return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
+            }
+        }
+    }
+
+    /// <summary>No particles are drawn; the settings and the play state are kept. Played, it plays
+    /// until stopped, or for duration seconds of game time when it does not loop.</summary>
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float startedAt;
+        public float duration { get; set; } = 5f;
+        public bool loop { get; set; } = true;
+        public bool isPlaying { get { return playing && (loop || Time.time - startedAt < duration); } }
         public float startSize { get; set; }
         public float startRotation { get; set; }
         public Color startColor { get; set; }
         public bool enableEmission { get; set; } = true;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { playing = true; startedAt = Time.time; }
+        public void Stop() { playing = false; }
         public void Clear() { }
     }
 

@@ -1,5 +1,6 @@
-// Stand-in for NGUI, the UI plug-in (global namespace): widgets, labels, buttons and their click
-// delegates. Nothing is drawn; a label keeps its text for the host to show.
+// Stand-in for NGUI, the UI plug-in (global namespace): widgets, labels, sprites and their atlases,
+// textures, sliders, inputs, buttons and their click delegates. Nothing is drawn; each widget keeps
+// what it shows (text, sprite name, size, alpha, fill) for the host and tests to read.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -30,6 +31,49 @@ public class UILabel : UIWidget
 {
     [SerializeField] string mText = "";
     public string text { get { return mText; } set { mText = value ?? ""; } }
+}
+
+/// <summary>A sprite of an atlas, drawn at the widget's size; fillAmount is the part shown (0 to 1).</summary>
+public class UISprite : UIWidget
+{
+    float mFill = 1f;
+    public string spriteName { get; set; } = "";
+    public UIAtlas atlas { get; set; }
+    public float fillAmount { get { return mFill; } set { mFill = Mathf.Clamp01(value); } }
+}
+
+/// <summary>An atlas's sprites by name, with their size in pixels.</summary>
+public class UIAtlas : MonoBehaviour
+{
+    public List<UISpriteData> spriteList = new List<UISpriteData>();
+
+    /// <summary>The sprite of that name, or null when the atlas has none.</summary>
+    public UISpriteData GetSprite(string name) { return spriteList.Find(s => s.name == name); }
+}
+
+public class UISpriteData
+{
+    public string name = "";
+    public int width;
+    public int height;
+}
+
+public class UITexture : UIWidget
+{
+    public Texture mainTexture { get; set; }
+}
+
+/// <summary>A progress bar or slider; its value stays within 0 to 1.</summary>
+public class UISlider : MonoBehaviour
+{
+    float mValue;
+    public float value { get { return mValue; } set { mValue = Mathf.Clamp01(value); } }
+}
+
+/// <summary>A text field: what is typed goes into its label.</summary>
+public class UIInput : MonoBehaviour
+{
+    public UILabel label;
 }
 
 public class UIButton : MonoBehaviour

@@ -1,6 +1,7 @@
 // The start: the host's part, as the Unity player would be. It registers the scenes, loads the
 // main scene and runs the frame loop at 30 frames a second of game time, reading commands:
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
+//   touch X Y  a finger pressed and lifted at screen point (X, Y), in pixels from the bottom left
 //   show       prints each active label's path and text
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
@@ -31,6 +32,8 @@ public static class Program
             if (line == "quit") break;
             if (line.StartsWith("tap "))
                 Tap(line.Substring(4).Trim());
+            else if (line.StartsWith("touch "))
+                Touch(line.Substring(6).Trim());
             else if (line == "show")
                 Show();
             else if (line.Length > 0)
@@ -54,6 +57,17 @@ public static class Program
             return;
         }
         go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    static void Touch(string point)
+    {
+        string[] xy = point.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        float x, y;
+        if (xy.Length != 2 || !float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+            || !float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y))
+            Console.WriteLine("touch: X Y expected");
+        else if (!FingerGestures.Touch(x, y))
+            Console.WriteLine("touch: the touch screen is off");
     }
 
     static void Show()

@@ -100,9 +100,32 @@ public class LocalPlayerDAOImpl : PlayerDAO
         return null;
     }
 
+    /// <summary>
+    /// Records a stage's end (chapterId, stageId, star, score, gold): the gold picked up goes to
+    /// the player; a won stage (star above 0) keeps its best score and stars and counts the win.
+    /// Returns the stage's record, null when the stage was lost before ever being won.
+    /// </summary>
     public object EndGame(Player player, Dictionary<string, object> paramsDic)
     {
-        return null;
+        int chapterId = System.Convert.ToInt32(paramsDic["chapterId"]);
+        int stageId = System.Convert.ToInt32(paramsDic["stageId"]);
+        int star = System.Convert.ToInt32(paramsDic["star"]);
+        int score = System.Convert.ToInt32(paramsDic["score"]);
+        int gold = System.Convert.ToInt32(paramsDic["gold"]);
+        player.AddGold(gold);
+        PlayerStage playerStage = player.GetPlayerStage(stageId);
+        if (star > 0)
+        {
+            if (playerStage == null)
+                playerStage = new PlayerStage { ChapterId = chapterId, StageId = stageId };
+            playerStage.Star = System.Math.Max(playerStage.Star, star);
+            playerStage.Score = System.Math.Max(playerStage.Score, score);
+            playerStage.Gold += gold;
+            playerStage.Count++;
+            player.AddPlayerStage(playerStage);
+        }
+        SaveData(player);
+        return playerStage;
     }
 
     public object Auth(Player player)
@@ -216,8 +239,14 @@ public class LocalPlayerDAOImpl : PlayerDAO
         return Grant(player, dic);
     }
 
+    /// <summary>
+    /// The chapter's last stage is won: the player goes on to the next chapter.
+    /// </summary>
     public void PassStage(Player player, int chapterId)
     {
+        if (player.CurChapter <= chapterId)
+            player.CurChapter = chapterId + 1;
+        SaveData(player);
     }
 
     public Dictionary<int, int> NewbeeGift(Player player, Dictionary<int, int> dic)

@@ -66,7 +66,16 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
         starList.Sort((a, b) => a.Amount.CompareTo(b.Amount));
         foreach (Dictionary<string, object> d in List("stages"))
         {
-            Stage stage = new Stage { ChapterId = Int(d, "chapterId"), StageId = Int(d, "stageId"), Type = Int(d, "type") };
+            Stage stage = new Stage { ChapterId = Int(d, "chapterId"), StageId = Int(d, "stageId"), Type = Int(d, "type"),
+                Kinds = Int(d, "kinds"), Balls = Int(d, "balls"), Waves = Int(d, "waves"), Speed = Float(d, "speed"),
+                Time = Float(d, "time"), Goal = Int(d, "goal"), UnlockSkill = Int(d, "unlockSkill"),
+                Paths = new List<List<Vector3>>(), Stars = new List<int>() };
+            if (d.ContainsKey("paths"))
+                foreach (List<object> path in (List<object>)d["paths"])
+                    stage.Paths.Add(path.ConvertAll(p => new Vector3(Convert.ToSingle(((List<object>)p)[0]), Convert.ToSingle(((List<object>)p)[1]), 0)));
+            if (d.ContainsKey("stars"))
+                foreach (object s in (List<object>)d["stars"])
+                    stage.Stars.Add(Convert.ToInt32(s));
             foreach (object condition in (List<object>)d["victoryConditions"])
                 stage.GetVictoryConditionList().Add(new VictoryCondition { Description = (string)condition });
             stageList.Add(stage);

@@ -11,6 +11,25 @@ public class Stage
     public int StageId { get; set; }
     public int Type { get; set; }
 
+    /// <summary>The level's paths, each a line of points in world units; the chain runs on the first.</summary>
+    public List<List<UnityEngine.Vector3>> Paths { get; set; }
+    /// <summary>Colours of the balls, from 1.</summary>
+    public int Kinds { get; set; }
+    /// <summary>Balls of a wave.</summary>
+    public int Balls { get; set; }
+    /// <summary>Waves of the level; 0 for no end.</summary>
+    public int Waves { get; set; }
+    /// <summary>Steps a second of the chain.</summary>
+    public float Speed { get; set; }
+    /// <summary>The time limit in seconds; 0 for none.</summary>
+    public float Time { get; set; }
+    /// <summary>The score mission; 0 for none.</summary>
+    public int Goal { get; set; }
+    /// <summary>The score of each star.</summary>
+    public List<int> Stars { get; set; }
+    /// <summary>The skill the level unlocks; 0 for none.</summary>
+    public int UnlockSkill { get; set; }
+
     public List<VictoryCondition> GetVictoryConditionList()
     {
         return victoryConditionList;

@@ -1,0 +1,82 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The level scene's settings, taken from the stage's record in the catalogue when the scene
+/// starts: the timer, the missions (an icon and a text each: balls cleared "done/total", the
+/// score to reach), the star scores; and the level's static flags.
+/// </summary>
+public class LevelConfig : MonoBehaviour
+{
+    public bool NeedTiming;
+    public float LimitTimeConfig;
+    /// <summary>Timer seconds that pass for each second of play.</summary>
+    public float TimeDeltaConfig = 1f;
+    public List<string> sprList = new List<string>();
+    public List<string> textList = new List<string>();
+    public List<int> StarScores = new List<int>();
+    public int ScoreGoal;
+
+    /// <summary>The level's chain runs on two paths.</summary>
+    public static bool DoublePath;
+    /// <summary>Cleared balls drop gold on this stage.</summary>
+    public static bool IsGoldStage;
+    /// <summary>Free uses of a pay skill the tutorials give.</summary>
+    public static int FreeTimes;
+    /// <summary>The skill this level unlocks (0 for none).</summary>
+    public static int UnlockSkillId;
+
+    static LevelConfig current;
+
+    /// <summary>The settings of the level being played.</summary>
+    public static LevelConfig Current
+    {
+        get { return current; }
+    }
+
+    int total;
+
+    void Awake()
+    {
+        current = this;
+        Stage stage = UtilAlgorithm.GetCurStage();
+        int level = LevelMgr.Instance.GetCurLevel();
+        DoublePath = stage.Paths.Count > 1 && !LevelMgr.Instance.IsEndlessLevel();
+        SpecialTutorial.IsSpecialTutorial = level < 0;
+        IsGoldStage = ResourcesMgr.Instance.GetGoldStage(level) != null;
+        UnlockSkillId = stage.UnlockSkill;
+        NeedTiming = stage.Time > 0;
+        LimitTimeConfig = stage.Time;
+        StarScores = new List<int>(stage.Stars);
+        ScoreGoal = stage.Goal;
+        total = stage.Balls * Mathf.Max(1, stage.Waves);
+        sprList.Clear();
+        textList.Clear();
+        if (stage.Waves > 0)
+        {
+            sprList.Add("mission_clear");
+            textList.Add("0/" + total);
+        }
+        if (ScoreGoal > 0)
+        {
+            sprList.Add("mission_score");
+            textList.Add(ScoreGoal.ToString());
+        }
+        LevelMgr.Instance.SetUpPaths(stage.Paths);
+        MonsterCreator.Instance.SetUp(stage.Kinds, stage.Balls, stage.Waves);
+        MonsterListMgr.Instance.speed = stage.Speed;
+    }
+
+    void OnDestroy()
+    {
+        if (current == this)
+            current = null;
+    }
+
+    /// <summary>The clear mission counts the balls cleared.</summary>
+    public void OnCleared(int cleared)
+    {
+        if (sprList.Count > 0 && sprList[0] == "mission_clear")
+            textList[0] = Mathf.Min(cleared, total) + "/" + total;
+    }
+}

@@ -1,0 +1,205 @@
+using UnityEngine;
+
+/// <summary>
+/// The shooter: the ball ready to fire and the next one; a lifted finger fires the ready ball
+/// toward the finger. A press on a button of the HUD holds the shooter, so the finger lifted from
+/// the button fires nothing. The skill charge fills up to 100 from combos and coins.
+/// </summary>
+public class ShootPoint : SingletonDestroyable<ShootPoint>
+{
+    public Monster monsterPrefab;
+    public tk2dSprite nowSpr;
+    public tk2dSprite nextSpr;
+    /// <summary>Speed of a shot ball, in world units a second.</summary>
+    public float shootSpeed = 1000f;
+    /// <summary>Least time between two shots.</summary>
+    public float shootCD = 0.25f;
+    /// <summary>Charge a second at which the skill shower follows the charge target.</summary>
+    public float progSpeed = 50f;
+    /// <summary>Seconds the shooter stays stunned when a boss's bullet hits it.</summary>
+    public float stunTime = 2f;
+
+    int nowKind;
+    int nextKind;
+    bool isButtonPressed;
+    float lastShootTime = -100f;
+    float stunnedUntil = -100f;
+    float skillProg;
+    float skillTarget;
+
+    public static ShootPoint Instance
+    {
+        get { return (ShootPoint)mInstance; }
+        set { mInstance = value; }
+    }
+
+    void Start()
+    {
+        nowKind = UtilAlgorithm.GetRandomKind();
+        nextKind = UtilAlgorithm.GetRandomKind();
+        RefreshLook();
+    }
+
+    public int GetNowKind()
+    {
+        return nowKind;
+    }
+
+    public int GetNextKind()
+    {
+        return nextKind;
+    }
+
+    public void SetNowKind(int kind)
+    {
+        nowKind = kind;
+        RefreshLook();
+    }
+
+    public void SetNextKind(int kind)
+    {
+        nextKind = kind;
+        RefreshLook();
+    }
+
+    void RefreshLook()
+    {
+        if (nowSpr != null)
+            nowSpr.SetSprite("b" + nowKind);
+        if (nextSpr != null)
+            nextSpr.SetSprite("b" + nextKind);
+    }
+
+    /// <summary>After the chain changed: a loaded colour no longer in the chain is rolled again.</summary>
+    public void RefreshMonster()
+    {
+        System.Collections.Generic.List<int> kinds = MonsterListMgr.Instance.GetShootableMonster();
+        if (UtilAlgorithm.IsNormalBird(nowKind) && !kinds.Contains(nowKind))
+            nowKind = UtilAlgorithm.GetRandomKind();
+        if (UtilAlgorithm.IsNormalBird(nextKind) && !kinds.Contains(nextKind))
+            nextKind = UtilAlgorithm.GetRandomKind();
+        RefreshLook();
+    }
+
+    /// <summary>Swaps the ready ball and the next one.</summary>
+    public void OnChangeMonster()
+    {
+        int k = nowKind;
+        nowKind = nextKind;
+        nextKind = k;
+        RefreshLook();
+    }
+
+    public void OnButtonPressed()
+    {
+        isButtonPressed = true;
+    }
+
+    public void CancelButtonPress()
+    {
+        isButtonPressed = false;
+    }
+
+    public bool IsButtonPressed
+    {
+        get { return isButtonPressed; }
+    }
+
+    /// <summary>The world point under a screen point, as the game camera sees it.</summary>
+    public static Vector3 ScreenToWorld(Vector2 screenPos)
+    {
+        Vector3 p = (Vector3)(screenPos - new Vector2(Screen.width / 2f, Screen.height / 2f));
+        return p * (BackgroundHeightAdaption.CameraHeight * 2f / Screen.height);
+    }
+
+    void OnFingerDown(FingerEvent e)
+    {
+    }
+
+    /// <summary>Fires toward the lifted finger, unless a button of the HUD was pressed.</summary>
+    public void OnFingerUp(FingerEvent e)
+    {
+        if (isButtonPressed)
+        {
+            isButtonPressed = false;
+            return;
+        }
+        ShootTo(ScreenToWorld(e.Position));
+    }
+
+    bool CanShoot()
+    {
+        GameState state = GameStateController.Instance.GetGameState();
+        return (state == GameState.RUN || state == GameState.RINGRUN)
+            && Time.time - lastShootTime >= shootCD
+            && Time.time >= stunnedUntil;
+    }
+
+    /// <summary>Fires the ready ball toward a world point; the next ball becomes ready.</summary>
+    public Monster ShootTo(Vector3 target)
+    {
+        if (!CanShoot())
+            return null;
+        Vector3 dir = target - transform.position;
+        dir.z = 0;
+        if (dir.sqrMagnitude < 1f)
+            return null;
+        dir.Normalize();
+        lastShootTime = Time.time;
+        Monster m = PoolManager.Pools["MonsterPool"].Spawn(monsterPrefab.transform).GetComponent<Monster>();
+        m.SetKind(nowKind);
+        m.SetSpecial(SpecialState.NULL);
+        m.transform.position = transform.position;
+        m.OnShoot(dir * shootSpeed);
+        nowKind = nextKind;
+        nextKind = UtilAlgorithm.GetRandomKind();
+        RefreshLook();
+        SoundMgr.Instance.PlaySound("发射", false);
+        return m;
+    }
+
+    /// <summary>Adds to the skill charge at once (100 = full).</summary>
+    public void AddSkillProg(float amount)
+    {
+        skillProg = Mathf.Clamp(skillProg + amount, 0, 100);
+        skillTarget = Mathf.Max(skillTarget, skillProg);
+    }
+
+    /// <summary>Adds to the charge the skill shower fills up to.</summary>
+    public void AddSkillTarget(float amount)
+    {
+        skillTarget = Mathf.Clamp(skillTarget + amount, 0, 100);
+    }
+
+    public float SkillProg
+    {
+        get { return skillProg; }
+    }
+
+    /// <summary>A boss's roar shakes the shooter: the loaded balls change colours.</summary>
+    public void OnRoll()
+    {
+        nowKind = UtilAlgorithm.GetRandomKind();
+        nextKind = UtilAlgorithm.GetRandomKind();
+        RefreshLook();
+    }
+
+    /// <summary>A boss's bullet stuns the shooter for a while.</summary>
+    public void ShootedByBoss()
+    {
+        stunnedUntil = Time.time + stunTime;
+    }
+
+    public bool IsStunned
+    {
+        get { return Time.time < stunnedUntil; }
+    }
+
+    void Update()
+    {
+        if (skillProg < skillTarget)
+        {
+            skillProg = Mathf.MoveTowards(skillProg, skillTarget, progSpeed * Time.deltaTime);
+        }
+    }
+}

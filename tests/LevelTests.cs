@@ -15,6 +15,15 @@ public class LevelTests
         Engine.LoadScene(level);
     }
 
+    /// <summary>The chain's kinds, front first: the stage's balls get kinds, the pusher closes them.</summary>
+    static void Script(params int[] kinds)
+    {
+        List<int> list = kinds.ToList();
+        list.Add(UtilAlgorithm.PUSHKIND);
+        list.Reverse();
+        MonsterListMgr.Instance.SetRemoveListForTutorial(list);
+    }
+
     static List<Monster> Chain()
     {
         return MonsterListMgr.Instance.GetMyList();
@@ -26,6 +35,8 @@ public class LevelTests
         Host.Capture(() =>
         {
             StartLevel("1");
+            Script(Enumerable.Range(0, 30).Select(i => 1 + i % 2).ToArray());
+            ShootPoint.Instance.SetNowKind(3);
             Program.Frames(5f);
             Assert.Equal(GameState.RUN, GameStateController.Instance.GetGameState());
             int count = Chain().Count;

@@ -61,21 +61,21 @@ public class UIPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// How far content spanning min..max (local) must move to fill the clip region: content larger
-    /// than the region leaves no gap at either side; smaller content sits at the region's top and left.
+    /// How far content spanning min..max (local) must move to sit right in the clip region: content
+    /// larger than the region leaves no gap at either side, smaller content stays inside it.
     /// </summary>
     public Vector3 SelfCalculateConstrainOffset(Vector2 min, Vector2 max)
     {
         Vector4 r = finalClipRegion;
-        return new Vector3(Constrain(min.x, max.x, r.x - r.z * 0.5f, r.x + r.z * 0.5f, false),
-            Constrain(min.y, max.y, r.y - r.w * 0.5f, r.y + r.w * 0.5f, true), 0f);
+        return new Vector3(Constrain(min.x, max.x, r.x - r.z * 0.5f, r.x + r.z * 0.5f),
+            Constrain(min.y, max.y, r.y - r.w * 0.5f, r.y + r.w * 0.5f), 0f);
     }
 
-    static float Constrain(float min, float max, float areaMin, float areaMax, bool alignMax)
+    static float Constrain(float min, float max, float areaMin, float areaMax)
     {
-        if (max - min < areaMax - areaMin) return alignMax ? areaMax - max : areaMin - min;
-        if (min > areaMin) return areaMin - min;
-        if (max < areaMax) return areaMax - max;
+        bool larger = max - min > areaMax - areaMin;
+        if (larger ? min > areaMin : min < areaMin) return areaMin - min;
+        if (larger ? max < areaMax : max > areaMax) return areaMax - max;
         return 0f;
     }
 }

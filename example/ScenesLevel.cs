@@ -74,11 +74,11 @@ public static partial class Scenes
         Transform panel = Child(uiCamObj.transform, "Panel").transform;
         panel.localScale = Vector3.one * (1f / 320f);
 
-        InGameUI ui = panel.gameObject.AddComponent<InGameUI>();
+        InGameUI ui = Child(panel, "InGameUI").AddComponent<InGameUI>();
         ui.uiCamera = uiCamera;
         ui.gameCamera = gameCamera;
         ui.inGameHand = hand.AddComponent<HandMover>();
-        ScoreMgr score = panel.gameObject.AddComponent<ScoreMgr>();
+        ScoreMgr score = Child(null, "ScoreMgr").AddComponent<ScoreMgr>();
         score.scoreLabel = Label(panel, "FloatScore", "");
 
         Transform top = Child(panel, "Top").transform;

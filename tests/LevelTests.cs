@@ -49,3 +49,125 @@ public class LevelTests
         });
     }
 }
+
+public class LevelRuleTests
+{
+    static void StartLevel(string level, params int[] kinds)
+    {
+        Host.FreshStart();
+        Scenes.Register();
+        LevelMgr.Instance.LevelToLoad = level;
+        Engine.LoadScene(level);
+        List<int> list = kinds.ToList();
+        list.Add(UtilAlgorithm.PUSHKIND);
+        list.Reverse();
+        MonsterListMgr.Instance.SetRemoveListForTutorial(list);
+    }
+
+    static List<Monster> Chain()
+    {
+        return MonsterListMgr.Instance.GetMyList();
+    }
+
+    static string Kinds()
+    {
+        return string.Join("", Chain().Select(m => m.GetKind()));
+    }
+
+    /// <summary>Fires kind at a point beside ball index of the stopped chain: ahead along the path (side 1) or behind (-1).</summary>
+    static void ShootBeside(int index, int kind, int side)
+    {
+        MonsterListMgr.Instance.OnFrozenByTutorial();
+        Monster target = Chain()[index];
+        ShootPoint.Instance.SetNowKind(kind);
+        Program.Frames(0.5f);
+        ShootPoint.Instance.ShootTo(LevelMgr.Instance.GetPosByStep(target.GetStep() + side * 15));
+        Program.Frames(1f);
+    }
+
+    [Fact]
+    public void AShotJoinsTheChainOnTheSideItHits()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1", 3, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2);
+            Program.Frames(5f);
+            ShootBeside(1, 4, 1);
+            Assert.StartsWith("3412", Kinds());
+            ShootBeside(3, 5, -1);
+            Assert.StartsWith("341251", Kinds());
+            for (int i = 0; i < Chain().Count - 1; i++)
+                Assert.True(Chain()[i].GetStep() - Chain()[i + 1].GetStep() >= Monster.Size - 0.01f);
+        });
+    }
+
+    [Fact]
+    public void ThreeOfAKindGoAndTheGapTheyLeaveClosesIntoACombo()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1", 2, 1, 1, 2, 2, 3, 1, 3, 1, 3, 1, 3, 1, 3, 1, 3, 1, 3, 1, 3);
+            Program.Frames(5f);
+            ShootBeside(1, 1, 1);
+            Assert.StartsWith("222313", Kinds());
+            Assert.Equal(30, ScoreMgr.Instance.GetScore());
+            Assert.True(Chain()[0].GetStep() - Chain()[1].GetStep() > Monster.Size * 2);
+            MonsterListMgr.Instance.DisFrozen();
+            Program.Frames(1f);
+            Assert.StartsWith("313131", Kinds());
+            Assert.Equal(30 + 60, ScoreMgr.Instance.GetScore());
+            ShootBeside(0, 2, 1);
+            Assert.StartsWith("2313", Kinds());
+            Assert.Equal(90, ScoreMgr.Instance.GetScore());
+        });
+    }
+
+    [Fact]
+    public void ClearingTheChainWinsAndRecordsTheStageSoTheMapOpensTheNext()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1", 1, 1);
+            Program.Frames(2f);
+            ShootBeside(0, 1, 1);
+            Assert.Empty(Chain());
+            Assert.True(GameStateController.Instance.IsWin);
+            Assert.Equal("1", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
+            Program.Frames(2f);
+            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
+            PlayerStage stage = Player.Instance.GetPlayerStage(1);
+            Assert.Equal(1, stage.Star);
+            Assert.Equal(30, stage.Score);
+            Assert.Equal(1, Player.Instance.MaxStageId);
+        });
+    }
+
+    [Fact]
+    public void TheChainAtThePathsEndOrTheTimeRunOutLoses()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            MonsterListMgr.Instance.speed = 2000;
+            Program.Frames(4f);
+            Assert.True(GameStateController.Instance.IsOver());
+            Assert.False(GameStateController.Instance.IsWin);
+            Assert.Equal("3", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
+            Assert.NotNull(GameObject.Find("UIRoot/Camera/Panel/Lost"));
+            Assert.Null(Player.Instance.GetPlayerStage(1));
+
+            StartLevel("2");
+            Program.Frames(5f);
+            float left = GameStateController.Instance.GetLeftTime();
+            Program.Frames(1f);
+            Assert.InRange(GameStateController.Instance.GetLeftTime(), left - 1.05f, left - 0.95f);
+            Assert.Equal("1:" + Mathf.CeilToInt(left - 61), GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
+            GameStateController.Instance.AddTime(1.5f - GameStateController.Instance.GetLeftTime());
+            Program.Frames(1f);
+            Assert.False(GameStateController.Instance.IsOver());
+            Program.Frames(1f);
+            Assert.True(GameStateController.Instance.IsOver());
+            Assert.Equal("0:00", GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
+        });
+    }
+}

@@ -107,4 +107,9 @@ public static class Messenger<T, U>
     {
         MessengerInternal.RemoveListener(eventType, handler);
     }
+
+    public static void Broadcast(string eventType, T arg1, U arg2)
+    {
+        MessengerInternal.GetListeners<Callback<T, U>>(eventType)(arg1, arg2);
+    }
 }

@@ -370,15 +370,27 @@ namespace UnityEngine
             Engine.pendingOperation = new AsyncOperation();
             return Engine.pendingOperation;
         }
+
+        /// <summary>Hears every message Debug logs, as the game's log file does.</summary>
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        internal static void Logged(object message, LogType type)
+        {
+            Console.WriteLine((type == LogType.Log ? "" : type + ": ") + message);
+            LogCallback callback = logMessageReceived;
+            if (callback != null) callback(message + "", "", type);
+        }
     }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public sealed class Debug
     {
-        public static void Log(object message) { Console.WriteLine(message); }
+        public static void Log(object message) { Application.Logged(message, LogType.Log); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogError(object message) { Application.Logged(message, LogType.Error); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        public static void LogWarning(object message) { Application.Logged(message, LogType.Warning); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
     }
 }

@@ -2,6 +2,7 @@
 // main scene and runs the frame loop at 30 frames a second of game time, reading commands:
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
 //   show       prints each active label's path and text
+//   wait S     runs S seconds of game time at the pace of real time (servers' replies take real time)
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
 using System;
@@ -33,6 +34,8 @@ public static class Program
                 Tap(line.Substring(4).Trim());
             else if (line == "show")
                 Show();
+            else if (line.StartsWith("wait "))
+                Wait(float.Parse(line.Substring(5).Trim(), System.Globalization.CultureInfo.InvariantCulture));
             else if (line.Length > 0)
                 Console.WriteLine("unknown command: " + line);
             Frames(1f);
@@ -43,6 +46,15 @@ public static class Program
     public static void Frames(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Engine.Frame(FrameTime);
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
+        {
+            Engine.Frame(FrameTime);
+            System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+        }
     }
 
     static void Tap(string path)

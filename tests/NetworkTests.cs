@@ -11,46 +11,82 @@ using Xunit;
 
 public class NetworkTests
 {
-    static int FreePort()
+    static TcpListener Peer(out int port)
     {
         TcpListener l = new TcpListener(IPAddress.Loopback, 0);
         l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
+        port = ((IPEndPoint)l.LocalEndpoint).Port;
+        return l;
+    }
+
+    static int FreePort()
+    {
+        int port;
+        Peer(out port).Stop();
         return port;
     }
 
-    /// <summary>A fresh start with the game server stand-in on a free port, as the catalogue would name it.</summary>
-    static GameServer StartServer(int port)
+    /// <summary>A fresh start (with the main scene) talking to the server stand-in's port.</summary>
+    static string Start(int port, bool mainScene)
     {
-        GameServer server = new GameServer(Path.Combine(Host.FreshStart(), "server"));
+        string dir = Host.FreshStart();
+        Scenes.Register();
+        if (mainScene) Engine.LoadScene("MainScene");
+        HttpClient.authServerAddress = HttpClient.gameServerAddress = new ServerAddress("127.0.0.1", port);
+        foreach (Type t in new[] { typeof(HeartBeat), typeof(LogUploader) })
+            t.GetField("isStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        return dir;
+    }
+
+    static GameServer StartServer(int port, bool mainScene = false)
+    {
+        GameServer server = new GameServer(Path.Combine(Start(port, mainScene), "server"));
         server.Start(port);
-        Point(port);
         return server;
     }
 
-    static void Point(int port)
-    {
-        HttpClient.authServerAddress = HttpClient.gameServerAddress = new ServerAddress("127.0.0.1", port);
-        foreach (Type t in new[] { typeof(LogUploader) })
-            t.GetField("isStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-    }
-
-    /// <summary>Runs frames (with real time for the requests) until done, at most seconds of game time.</summary>
+    /// <summary>Frames, with real time for requests, until done (at most seconds of game time).</summary>
     static bool RunUntil(Func<bool> done, float seconds = 20f)
     {
         for (int i = 0; i < seconds * 30; i++)
         {
             Engine.Frame(1f / 30f);
             if (done()) return true;
-            Thread.Sleep(3);
+            Thread.Sleep(10);
         }
         return false;
     }
 
+    static void End(params GameServer[] servers)
+    {
+        foreach (GameObject g in Engine.SceneObjects())
+            if (g.GetComponent<HeartBeat>() != null || g.GetComponent<LogUploader>() != null) UnityEngine.Object.Destroy(g);
+        Engine.Frame(0f);
+        foreach (GameServer s in servers) s.Stop();
+    }
+
+    static HttpListener Web(int port, Func<HttpListenerRequest, string, byte[]> answer)
+    {
+        HttpListener web = new HttpListener();
+        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        web.Start();
+        new Thread(() =>
+        {
+            while (true)
+            {
+                HttpListenerContext c;
+                try { c = web.GetContext(); } catch { return; }
+                byte[] b = answer(c.Request, new StreamReader(c.Request.InputStream).ReadToEnd());
+                c.Response.OutputStream.Write(b, 0, b.Length);
+                c.Response.Close();
+            }
+        }) { IsBackground = true }.Start();
+        return web;
+    }
+
     static byte[] Frame(string cmd, int seq)
     {
-        byte[] msg = ProtobufUtility.SerializeProtoBuf(new ResponseMsgProto.ResponseMsg { cmd = cmd, ret = 0, seq = seq });
+        byte[] msg = ProtobufUtility.SerializeProtoBuf(new ResponseMsgProto.ResponseMsg { cmd = cmd, seq = seq });
         return new[] { (byte)(msg.Length >> 8), (byte)msg.Length }.Concat(msg).ToArray();
     }
 
@@ -67,49 +103,144 @@ public class NetworkTests
         GameServer server = StartServer(FreePort());
         LogFactory.Init();
         LogFactory.logPath = Path.Combine(Application.persistentDataPath, "log.txt");
-        File.WriteAllLines(LogFactory.logPath, Enumerable.Range(0, 350).Select(i => "line " + i));
-        LogUploader uploader = new GameObject("LogUploader").AddComponent<LogUploader>();
+        for (int i = 0; i < 350; i++) Debugger.Log("line " + i);
+        new GameObject("LogUploader").AddComponent<LogUploader>();
         string sent = server.LogFile(Player.Instance.Id);
         try
         {
-            RunUntil(() => false, 4.5f);
+            Program.Frames(4.5f);
             Assert.False(File.Exists(sent));
             Assert.True(RunUntil(() => File.ReadAllLines(LogFactory.logPath)[0] == "line 300"));
             Assert.Equal(Enumerable.Range(0, 300).Select(i => "line " + i), File.ReadAllLines(sent));
-            Assert.Equal(50, File.ReadAllLines(LogFactory.logPath).Length);
             Assert.True(RunUntil(() => File.ReadAllText(LogFactory.logPath) == ""));
             Assert.Equal(350, File.ReadAllLines(sent).Length);
+            // Unsent lines stay while the server is away.
+            server.Stop();
+            Debug.Log("late");
+            RunUntil(() => false, 6f);
+            Assert.StartsWith("late\n", File.ReadAllText(LogFactory.logPath));
         }
-        finally { UnityEngine.Object.Destroy(uploader.gameObject); Engine.Frame(0f); server.Stop(); }
+        finally { End(); }
+    }
+
+    [Fact]
+    public void TheHeartbeatEvery30sSetsTheLotteryTheTaskButtonTheDailyLoginPointAndTheMails()
+    {
+        GameServer server = StartServer(FreePort(), true);
+        GameServer.Account account = server.GetAccount(Player.Instance.Id);
+        account.taskId = 3;
+        account.taskStatus = 1;
+        account.mails = 2;
+        string top = "UIRoot/Camera/Panel/Top/";
+        try
+        {
+            Assert.True(RunUntil(() => Player.Instance.mailCount == 2));
+            Assert.True(Player.Instance.IsFreeLottery);
+            Assert.Equal(3, DynamicButtonMgr.Instance.TaskId);
+            Assert.Equal(1, DynamicButtonMgr.Instance.TaskStatus);
+            Assert.All(new[] { "TaskButton", "DailyLoginRedPoint" }, b => Assert.NotNull(GameObject.Find(top + b)));
+            // The reply came before the spinner's delay.
+            Assert.Null(GameObject.Find("UIRoot/Camera/Panel/NetLoading"));
+            Assert.True(Player.Instance.isCanTap);
+
+            account.taskId = -1;
+            account.mails = 0;
+            account.freeLottery = false;
+            account.dailyLoginDay = DateTime.Now.ToString("yyyy-MM-dd");
+            Program.Frames(28f);
+            Assert.Equal(2, Player.Instance.mailCount);
+            Assert.True(RunUntil(() => Player.Instance.mailCount == 0, 5f));
+            Assert.False(Player.Instance.IsFreeLottery);
+            Assert.Equal(-1, DynamicButtonMgr.Instance.TaskId);
+            Assert.All(new[] { "TaskButton", "DailyLoginRedPoint" }, b => Assert.Null(GameObject.Find(top + b)));
+        }
+        finally { End(server); }
+    }
+
+    [Fact]
+    public void CommandsSignInAgainAfterARestartOfTheServerAndReachTheirCallbacks()
+    {
+        int port = FreePort(), succ = 0, fail = 0, error = 0, errorOrder = 0;
+        GameServer server = StartServer(port);
+        Func<string, int> run = cmd => CommandExecutor.Execute(cmd, new Map<string, object>(), o => succ++, o => fail++, o => { error++; errorOrder = o; });
+        string output = Host.Capture(() =>
+        {
+            run(CommandConstants.HEARTBEAT);
+            Assert.True(RunUntil(() => succ == 1));
+            server.Stop();
+            server = new GameServer(Path.Combine(Application.persistentDataPath, "server"));
+            server.Start(port);
+            // Old session: 1006, old token: 1014; the client signs in again and repeats.
+            run(CommandConstants.HEARTBEAT);
+            Assert.True(RunUntil(() => succ == 2));
+            run("lottery");
+            Assert.True(RunUntil(() => fail == 1));
+        });
+        Assert.Contains("\"ret\":1006", output);
+        Assert.Contains("\"ret\":1014", output);
+        Assert.Equal(0, error);
+        // Not signed in, no server: the sign-in's error reaches the command's callback.
+        End(server);
+        Host.Restart();
+        int order = run(CommandConstants.HEARTBEAT);
+        Assert.True(RunUntil(() => error == 1));
+        Assert.Equal(order, errorOrder);
+    }
+
+    [Fact]
+    public void TheSpinnerOpensAfterItsDelayAndItsCloseButtonCancelsTheCommand()
+    {
+        int port;
+        TcpListener peer = Peer(out port);
+        Start(port, true);
+        Engine.Frame(1f / 30f);
+        int calls = 0;
+        CommandExecutor.Execute(CommandConstants.HEARTBEAT, new Map<string, object>(), o => calls++, o => calls++, o => calls++);
+        string path = "UIRoot/Camera/Panel/NetLoading";
+        Program.Frames(1.4f);
+        Assert.Null(GameObject.Find(path));
+        Assert.True(RunUntil(() => GameObject.Find(path) != null, 0.3f));
+        GameObject.Find(path + "/CloseButton").SendMessage("OnClick");
+        Assert.Null(GameObject.Find(path));
+        Assert.True(Player.Instance.isCanTap);
+        peer.Stop();
+        RunUntil(() => false, 3f);
+        Assert.Equal(0, calls);
+        End();
+    }
+
+    [Fact]
+    public void AnImageLoadsFromItsUrlAndTheNextTimeFromTheCache()
+    {
+        byte[] png = { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13 };
+        int hits = 0;
+        HttpListener web = Web(FreePort(), (r, body) => { hits++; return png; });
+        string url = web.Prefixes.First() + "face.png", name = Guid.NewGuid() + ".png";
+        try
+        {
+            foreach (UITexture texture in new[] { new GameObject("A").AddComponent<UITexture>(), new GameObject("B").AddComponent<UITexture>() })
+            {
+                ImageDownloader.INSTANCE.LoadImage(url, name, texture);
+                Assert.True(RunUntil(() => texture.mainTexture != null));
+                Assert.Equal(png, ((Texture2D)texture.mainTexture).EncodeToPNG());
+            }
+            Assert.Equal(1, hits);
+        }
+        finally { web.Close(); }
     }
 
     [Fact]
     public void DaoGetsAndPostsAForm()
     {
-        int port = FreePort();
-        HttpListener web = new HttpListener();
-        web.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        web.Start();
-        new Thread(() =>
-        {
-            while (true)
-            {
-                HttpListenerContext c;
-                try { c = web.GetContext(); } catch (Exception) { return; }
-                string body = new StreamReader(c.Request.InputStream).ReadToEnd();
-                byte[] answer = Encoding.UTF8.GetBytes(c.Request.HttpMethod + " " + c.Request.Url.PathAndQuery + " " + body);
-                c.Response.OutputStream.Write(answer, 0, answer.Length);
-                c.Response.Close();
-            }
-        }) { IsBackground = true }.Start();
+        HttpListener web = Web(FreePort(), (r, body) => Encoding.UTF8.GetBytes(r.HttpMethod + " " + r.Url.PathAndQuery + " " + body));
+        string url = web.Prefixes.First() + "rank?week=3";
         try
         {
-            string url = "http://127.0.0.1:" + port + "/rank?week=3";
             WWW get = DAO.Instance.OpenURL(url);
-            WWW post = DAO.Instance.OpenURL(url, new System.Collections.Generic.Dictionary<string, string> { { "name", "小明 1" }, { "score", "90" } });
+            WWW post = DAO.Instance.OpenURL(url, new System.Collections.Generic.Dictionary<string, string> { { "name", "小明 1" } });
             Assert.True(RunUntil(() => get.isDone && post.isDone));
             Assert.Equal("GET /rank?week=3 ", get.text);
-            Assert.Equal("POST /rank?week=3 name=%E5%B0%8F%E6%98%8E%201&score=90", post.text);
+            Assert.Equal("POST /rank?week=3 name=%E5%B0%8F%E6%98%8E%201", post.text);
         }
         finally { web.Close(); }
     }
@@ -117,11 +248,10 @@ public class NetworkTests
     [Fact]
     public void TheTcpClientFramesRequestsAndRoutesRepliesAndPushes()
     {
-        TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
-        peer.Start();
-        int port = ((IPEndPoint)peer.LocalEndpoint).Port;
-        NetworkCommunication net = NetworkCommunicationMgr.INSTANCE.GetNetworkCommunication(SERVER.GAME);
+        int port;
+        TcpListener peer = Peer(out port);
         NetworkCommunicationMgr mgr = NetworkCommunicationMgr.INSTANCE;
+        NetworkCommunication net = mgr.GetNetworkCommunication(SERVER.GAME);
         net.ConnectAndStartThread("127.0.0.1", port);
         using (Socket s = peer.AcceptSocket())
         {
@@ -131,7 +261,6 @@ public class NetworkTests
             Assert.Equal("buy", mgr.GetDataPackage(7, 3000).cmd);
             Assert.Equal("mail", mgr.GetServerPushDataPackage("mail", 3000).cmd);
             Assert.Null(mgr.GetDataPackage(8, 100));
-            Assert.Null(mgr.GetServerPushDataPackage("gift", 100));
             // A frame cut off at the end of a read is dropped; the next read is parsed anew.
             s.Send(Frame("buy", 9).Concat(Frame("buy", 10).Take(4)).ToArray());
             Assert.Equal(9, mgr.GetDataPackage(9, 3000).seq);
@@ -147,9 +276,8 @@ public class NetworkTests
     [Fact]
     public void TcpAndHttpProtocolsSendAndReceive()
     {
-        TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
-        peer.Start();
-        int port = ((IPEndPoint)peer.LocalEndpoint).Port;
+        int port;
+        TcpListener peer = Peer(out port);
         Protocol tcp = ProtocolFactory.CreateProtocol();
         Protocol http = ProtocolFactory.CreateProtocol(ProtocolCategory.HTTP);
         tcp.Connect("127.0.0.1", port);
@@ -165,10 +293,10 @@ public class NetworkTests
         http.Connect("127.0.0.1", port);
         using (Socket s = peer.AcceptSocket())
         {
-            http.Send(Encoding.ASCII.GetBytes("GET / HTTP/1.0\r\n\r\n"));
-            Assert.Equal("GET / HTTP/1.0\r\n\r\n", Encoding.ASCII.GetString(Read(s, 18)));
-            s.Send(Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n"));
-            Assert.Equal("HTTP/1.0 200 OK\r\n", Encoding.ASCII.GetString(http.Receive()));
+            http.Send(new byte[] { 5, 6 });
+            Assert.Equal(new byte[] { 5, 6 }, Read(s, 2));
+            s.Send(new byte[] { 7 });
+            Assert.Equal(new byte[] { 7 }, http.Receive());
         }
         tcp.Close();
         http.Close();

@@ -46,4 +46,42 @@ public class MainSceneScript : MonoBehaviour
     {
         OpenModule(Module.Main, null);
     }
+
+    /// <summary>
+    /// The red point on the daily login button: shown while the day's reward waits (heartbeat).
+    /// </summary>
+    public GameObject dailyLoginRedPoint;
+
+    void Start()
+    {
+        Messenger<int>.AddListener("OnHeartBeatSuccess", OnHeartBeatSuccess);
+        Messenger.AddListener("ShowDailyLoginRedPoint", ShowDailyLoginRedPoint);
+        Messenger.AddListener("CloseDailyLoginRedPoint", CloseDailyLoginRedPoint);
+    }
+
+    void OnDestroy()
+    {
+        Messenger<int>.RemoveListener("OnHeartBeatSuccess", OnHeartBeatSuccess);
+        Messenger.RemoveListener("ShowDailyLoginRedPoint", ShowDailyLoginRedPoint);
+        Messenger.RemoveListener("CloseDailyLoginRedPoint", CloseDailyLoginRedPoint);
+    }
+
+    /// <summary>
+    /// The heartbeat's mail count, which MailAmountScript shows.
+    /// </summary>
+    private void OnHeartBeatSuccess(int mailAmount)
+    {
+        Player.Instance.mailCount = mailAmount;
+        Player.Instance.updateMailCount = true;
+    }
+
+    private void ShowDailyLoginRedPoint()
+    {
+        dailyLoginRedPoint.SetActive(true);
+    }
+
+    private void CloseDailyLoginRedPoint()
+    {
+        dailyLoginRedPoint.SetActive(false);
+    }
 }

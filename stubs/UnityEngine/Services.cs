@@ -232,7 +232,7 @@ namespace UnityEngine
         public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
     }
 
-    /// <summary>An HTTP request run on a background thread: GET, or POST when there is data.</summary>
+    /// <summary>An HTTP request (or a file: URL's file) run on a background thread: GET, or POST when there is data.</summary>
     public sealed class WWW : IDisposable
     {
         volatile bool done;
@@ -253,6 +253,13 @@ namespace UnityEngine
         {
             try
             {
+                if (url.StartsWith("file://"))
+                {
+                    // A file of this machine, as "file:///" + an absolute path names it.
+                    result = System.IO.File.ReadAllBytes(Uri.UnescapeDataString(url.Substring(7)));
+                    done = true;
+                    return;
+                }
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
                 request.Timeout = 30000;
                 if (postData != null)

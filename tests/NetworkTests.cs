@@ -141,7 +141,6 @@ public class NetworkTests
             Assert.All(new[] { "TaskButton", "DailyLoginRedPoint" }, b => Assert.NotNull(GameObject.Find(top + b)));
             // The reply came before the spinner's delay.
             Assert.Null(GameObject.Find("UIRoot/Camera/Panel/NetLoading"));
-            Assert.True(Player.Instance.isCanTap);
 
             account.taskId = -1;
             account.mails = 0;

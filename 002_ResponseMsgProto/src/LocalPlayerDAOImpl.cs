@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +12,18 @@ public class LocalPlayerDAOImpl : PlayerDAO
     public const int NotEnoughDiamond = 1002;
     public const string FriendRequestsKey = "friendRequests";
     public const string RankRewardsKey = "rankRewards";
+    public const int RankRewardClaimed = 1003;
+    public const int AddSelf = 1004;
+    /// <summary>
+    /// The friends, the player among them, as the server last sent them: a JSON list of rows with
+    /// playerId, name, score, dailyScore, lastWeekScore, lastDailyScore, cannonId, cannonLevel,
+    /// stage and star.
+    /// </summary>
+    public const string FriendsKey = "friends";
+    /// <summary>
+    /// By rank reward type, the period whose reward was claimed: the week's Monday, or the day.
+    /// </summary>
+    public const string RankClaimKey = "rankRewardClaimed";
 
     public void SaveData(Player player)
     {
@@ -22,12 +36,66 @@ public class LocalPlayerDAOImpl : PlayerDAO
         return LoadPlayerFriends(player, type, pageNum, 20, false);
     }
 
+    /// <summary>
+    /// Type 2 pages the sport list by today's score, any other type the friend list by score; ranks
+    /// count from the page's start. With needMyPosition the page is the one holding the player.
+    /// </summary>
     public PlayerFriendsInfo LoadPlayerFriends(Player player, int type, int pageNum, int pageSize, bool needMyPosition)
     {
+        List<PlayerFriend> ranked = type == 2 ? Ranked(f => f.DailyScore) : Ranked(f => f.Score);
+        int mine = ranked.FindIndex(f => f.PlayerId == player.Id);
+        if (needMyPosition && mine >= 0)
+            pageNum = mine / pageSize + 1;
         PlayerFriendsInfo info = new PlayerFriendsInfo();
         info.PlayerFriendList = new List<PlayerFriend>();
         info.SportFriendList = new List<PlayerFriend>();
+        List<PlayerFriend> page = ranked.Skip((pageNum - 1) * pageSize).Take(pageSize).ToList();
+        int totalPage = (ranked.Count + pageSize - 1) / pageSize;
+        if (type == 2)
+        {
+            info.SportFriendList = page;
+            info.SportFriendTotalPage = totalPage;
+            info.SportFriendPageNum = pageNum;
+        }
+        else
+        {
+            info.PlayerFriendList = page;
+            info.PlayerFriendTotalPage = totalPage;
+            info.PlayerFriendPageNum = pageNum;
+        }
         return info;
+    }
+
+    /// <summary>
+    /// The stored friends, highest score first, ranked from 1.
+    /// </summary>
+    private static List<PlayerFriend> Ranked(Func<PlayerFriend, int> score)
+    {
+        List<PlayerFriend> list = new List<PlayerFriend>();
+        List<object> rows = MiniJSON.Json.Deserialize(PlayerPrefs.GetString(FriendsKey, "[]")) as List<object>;
+        foreach (Dictionary<string, object> d in rows ?? new List<object>())
+            list.Add(new PlayerFriend
+            {
+                PlayerId = (string)d["playerId"],
+                Name = (string)d["name"],
+                Score = Int(d, "score"),
+                DailyScore = Int(d, "dailyScore"),
+                LastWeekScore = Int(d, "lastWeekScore"),
+                LastDailyScore = Int(d, "lastDailyScore"),
+                CannonId = Int(d, "cannonId"),
+                CannonLevel = Int(d, "cannonLevel"),
+                Stage = Int(d, "stage"),
+                Star = Int(d, "star")
+            });
+        list = list.OrderByDescending(score).ToList();
+        for (int i = 0; i < list.Count; i++)
+            list[i].Rank = i + 1;
+        return list;
+    }
+
+    private static int Int(Dictionary<string, object> d, string key)
+    {
+        return d.ContainsKey(key) ? Convert.ToInt32(d[key]) : 0;
     }
 
     public PlayerCannon BuyCannon(Player player, Cannon cannon)
@@ -120,10 +188,12 @@ public class LocalPlayerDAOImpl : PlayerDAO
     }
 
     /// <summary>
-    /// Keeps the request in local storage, each player id once.
+    /// Keeps the request in local storage, each player id once; the player's own id is refused.
     /// </summary>
     public void SendAddFriend(Player player, string toPlayerId)
     {
+        if (toPlayerId == player.Id)
+            throw new ResponseException(AddSelf, "不能添加自己为好友");
         List<string> requests = new List<string>(PlayerPrefs.GetString(FriendRequestsKey, string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries));
         if (!requests.Contains(toPlayerId))
             requests.Add(toPlayerId);
@@ -160,20 +230,60 @@ public class LocalPlayerDAOImpl : PlayerDAO
         return null;
     }
 
+    /// <summary>
+    /// The rankings whose reward is still to claim: last week's (PlayerFriendList) and yesterday's
+    /// (SportFriendList), each empty once claimed in this week or today.
+    /// </summary>
     public PlayerRankInfos QueryRank(Player player)
     {
-        return new PlayerRankInfos();
+        PlayerRankInfos infos = new PlayerRankInfos();
+        if (PlayerPrefs.GetString(RankClaimKey + 1, string.Empty) != RankPeriod(1))
+            infos.PlayerFriendList.AddRange(Ranked(f => f.LastWeekScore));
+        if (PlayerPrefs.GetString(RankClaimKey + 2, string.Empty) != RankPeriod(2))
+            infos.SportFriendList.AddRange(Ranked(f => f.LastDailyScore));
+        return infos;
+    }
+
+    private static string RankPeriod(int type)
+    {
+        DateTime today = DateTime.Today;
+        if (type == 1)
+            today = today.AddDays(-(((int)today.DayOfWeek + 6) % 7));
+        return today.ToString("yyyy-MM-dd");
     }
 
     /// <summary>
-    /// Keeps the claim of the rank reward of that type (1 honour, 2 sport) in local storage.
+    /// Gold of a rank: last week's (type 1) first five, yesterday's (type 2) first twenty.
+    /// </summary>
+    public static int RankRewardGold(int type, int rank)
+    {
+        int[] week = { 20000, 15000, 10000, 8000, 5000 };
+        int[] day = { 8888, 5888, 2888 };
+        if (type == 1)
+            return rank >= 1 && rank <= 5 ? week[rank - 1] : 0;
+        if (rank >= 1 && rank <= 3)
+            return day[rank - 1];
+        return rank <= 10 ? 988 : rank <= 20 ? 588 : 0;
+    }
+
+    /// <summary>
+    /// Gives the gold of the player's rank in the ranking of that type (1 honour, last week; 2
+    /// sport, yesterday), once a period, and keeps the claim in local storage. Returns the gold.
     /// </summary>
     public int ReceiveRankReward(Player player, int type)
     {
+        if (PlayerPrefs.GetString(RankClaimKey + type, string.Empty) == RankPeriod(type))
+            throw new ResponseException(RankRewardClaimed, "奖励已领取");
+        PlayerRankInfos infos = QueryRank(player);
+        PlayerFriend mine = (type == 1 ? infos.PlayerFriendList : infos.SportFriendList).Find(f => f.PlayerId == player.Id);
+        int gold = mine == null ? 0 : RankRewardGold(type, mine.Rank);
+        player.AddGold(gold);
+        SaveData(player);
+        PlayerPrefs.SetString(RankClaimKey + type, RankPeriod(type));
         string key = RankRewardsKey + type;
         PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key, 0) + 1);
         PlayerPrefs.Save();
-        return 0;
+        return gold;
     }
 
     public void UseItem(Player player, int stageId, int itemId, int amount)

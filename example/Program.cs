@@ -1,6 +1,7 @@
 // The start: the host's part, as the Unity player would be. It registers the scenes, loads the
 // main scene and runs the frame loop at 30 frames a second of game time, reading commands:
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
+//   type PATH TEXT  types the text into the active input at PATH
 //   show       prints each active label's path and text
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
@@ -31,6 +32,8 @@ public static class Program
             if (line == "quit") break;
             if (line.StartsWith("tap "))
                 Tap(line.Substring(4).Trim());
+            else if (line.StartsWith("type "))
+                Type(line.Substring(5).Trim());
             else if (line == "show")
                 Show();
             else if (line.Length > 0)
@@ -54,6 +57,19 @@ public static class Program
             return;
         }
         go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    static void Type(string args)
+    {
+        int space = args.IndexOf(' ');
+        GameObject go = GameObject.Find(space < 0 ? args : args.Substring(0, space));
+        UIInput input = go == null ? null : go.GetComponent<UIInput>();
+        if (input == null)
+        {
+            Console.WriteLine("type: no active input at " + args);
+            return;
+        }
+        input.label.text = space < 0 ? "" : args.Substring(space + 1);
     }
 
     static void Show()

@@ -25,6 +25,18 @@ public class MainSceneScript : MonoBehaviour
     private Module openedModule = Module.Main;
 
     /// <summary>
+    /// Reads the rankings whose reward is due and shows the rank reward module, once a run.
+    /// </summary>
+    void Start()
+    {
+        Player player = Player.Instance;
+        PlayerRankInfos rankInfos = player.GetPlayerDao().QueryRank(player);
+        ScoreRankInfoMgr.playerRankInfos = rankInfos;
+        if (!ScoreRankInfoMgr.isShowed && (rankInfos.PlayerFriendList.Count > 0 || rankInfos.SportFriendList.Count > 0))
+            OpenModule(Module.WeekRankReward, null);
+    }
+
+    /// <summary>
     /// Closes the module that is open and opens the one asked for.
     /// </summary>
     public void OpenModule(Module module, object param)

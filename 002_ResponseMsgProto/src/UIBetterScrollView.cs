@@ -13,7 +13,7 @@ public class UIBetterScrollView : UIScrollView
 	/// Calculate the bounds used by the widgets.
 	/// </summary>
 
-	public virtual Bounds bounds
+	public override Bounds bounds
 	{
 		get
 		{

@@ -187,9 +187,10 @@ public class UIScrollView : MonoBehaviour
         MoveRelative(-shift);
     }
 
-    /// <summary>Back to the start: the content's top left in the clip region.</summary>
+    /// <summary>Back to the start: the content's top left in the clip region, its bounds measured again.</summary>
     public void ResetPosition()
     {
+        mCalculatedBounds = false;
         mMomentum = Vector3.zero;
         SetDragAmount(0f, 0f, false);
     }

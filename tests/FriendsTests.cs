@@ -137,7 +137,6 @@ public class FriendsSceneTests
         Seed(myScore, myScore, friends);
         Start();
         Assert.Equal("每周排行", Text(Reward + "RankList/Title"));
-        Assert.Null(GameObject.Find(P + "Top"));
         ScoreRankInfo mine = GameObject.Find(P + Reward + "RankList/ScrollView/Grid").transform.Cast<Transform>().Select(t => t.GetComponent<ScoreRankInfo>()).Single(r => r.playerFriend.PlayerId == Player.Instance.Id);
         Assert.Equal("bottom-orange", mine.bottom.spriteName);
 

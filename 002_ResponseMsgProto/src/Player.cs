@@ -301,6 +301,7 @@ public class Player
                 AddPlayerItem(int.Parse(kv.Key), Convert.ToInt32(kv.Value));
             foreach (DailyLogin dailyLogin in resources.DailyLoginList)
                 dailyLoginDic[dailyLogin.Id] = dailyLogin.Id == 0 ? 2 : 3;
+            GetPlayerDao().SaveData(this);
             return;
         }
         Id = (string)data["id"];

@@ -25,6 +25,22 @@ public class MainSceneScript : MonoBehaviour
     private Module openedModule = Module.Main;
 
     /// <summary>
+    /// Reads the rankings whose reward is due and shows the rank reward module, once a run; hears
+    /// the heartbeat.
+    /// </summary>
+    void Start()
+    {
+        Messenger<int>.AddListener("OnHeartBeatSuccess", OnHeartBeatSuccess);
+        Messenger.AddListener("ShowDailyLoginRedPoint", ShowDailyLoginRedPoint);
+        Messenger.AddListener("CloseDailyLoginRedPoint", CloseDailyLoginRedPoint);
+        Player player = Player.Instance;
+        PlayerRankInfos rankInfos = player.GetPlayerDao().QueryRank(player);
+        ScoreRankInfoMgr.playerRankInfos = rankInfos;
+        if (!ScoreRankInfoMgr.isShowed && (rankInfos.PlayerFriendList.Count > 0 || rankInfos.SportFriendList.Count > 0))
+            OpenModule(Module.WeekRankReward, null);
+    }
+
+    /// <summary>
     /// Closes the module that is open and opens the one asked for.
     /// </summary>
     public void OpenModule(Module module, object param)
@@ -51,13 +67,6 @@ public class MainSceneScript : MonoBehaviour
     /// The red point on the daily login button: shown while the day's reward waits (heartbeat).
     /// </summary>
     public GameObject dailyLoginRedPoint;
-
-    void Start()
-    {
-        Messenger<int>.AddListener("OnHeartBeatSuccess", OnHeartBeatSuccess);
-        Messenger.AddListener("ShowDailyLoginRedPoint", ShowDailyLoginRedPoint);
-        Messenger.AddListener("CloseDailyLoginRedPoint", CloseDailyLoginRedPoint);
-    }
 
     void OnDestroy()
     {

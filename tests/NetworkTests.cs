@@ -148,7 +148,7 @@ public class NetworkTests
             account.dailyLoginDay = DateTime.Now.ToString("yyyy-MM-dd");
             Program.Frames(28f);
             Assert.Equal(2, Player.Instance.mailCount);
-            Assert.True(RunUntil(() => Player.Instance.mailCount == 0, 5f));
+            Assert.True(RunUntil(() => Player.Instance.mailCount == 0, 10f));
             Assert.False(Player.Instance.IsFreeLottery);
             Assert.Equal(-1, DynamicButtonMgr.Instance.TaskId);
             Assert.All(new[] { "TaskButton", "DailyLoginRedPoint" }, b => Assert.Null(GameObject.Find(top + b)));

@@ -51,5 +51,7 @@ public static partial class Scenes
         setting.audioSource = setting.gameObject.AddComponent<AudioSource>();
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
+        FriendsMainScene(main);
+        MainSceneNetwork(main, top);
     }
 }

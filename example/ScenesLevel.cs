@@ -140,5 +140,6 @@ public static partial class Scenes
         GameObject lost = Child(panel, "Lost");
         ui.lostPanel = lost;
         Button(lost.transform, "QuitButton", ui.OnQuitButton);
+        SkillsPart();
     }
 }

@@ -70,9 +70,9 @@ public class BirdAjuster : MonoBehaviour {
 	int j;
 	private void SetOne()
 	{
-		// Stops early when at most one slot is left unread; kindList has one entry per list item
-		// and is consumed only by normal birds.
-		if(i > tmpList.Count-2)
+		// Stops once every slot is read; kindList has one entry per list item and is consumed only
+		// by normal birds.
+		if(i > tmpList.Count-1)
 		{
 		
 			Debugger.Log("SetComplete"+kindList[0]);

@@ -171,6 +171,8 @@ public class Monster : MonoBehaviour
         transform.position += velocity * dt;
         if (MonsterListMgr.Instance.CheckHit(this))
             return;
+        if (!isEnemy)
+            SkillBonusMgr.Instance.IfBonusCollision(this);
         Vector3 p = transform.position;
         float h = BackgroundHeightAdaption.CameraHeight;
         float w = h * Screen.width / Screen.height;

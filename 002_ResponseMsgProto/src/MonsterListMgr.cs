@@ -127,6 +127,36 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         slowTime = duration;
     }
 
+    /// <summary>The AJUST skill: the chain's colour balls are recoloured in pairs of two colours.</summary>
+    public void OnAjustBird()
+    {
+        BirdAjuster ajuster = GetComponent<BirdAjuster>();
+        if (!ajuster.IsAjusting)
+            ajuster.ReTideBirds(myList);
+    }
+
+    int clearedAll;
+
+    /// <summary>
+    /// What a clear leaves where it happened: a coin for a combo, gold on a gold stage, time on a
+    /// stage with a timer (outside the normal levels), and the stage's pickups due by now.
+    /// </summary>
+    void Drop(Vector3 pos, int cleared)
+    {
+        if (combo > 1)
+            ExplosionMgr.Instance.MakeCoins(pos, 1, combo - 1);
+        if (LevelConfig.IsGoldStage)
+            ExplosionMgr.Instance.MakeCoins(pos, cleared);
+        if (GameStateController.Instance.NeedTiming)
+            ExplosionMgr.Instance.MakeTimeAddPar(pos, cleared * 0.1f);
+        foreach (StageBonus b in UtilAlgorithm.GetCurStage().Bonuses)
+        {
+            if (b.Cleared > clearedAll && b.Cleared <= clearedAll + cleared)
+                SkillBonusMgr.Instance.CreateBonusAt(b.Pos, b.Skill);
+        }
+        clearedAll += cleared;
+    }
+
     /// <summary>A boss's roar: the chain lurches forward by two balls.</summary>
     public void OnRoared()
     {
@@ -472,6 +502,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         ScoreMgr.Instance.AddScore(score);
         ScoreMgr.Instance.ShowScoreAt(center, score);
         GameStateController.Instance.OnCleared(kind, cleared, combo);
+        Drop(center, cleared);
         CheckCleared();
         return cleared;
     }

@@ -21,6 +21,7 @@ public class Player
     private Dictionary<int, PlayerChapter> playerChapterDic = new Dictionary<int, PlayerChapter>();
     private List<PlayerCannon> playerCannonList = new List<PlayerCannon>();
     private Dictionary<int, int> dailyLoginDic = new Dictionary<int, int>();
+    private Dictionary<Skill, int> skillDic = new Dictionary<Skill, int>();
 
     /// <summary>
     /// Pay test mode: the pay server is given fake platform credentials.
@@ -229,6 +230,39 @@ public class Player
         if (playerCannon == null)
             return null;
         return ResourcesMgr.Instance.GetCannon(CurCannonId).GetLevelInfo(playerCannon.Level);
+    }
+
+    /// <summary>
+    /// Keeps a skill picked up in a stage, for the player to use later.
+    /// </summary>
+    public void AddSkill(Skill skill)
+    {
+        int num;
+        skillDic.TryGetValue(skill, out num);
+        skillDic[skill] = num + 1;
+    }
+
+    /// <summary>
+    /// The skills picked up and kept, by skill.
+    /// </summary>
+    public int GetSkillCount(Skill skill)
+    {
+        int num;
+        skillDic.TryGetValue(skill, out num);
+        return num;
+    }
+
+    /// <summary>
+    /// What the level of the cannon in use adds to a skill (its value for the skill's number in
+    /// the catalogue), 0 when it adds nothing.
+    /// </summary>
+    public float GetSkillAdd(Skill skill)
+    {
+        float value;
+        CannonLevelInfo info = GetCurCannonLevelInfo();
+        if (info == null || !info.GetSkillValueDic().TryGetValue((int)skill, out value))
+            return 0;
+        return value;
     }
 
     /// <summary>

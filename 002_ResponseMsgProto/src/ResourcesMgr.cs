@@ -76,6 +76,10 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
             if (d.ContainsKey("stars"))
                 foreach (object s in (List<object>)d["stars"])
                     stage.Stars.Add(Convert.ToInt32(s));
+            if (d.ContainsKey("bonuses"))
+                foreach (Dictionary<string, object> b in (List<object>)d["bonuses"])
+                    stage.Bonuses.Add(new StageBonus { Skill = (Skill)Int(b, "skill"), Cleared = Int(b, "cleared"),
+                        Pos = new Vector3(Float(b, "x"), Float(b, "y"), 0) });
             foreach (object condition in (List<object>)d["victoryConditions"])
                 stage.GetVictoryConditionList().Add(new VictoryCondition { Description = (string)condition });
             stageList.Add(stage);

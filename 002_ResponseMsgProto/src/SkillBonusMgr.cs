@@ -125,12 +125,11 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
 
 
     /// <summary>
-    /// Each despawn also removes its entry from the list; the final Clear empties whatever the loop
-    /// skipped.
+    /// Each despawn also removes its entry from the list, so the loop walks it from the end.
     /// </summary>
     public void ClearAllBonus()
     {
-        for(int i = 0;i < myBonusList.Count; i ++)
+        for(int i = myBonusList.Count - 1;i >= 0; i --)
         {
             DespwanSkillBonus(myBonusList[i]);
         }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 public class Stage
 {
     private List<VictoryCondition> victoryConditionList = new List<VictoryCondition>();
+    private List<StageBonus> bonuses = new List<StageBonus>();
 
     public int ChapterId { get; set; }
     public int StageId { get; set; }
@@ -34,6 +35,22 @@ public class Stage
     {
         return victoryConditionList;
     }
+
+    /// <summary>The skill pickups its clears leave on the map.</summary>
+    public List<StageBonus> Bonuses
+    {
+        get { return bonuses; }
+    }
+}
+
+/// <summary>
+/// A skill pickup of a stage: it appears at Pos once Cleared balls of the stage are cleared.
+/// </summary>
+public class StageBonus
+{
+    public Skill Skill { get; set; }
+    public int Cleared { get; set; }
+    public UnityEngine.Vector3 Pos { get; set; }
 }
 
 /// <summary>

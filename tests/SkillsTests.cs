@@ -1,0 +1,221 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SkillsTests
+{
+    static void StartLevel(string level, params int[] kinds)
+    {
+        Host.FreshStart();
+        Scenes.Register();
+        LevelMgr.Instance.LevelToLoad = level;
+        Engine.LoadScene(level);
+        List<int> list = kinds.Concat(Enumerable.Range(0, 30 - kinds.Length).Select(i => 2 + i % 2)).ToList();
+        list.Add(UtilAlgorithm.PUSHKIND);
+        list.Reverse();
+        MonsterListMgr.Instance.SetRemoveListForTutorial(list);
+        Program.Frames(5f);
+    }
+
+    static List<Monster> Chain() { return MonsterListMgr.Instance.GetMyList(); }
+
+    static float Front() { return Chain()[0].GetStep(); }
+
+    /// <summary>A finger lifted over a world point (the game camera shows 960 x 640 units around 0).</summary>
+    static void TouchAt(Vector3 p) { FingerGestures.Touch(p.x + 480, p.y + 320); }
+
+    static void Cast(Skill skill) { SkillBonusMgr.Instance.CastSkill(skill, Vector3.zero); }
+
+    static int Spawned(string pool)
+    {
+        return GameObject.Find(pool).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void SlowFrozenAndEraseActOnTheChainForTheCannonsTime()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            float f = Front();
+            Program.Frames(1f);
+            float speed = Front() - f;
+            Cast(Skill.SLOW);
+            Program.Frames(1f);
+            f = Front();
+            Program.Frames(1f);
+            Assert.InRange(Front() - f, speed * 0.4f, speed * 0.6f);
+            Program.Frames(5f);
+            f = Front();
+            Program.Frames(1f);
+            Assert.InRange(Front() - f, speed * 0.9f, speed * 1.1f);
+
+            Cast(Skill.FROZEN);
+            f = Front();
+            Program.Frames(9.8f);
+            Assert.Equal(f, Front());
+            Program.Frames(0.5f);
+            Assert.True(Front() > f);
+            Player.Instance.PlayerCannonList[0].Level = 3;
+            Cast(Skill.FROZEN);
+            f = Front();
+            Program.Frames(11.8f);
+            Assert.Equal(f, Front());
+
+            int count = Chain().Count;
+            Monster eleventh = Chain()[10];
+            Cast(Skill.ERASE);
+            Assert.Equal(count - 10, Chain().Count);
+            Assert.Same(eleventh, Chain()[0]);
+        });
+    }
+
+    [Fact]
+    public void AjustRecoloursTheChainInPairsUpToItsLastBall()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            MonsterListMgr.Instance.Pause = true;
+            List<Monster> balls = Chain().ToList();
+            balls[balls.Count - 1].SetKind(4);
+            Cast(Skill.AJUST);
+            Program.Frames(2f);
+            int[] kinds = balls.Select(m => m.GetKind()).Where(UtilAlgorithm.IsNormalBird).ToArray();
+            Assert.Equal(balls.Count, kinds.Length);
+            Assert.Equal(2, kinds.Distinct().Count());
+            Assert.All(kinds, k => Assert.InRange(k, 1, 3));
+            for (int i = 0; i + 1 < kinds.Length; i += 2)
+                Assert.Equal(kinds[i], kinds[i + 1]);
+        });
+    }
+
+    [Fact]
+    public void SkillsLoadTheShootersNextBall()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            MonsterListMgr.Instance.Pause = true;
+            Cast(Skill.COLORCHANGE);
+            Assert.Equal(Chain()[0].GetKind(), ShootPoint.Instance.GetNowKind());
+            int count = Chain().Count;
+            Cast(Skill.FIRE);
+            Program.Frames(1f);
+            Assert.Equal(count + 1, Chain().Count);
+
+            count = Chain().Count;
+            Cast(Skill.ERASE2);
+            TouchAt(Chain()[2].transform.position);
+            Program.Frames(1f);
+            Assert.Equal(count - 3, Chain().Count);
+
+            Cast(Skill.COLORERASE);
+            int kind = Chain()[2].GetKind();
+            TouchAt(Chain()[2].transform.position);
+            Program.Frames(1f);
+            Assert.DoesNotContain(Chain(), m => m.GetKind() == kind);
+        });
+    }
+
+    [Fact]
+    public void AClearLeavesTheStagesPickupAndAShotCollectsIt()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("2", 1, 1);
+            Assert.Equal(0, SkillBonusMgr.Instance.GetNumBonus());
+            ShootPoint.Instance.SetNowKind(1);
+            TouchAt(Chain()[0].transform.position);
+            Program.Frames(1f);
+            Assert.Equal(1, SkillBonusMgr.Instance.GetNumBonus());
+            TouchAt(new Vector3(0, 300, 0));
+            Program.Frames(1f);
+            Assert.Equal(0, SkillBonusMgr.Instance.GetNumBonus());
+            float f = Front();
+            Program.Frames(5f);
+            Assert.Equal(f, Front());
+        });
+    }
+
+    [Fact]
+    public void PickupsAreStoredOrTimeOutAndClearAllRemovesEveryOne()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            SkillBonusMgr.Instance.CreateBonusAt(new Vector3(0, -100, 0), Skill.SLOW);
+            SkillBonusMgr.Instance.CreateBonusAt(new Vector3(200, -100, 0), Skill.FROZEN);
+            Program.Frames(1.5f);
+            Assert.Equal(1, Player.Instance.GetSkillCount(Skill.SLOW));
+            Assert.Equal(1, SkillBonusMgr.Instance.GetNumBonus());
+            Program.Frames(7f);
+            Assert.Equal(0, SkillBonusMgr.Instance.GetNumBonus());
+
+            for (int i = 0; i < 4; i++)
+                SkillBonusMgr.Instance.CreateBonusAt(new Vector3(100 * i, -100, 0), Skill.AJUST, true);
+            SkillBonusMgr.Instance.ClearAllBonus();
+            Program.Frames(0.1f);
+            Assert.Equal(0, SkillBonusMgr.Instance.GetNumBonus());
+            Assert.DoesNotContain(Engine.SceneObjects(), g => g.activeInHierarchy && g.GetComponent<SkillBonus>() != null);
+        });
+    }
+
+    [Fact]
+    public void CoinsScoreAndChargeTimeBonusesAddSecondsAndEffectsGoBack()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            int score = ScoreMgr.Instance.GetScore();
+            ExplosionMgr.Instance.MakeCoins(Chain()[0].transform.position, 1, 2);
+            Program.Frames(3f);
+            Assert.Equal(score + 500, ScoreMgr.Instance.GetScore());
+            Assert.Equal(19f, ShootPoint.Instance.SkillProg);
+            ExplosionMgr.Instance.MakeTimeAddPar(Vector3.zero, 5);
+            Assert.DoesNotContain(Engine.SceneObjects(), g => g.activeInHierarchy && g.tag == "TimeAddBonus");
+
+            ExplosionMgr.Instance.ShowGoldCoinEffect(Vector3.zero);
+            ExplosionMgr.Instance.FlashOfLightEffect();
+            ExplosionMgr.Instance.DispGoldCoin();
+            Assert.Equal(2, Spawned("BonusPool"));
+            Program.Frames(2.2f);
+            Assert.Equal(1, Spawned("BonusPool"));
+            Program.Frames(1f);
+            Assert.Equal(0, Spawned("BonusPool"));
+
+            Transform gold = ((GameObject)Resources.Load("Prefabs/Skills")).transform.Find("gold");
+            MakeGold coin = PoolManager.Pools["GoldPool"].Spawn(gold).GetComponent<MakeGold>();
+            coin.Init(new Vector3(1, 1, 0));
+            Program.Frames(1f);
+            Assert.True(Vector3.Distance(new Vector3(1, 1, 0), coin.transform.position) < 0.01f);
+            Assert.False(PoolManager.Pools["GoldPool"].IsSpawned(coin.transform));
+
+            StartLevel("-2");
+            float left = GameStateController.Instance.GetLeftTime();
+            ExplosionMgr.Instance.MakeTimeAddPar(Vector3.zero, 5);
+            Program.Frames(1.5f);
+            Assert.InRange(GameStateController.Instance.GetLeftTime(), left + 3.4f, left + 5f);
+        });
+    }
+
+    [Fact]
+    public void PlayerToolAnswersFromTheLoadoutAndTheCatalogue()
+    {
+        Host.FreshStart();
+        Assert.Null(PlayerTool.GetPlayerItemBySkill(Skill.ERASE));
+        PlayerTool.AddSkillNum(Skill.ERASE, 2);
+        Assert.Equal(0, PlayerTool.GetSkillNum(Skill.ERASE));
+        Player.Instance.AddPlayerGameItem(11, 1);
+        PlayerTool.AddSkillNum(Skill.ERASE, 2);
+        Assert.Equal(3, PlayerTool.GetSkillNum(Skill.ERASE));
+        Assert.Equal(0.5f, PlayerTool.GetBuffDelta(Skill.ERASE));
+        Assert.Equal(0f, PlayerTool.GetBuffDelta(Skill.FROZEN));
+        Assert.True(PlayerTool.HasItem(2));
+        Assert.False(PlayerTool.HasItem(9));
+        Assert.Equal(0.05f, PlayerTool.GetLevelScoreAdd(2));
+        Assert.Equal(2, PlayerTool.GetCannonById(2).Id);
+        Assert.Null(PlayerTool.GetCannonById(99));
+    }
+}

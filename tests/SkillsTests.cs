@@ -179,8 +179,13 @@ public class SkillsTests
             ExplosionMgr.Instance.ShowGoldCoinEffect(Vector3.zero);
             ExplosionMgr.Instance.FlashOfLightEffect();
             ExplosionMgr.Instance.DispGoldCoin();
+            ExplosionMgr.Instance.MakeTimeVFXPar();
+            System.Func<bool> vfx = () => Engine.SceneObjects().Any(g => g.activeInHierarchy && g.GetComponent<TimeAddVFX>() != null);
+            Assert.True(vfx());
             Assert.Equal(2, Spawned("BonusPool"));
-            Program.Frames(2.2f);
+            Program.Frames(1.1f);
+            Assert.False(vfx());
+            Program.Frames(1.1f);
             Assert.Equal(1, Spawned("BonusPool"));
             Program.Frames(1f);
             Assert.Equal(0, Spawned("BonusPool"));

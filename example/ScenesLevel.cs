@@ -90,6 +90,17 @@ public static partial class Scenes
             ui.missionShowers[i] = m;
         }
 
+        SkillShower skill = Place(Child(panel, "SkillShower"), -400, -260).AddComponent<SkillShower>();
+        skill.stars = new UISprite[3];
+        for (int i = 0; i < 3; i++) skill.stars[i] = Sprite(skill.transform, "Star" + i);
+        skill.progSpr = Sprite(skill.transform, "Prog");
+        skill.progAlpha = skill.progSpr.gameObject.AddComponent<TweenAlpha>();
+        skill.lightObj = Child(skill.transform, "Light");
+        skill.skillSpr = Sprite(skill.transform, "Skill");
+        skill.hand = Child(skill.transform, "hand");
+        Button(skill.transform, "Button", ui.OnSkillShower);
+        ui.skillShower = skill;
+
         BallShower balls = Child(panel, "BallShower").AddComponent<BallShower>();
         balls.balls = new UISprite[5];
         for (int i = 0; i < 5; i++) balls.balls[i] = Sprite(balls.transform, "Ball" + i);
@@ -132,9 +143,40 @@ public static partial class Scenes
         detail.expText = Label(detail.transform, "Exp", "");
         ui.detailPanel = detail;
         Button(win.transform, "QuitButton", ui.OnQuitButton);
+        OverFriendPanel friend = Child(win.transform, "OverFriend").AddComponent<OverFriendPanel>();
+        friend.rankText = Sprite(friend.transform, "Rank");
+        friend.ownPlayer = OverPlayer(friend.transform, "Own");
+        friend.otherPlayer = OverPlayer(friend.transform, "Other");
+        Button(friend.transform, "MenuButton", friend.OnMenuButton);
+        ui.overFriendPanel = friend;
+
         GameObject lost = Child(panel, "Lost");
         ui.lostPanel = lost;
+        LostShower lostShower = lost.AddComponent<LostShower>();
+        lostShower.scoreLabel = Label(lost.transform, "Score", "");
+        lostShower.xSprs = new UISprite[2];
+        lostShower.myShowers = new MissionShower[2];
+        for (int i = 0; i < 2; i++)
+        {
+            MissionShower m = Child(lost.transform, "Mission" + i).AddComponent<MissionShower>();
+            m.mySpr = Sprite(m.transform, "Icon");
+            m.myText = Label(m.transform, "Text", "");
+            lostShower.myShowers[i] = m;
+            lostShower.xSprs[i] = Sprite(m.transform, "State");
+        }
+        lostShower.tipTextSpr = Sprite(lost.transform, "Tip");
+        ui.lostShower = lostShower;
         Button(lost.transform, "QuitButton", ui.OnQuitButton);
         SkillsPart();
+    }
+
+    static OverPlayer OverPlayer(Transform parent, string name)
+    {
+        OverPlayer p = Child(parent, name).AddComponent<OverPlayer>();
+        p.nameText = Label(p.transform, "Name", "");
+        p.scoreText = Label(p.transform, "Score", "");
+        p.rankText = Label(p.transform, "Rank", "");
+        p.headImgTexture = Child(p.transform, "Head").AddComponent<UITexture>();
+        return p;
     }
 }

@@ -128,6 +128,7 @@ public class LevelRuleTests
         Host.Capture(() =>
         {
             StartLevel("1", 1, 1);
+            PlayerPrefs.SetString(LocalPlayerDAOImpl.FriendsKey, "[{\"playerId\":\"f1\",\"name\":\"Ann\",\"score\":20}]");
             Program.Frames(2f);
             ShootBeside(0, 1, 1);
             Assert.Empty(Chain());
@@ -135,6 +136,8 @@ public class LevelRuleTests
             Assert.Equal("1", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
             Program.Frames(2f);
             Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
+            Assert.Equal("Ann", GameObject.Find("UIRoot/Camera/Panel/Win/OverFriend/Other/Name").GetComponent<UILabel>().text);
+            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/OverFriend/Own/Score").GetComponent<UILabel>().text);
             PlayerStage stage = Player.Instance.GetPlayerStage(1);
             Assert.Equal(1, stage.Star);
             Assert.Equal(30, stage.Score);
@@ -153,7 +156,12 @@ public class LevelRuleTests
             Assert.True(GameStateController.Instance.IsOver());
             Assert.False(GameStateController.Instance.IsWin);
             Assert.Equal("3", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
-            Assert.NotNull(GameObject.Find("UIRoot/Camera/Panel/Lost"));
+            string lost = "UIRoot/Camera/Panel/Lost/";
+            Assert.Equal("得分:0", GameObject.Find(lost + "Score").GetComponent<UILabel>().text);
+            Assert.Equal("0/30", GameObject.Find(lost + "Mission0/Text").GetComponent<UILabel>().text);
+            Assert.Equal("failed", GameObject.Find(lost + "Mission0/State").GetComponent<UISprite>().spriteName);
+            Assert.Equal("300", GameObject.Find(lost + "Mission1/Text").GetComponent<UILabel>().text);
+            Assert.Equal("failed", GameObject.Find(lost + "Mission1/State").GetComponent<UISprite>().spriteName);
             Assert.Null(Player.Instance.GetPlayerStage(1));
 
             StartLevel("2");

@@ -16,6 +16,7 @@ public class InGameUI : SingletonDestroyable<InGameUI>
     public ClockScript clock;
     public MissionShower[] missionShowers;
     public BallShower ballShower;
+    public SkillShower skillShower;
     public SkillButtonController[] skillButton;
     /// <summary>The skill of each pay-skill button, and the label of its count.</summary>
     public int[] skillIds;
@@ -29,7 +30,9 @@ public class InGameUI : SingletonDestroyable<InGameUI>
     public GameObject winPanel;
     public UISprite[] winStars;
     public DetailPanel detailPanel;
+    public OverFriendPanel overFriendPanel;
     public GameObject lostPanel;
+    public LostShower lostShower;
 
     bool isTutorial;
 
@@ -48,6 +51,8 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         SetActive(menuPanel, false);
         SetActive(winPanel, false);
         SetActive(lostPanel, false);
+        if (overFriendPanel != null)
+            overFriendPanel.gameObject.SetActive(false);
         if (comboText != null)
             comboText.gameObject.SetActive(false);
         RefreshScore(ScoreMgr.Instance.GetScore());
@@ -178,6 +183,19 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         isTutorial = on;
     }
 
+    public void HideCannonSkill(bool hide)
+    {
+        skillShower.gameObject.SetActive(!hide);
+    }
+
+    /// <summary>The cannon's skill shower was tapped: a full charge loads the cannon's skill.</summary>
+    public void OnSkillShower()
+    {
+        ShootPoint.Instance.OnButtonPressed();
+        if (ShootPoint.Instance.UseCannonSkill())
+            skillShower.OnTutorialUse();
+    }
+
     /// <summary>The reminder arrow at a position, pointing out the skill button.</summary>
     public void ShowSkillButtonReminder(Vector3 pos)
     {
@@ -233,11 +251,17 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         for (int i = 0; i < winStars.Length; i++)
             winStars[i].gameObject.SetActive(i < star);
         detailPanel.SetUp(score, ScoreMgr.Instance.GetGold(), score / 100);
+        if (passed != null)
+        {
+            overFriendPanel.gameObject.SetActive(true);
+            overFriendPanel.SetUp(passed.Name, passed.Score, passed.Rank, passed.PlayerId);
+        }
     }
 
     /// <summary>The lost screen, with the missions' state.</summary>
     public void ShowLost()
     {
         lostPanel.SetActive(true);
+        lostShower.SetUp();
     }
 }

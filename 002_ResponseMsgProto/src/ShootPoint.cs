@@ -217,6 +217,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     {
         skillProg = Mathf.Clamp(skillProg + amount, 0, 100);
         skillTarget = Mathf.Max(skillTarget, skillProg);
+        ShowProg();
     }
 
     /// <summary>Adds to the charge the skill shower fills up to.</summary>
@@ -228,6 +229,26 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     public float SkillProg
     {
         get { return skillProg; }
+    }
+
+    void ShowProg()
+    {
+        if (InGameUI.Instance.skillShower != null)
+            InGameUI.Instance.skillShower.SetShow(skillProg / 100f);
+    }
+
+    /// <summary>
+    /// With a full charge, the cannon's skill (its lightning) loads an electric ball that erases
+    /// five balls where it lands, and the charge starts again; false when the charge is not full.
+    /// </summary>
+    public bool UseCannonSkill()
+    {
+        if (skillProg < 100)
+            return false;
+        skillProg = skillTarget = 0;
+        ShowProg();
+        OnElc(5);
+        return true;
     }
 
     /// <summary>A boss's roar shakes the shooter: the loaded balls change colours.</summary>
@@ -254,6 +275,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         if (skillProg < skillTarget)
         {
             skillProg = Mathf.MoveTowards(skillProg, skillTarget, progSpeed * Time.deltaTime);
+            ShowProg();
         }
     }
 }

@@ -1,5 +1,5 @@
 // The start: the host's part, as the Unity player would be. It registers the scenes, loads the
-// main scene and runs the frame loop at 30 frames a second of game time, reading commands:
+// title scene and runs the frame loop at 30 frames a second of game time, reading commands:
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
 //   show       prints each active label's path and text
 //   quit       (or the end of input) stops
@@ -22,7 +22,7 @@ public static class Program
     public static void Run(TextReader input)
     {
         Scenes.Register();
-        Engine.LoadScene("MainScene");
+        Engine.LoadScene("title");
         Frames(1f);
         string line;
         while ((line = input.ReadLine()) != null)

@@ -7,6 +7,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("MainScene", MainScene);
+        RegisterTitle();
     }
 
     static GameObject Child(Transform parent, string name)

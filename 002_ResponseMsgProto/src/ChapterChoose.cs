@@ -19,6 +19,6 @@ public class ChapterChoose : MonoBehaviour {
 	}
 
 	public void BackButton() {
-		Application.LoadLevel("MENU");
+		Application.LoadLevel("MainScene");
 	}
 }

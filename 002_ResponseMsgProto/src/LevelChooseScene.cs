@@ -17,7 +17,7 @@ public class LevelChooseScene : MonoBehaviour
 	public void BackMenuScene ()
 	{
 		// Both methods load scenes by name, so the names must match scenes in the build settings.
-		Application.LoadLevel ("MENU");
+		Application.LoadLevel ("MainScene");
 	}
 
 	public void BackChapterChooseScene ()

@@ -285,6 +285,16 @@ public class Player
         MaxChapterId = 1;
         payserverIp = resources.PayServerIp;
         payserverPort = resources.PayServerPort;
+        // The tokens of an earlier platform login, kept by the login receivers.
+        if (PlayerPrefs.HasKey("openid"))
+        {
+            PlatformId = PlayerPrefs.GetString("openid");
+            AccessToken = PlayerPrefs.GetString("access_token");
+            PayToken = PlayerPrefs.GetString("pay_token");
+            Pf = PlayerPrefs.GetString("pf");
+            PfKey = PlayerPrefs.GetString("pfkey");
+            IsCache = true;
+        }
         Dictionary<string, object> data = MiniJSON.Json.Deserialize(PlayerPrefs.GetString(PrefsKey, null)) as Dictionary<string, object>;
         if (data == null)
         {

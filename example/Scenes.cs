@@ -51,5 +51,6 @@ public static partial class Scenes
         setting.audioSource = setting.gameObject.AddComponent<AudioSource>();
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
+        MainSceneTitleParts(main, top);
     }
 }

@@ -37,5 +37,6 @@ public static class Host
     {
         typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(Player).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        TutorialModuleScript.Opened = false;
     }
 }

@@ -9,7 +9,7 @@ public class StartTests
     {
         Host.FreshStart();
         string output = Host.Capture(() => Program.Run(new StringReader(
-            "tap UIRoot/Camera/Panel/StartButton\ntap UIRoot/Camera/Panel/Nothing\ntap UIRoot/Camera/Panel/Top/SettingButton\nshow\nquit\ntap never")));
+            "tap UIRoot/Camera/Panel/StartButton\ntap UIRoot/Camera/Panel/TutorialModule/CloseButton\ntap UIRoot/Camera/Panel/Nothing\ntap UIRoot/Camera/Panel/Top/SettingButton\nshow\nquit\ntap never")));
         Assert.Contains("tap: no active object at UIRoot/Camera/Panel/Nothing", output);
         Assert.Contains("UIRoot/Camera/Panel/SettingModule/Title: Settings", output);
         Assert.Contains("UIRoot/Camera/Panel/Top/Gold: 1000", output);

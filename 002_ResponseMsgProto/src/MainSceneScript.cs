@@ -25,6 +25,15 @@ public class MainSceneScript : MonoBehaviour
     private Module openedModule = Module.Main;
 
     /// <summary>
+    /// A player who has not done the guide is offered the tutorial, once a run.
+    /// </summary>
+    void Start()
+    {
+        if (!TutorialModuleScript.Opened && !Player.Instance.GuideDone && modules[(int)Module.Tutorial] != null)
+            OpenModule(Module.Tutorial, null);
+    }
+
+    /// <summary>
     /// Closes the module that is open and opens the one asked for.
     /// </summary>
     public void OpenModule(Module module, object param)

@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -24,7 +25,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
-            Debug.Log("Android call " + className + "." + methodName);
+            Debug.Log("Android call " + className + "." + methodName + "(" + string.Join(", ", args.Where(a => a is string || a is int)) + ")");
             if (className != "com.unity3d.player.UnityPlayer.currentActivity") return;
             switch (methodName)
             {

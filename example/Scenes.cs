@@ -50,5 +50,6 @@ public static partial class Scenes
         setting.audioSource = setting.gameObject.AddComponent<AudioSource>();
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
+        Shop(panel.transform, main);
     }
 }

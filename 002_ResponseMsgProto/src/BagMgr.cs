@@ -21,7 +21,8 @@ public class BagMgr : BaseDialog {
 			playerItemList.Add(kv.Value);
 		}
 		// The bag is a fixed 4x4 grid. Empty slots are padded with null up to 16. With more than
-		// 16 items no slots are built at all.
+		// 16 items the first 16 fill it.
+		if (playerItemList.Count > 16) playerItemList.RemoveRange(16, playerItemList.Count - 16);
 		if (playerItemList.Count<=16)
 		{
 			for (int i = 0; i < playerItemList.Count; i++)

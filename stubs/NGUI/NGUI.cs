@@ -4,12 +4,44 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// A call to run on an event. One to a script's method keeps the script and the method's name, as
+/// NGUI's inspector does, so that a copy made by Instantiate calls its own copy of the script.
+/// </summary>
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
-    readonly Callback call;
-    public EventDelegate(Callback call) { this.call = call; }
-    public void Execute() { if (call != null) call(); }
+    Callback call;
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
+
+    EventDelegate() { }
+
+    public EventDelegate(Callback call)
+    {
+        this.call = call;
+        mTarget = call == null ? null : call.Target as MonoBehaviour;
+        if (mTarget != null) mMethodName = call.Method.Name;
+    }
+
+    public void Execute()
+    {
+        if (mTarget == null)
+        {
+            if (call != null) call();
+            return;
+        }
+        for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
+        {
+            System.Reflection.MethodInfo m = t.GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+            if (m == null) continue;
+            try { m.Invoke(mTarget, null); }
+            catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            return;
+        }
+    }
 
     public static void Execute(List<EventDelegate> list)
     {

@@ -7,6 +7,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("MainScene", MainScene);
+        RegisterTitle();
     }
 
     static GameObject Child(Transform parent, string name)
@@ -50,6 +51,7 @@ public static partial class Scenes
         setting.audioSource = setting.gameObject.AddComponent<AudioSource>();
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
+        MainSceneTitleParts(main, top);
         Shop(panel.transform, main);
     }
 }

@@ -31,8 +31,6 @@ public static partial class Scenes
     static void Shop(Transform panel, MainSceneScript main)
     {
         Engine.RegisterPrefab("Prefabs/BonusDialog", () => BonusDialog(null).gameObject);
-        if (GameObject.Find("PlatformPay") == null)
-            BonusDialog(Child(null, "PlatformPay").transform);
         UIAtlas atlas = Child(panel, "Atlas").AddComponent<UIAtlas>();
         Transform center = Child(panel, "CenterAnchor").transform;
         Transform shop = Child(center, "Shop").transform;

@@ -10,13 +10,14 @@ public class ShopTests
     const string Shop = Panel + "CenterAnchor/Shop/", Bag = Panel + "CenterAnchor/Bag/Body/";
     const string Stars = Panel + "CenterAnchor/StarsBonus/Body/";
 
-    /// <summary>The main scene as the start builds it, for a new player.</summary>
+    /// <summary>The main scene as the start builds it, for a new player who closes the tutorial prompt.</summary>
     static Player MainScene()
     {
         Host.FreshStart();
         Scenes.Register();
         Engine.LoadScene("MainScene");
         Program.Frames(1f);
+        Tap(Panel + "TutorialModule/CloseButton");
         return Player.Instance;
     }
 

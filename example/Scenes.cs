@@ -52,5 +52,6 @@ public static partial class Scenes
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
         MainSceneTitleParts(main, top);
+        Shop(panel.transform, main);
     }
 }

@@ -391,6 +391,20 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         }
         if (!shot.IsEnemy)
             combo = 1;
+        if (shot.GetKind() == ShootPoint.COLORERASEKIND || shot.GetKind() == ShootPoint.STRONGCOLORERASEKIND)
+        {
+            ColorErase(i, shot.GetKind() == ShootPoint.STRONGCOLORERASEKIND);
+            shot.SelfDespawn();
+            return;
+        }
+        if (shot.GetKind() == ShootPoint.ELCKIND)
+        {
+            Erase(i, shot.ElcCount);
+            shot.SelfDespawn();
+            return;
+        }
+        if (shot.GetKind() == ShootPoint.ANYKIND)
+            shot.SetKind(UtilAlgorithm.IsNormalBird(hit.GetKind()) ? hit.GetKind() : UtilAlgorithm.GetRandomKind());
         Vector3 ahead = LevelMgr.Instance.GetPosByStep(hit.GetStep() + Monster.Size / 2, hit.PathIndex);
         Vector3 behind = LevelMgr.Instance.GetPosByStep(hit.GetStep() - Monster.Size / 2, hit.PathIndex);
         Vector3 p = shot.transform.position;
@@ -402,11 +416,6 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         else
             index = i + 1;
         Insert(shot, index, step, hit.PathIndex);
-        if (shot.ElcCount > 0)
-        {
-            Erase(index, shot.ElcCount);
-            return;
-        }
         if (!shot.IsEnemy)
             CheckMatch(index);
     }
@@ -467,7 +476,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         return cleared;
     }
 
-    /// <summary>Erases count balls from index on, whatever their kinds (the electric ball).</summary>
+    /// <summary>Erases count balls from index back along the chain, whatever their kinds (the electric ball).</summary>
     void Erase(int index, int count)
     {
         int cleared = 0;
@@ -477,6 +486,29 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                 continue;
             RemoveAt(i);
             cleared++;
+        }
+        ScoreMgr.Instance.AddScore(cleared * ballScore);
+        CheckCleared();
+    }
+
+    /// <summary>Clears every ball of the colour at index; strong, also those of the colours beside it.</summary>
+    void ColorErase(int index, bool strong)
+    {
+        List<int> kinds = new List<int>();
+        kinds.Add(myList[index].GetKind());
+        if (strong && index > 0)
+            kinds.Add(myList[index - 1].GetKind());
+        if (strong && index < myList.Count - 1)
+            kinds.Add(myList[index + 1].GetKind());
+        kinds.Remove(UtilAlgorithm.PUSHKIND);
+        int cleared = 0;
+        for (int i = myList.Count - 1; i >= 0; i--)
+        {
+            if (kinds.Contains(myList[i].GetKind()))
+            {
+                RemoveAt(i);
+                cleared++;
+            }
         }
         ScoreMgr.Instance.AddScore(cleared * ballScore);
         CheckCleared();

@@ -7,6 +7,14 @@ using UnityEngine;
 /// </summary>
 public class ShootPoint : SingletonDestroyable<ShootPoint>
 {
+    /// <summary>The special balls the skills load: electric (erases balls where it lands), any
+    /// colour, and the colour bombs (clear every ball of the colour hit; the strong one also those
+    /// of its neighbours).</summary>
+    public const int ELCKIND = 7;
+    public const int ANYKIND = 8;
+    public const int COLORERASEKIND = 10;
+    public const int STRONGCOLORERASEKIND = 11;
+
     public Monster monsterPrefab;
     public tk2dSprite nowSpr;
     public tk2dSprite nextSpr;
@@ -21,6 +29,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
 
     int nowKind;
     int nextKind;
+    int elcCount;
     bool isButtonPressed;
     float lastShootTime = -100f;
     float stunnedUntil = -100f;
@@ -145,10 +154,16 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         if (dir.sqrMagnitude < 1f)
             return null;
         dir.Normalize();
+        return Fire(dir);
+    }
+
+    Monster Fire(Vector3 dir)
+    {
         lastShootTime = Time.time;
         Monster m = PoolManager.Pools["MonsterPool"].Spawn(monsterPrefab.transform).GetComponent<Monster>();
         m.SetKind(nowKind);
         m.SetSpecial(SpecialState.NULL);
+        m.ElcCount = nowKind == ELCKIND ? elcCount : 0;
         m.transform.position = transform.position;
         m.OnShoot(dir * shootSpeed);
         nowKind = nextKind;
@@ -156,6 +171,45 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         RefreshLook();
         SoundMgr.Instance.PlaySound("发射", false);
         return m;
+    }
+
+    /// <summary>The FIRE skill: the ready ball goes at once, straight at the chain's front ball.</summary>
+    public void OnFire()
+    {
+        System.Collections.Generic.List<Monster> list = MonsterListMgr.Instance.GetMyList();
+        if (list.Count == 0 || GameStateController.Instance.IsOver())
+            return;
+        Vector3 dir = list[0].transform.position - transform.position;
+        dir.z = 0;
+        dir.Normalize();
+        Fire(dir);
+    }
+
+    /// <summary>The COLORCHANGE skill: the ready ball takes the colour of the chain's front ball.</summary>
+    public void OnChange()
+    {
+        System.Collections.Generic.List<Monster> list = MonsterListMgr.Instance.GetMyList();
+        if (list.Count > 0 && UtilAlgorithm.IsNormalBird(list[0].GetKind()))
+            SetNowKind(list[0].GetKind());
+    }
+
+    /// <summary>The ERASE2 skill: the ready ball is an electric one that erases count balls where it lands.</summary>
+    public void OnElc(int count)
+    {
+        elcCount = count;
+        SetNowKind(ELCKIND);
+    }
+
+    /// <summary>The REPLACEBALL skill: the ready ball takes the colour of the ball it hits.</summary>
+    public void OnAny()
+    {
+        SetNowKind(ANYKIND);
+    }
+
+    /// <summary>The COLORERASE skill: the ready ball is a colour bomb; strong, it also clears its neighbours' colours.</summary>
+    public void OnColorErase(bool strong)
+    {
+        SetNowKind(strong ? STRONGCOLORERASEKIND : COLORERASEKIND);
     }
 
     /// <summary>Adds to the skill charge at once (100 = full).</summary>

@@ -54,5 +54,6 @@ public static partial class Scenes
         main.modules[(int)Module.Setting] = setting;
         MainSceneTitleParts(main, top);
         Shop(panel.transform, main);
+        FriendsMainScene(main);
     }
 }

@@ -52,8 +52,8 @@ public static partial class Scenes
         setting.audioSource = setting.gameObject.AddComponent<AudioSource>();
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
-        MainSceneTitleParts(main, top);
         Shop(panel.transform, main);
+        MainSceneTitleParts(main, top);
         FriendsMainScene(main);
     }
 }

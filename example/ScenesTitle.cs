@@ -7,6 +7,20 @@ public static partial class Scenes
     static void RegisterTitle()
     {
         Engine.RegisterScene("title", Title);
+        Engine.RegisterScene("Loading", Loading);
+    }
+
+    /// <summary>The Loading scene: its script loads LevelMgr.LevelToLoad; a background camera.</summary>
+    static void Loading()
+    {
+        GameObject root = Child(null, "UIRoot");
+        GameObject camera = Child(root.transform, "Camera");
+        camera.AddComponent<Camera>();
+        GameObject panel = Child(camera.transform, "Panel");
+        panel.AddComponent<Loading>().progressBar = Child(panel.transform, "ProgressBar").AddComponent<UISlider>();
+        Label(panel.transform, "Label", "加载中...");
+        GameObject background = Child(null, "Background");
+        background.AddComponent<LoadingBackground>().camera = background.AddComponent<Camera>();
     }
 
     /// <summary>The title: start and platform login buttons; the root objects LevelMgr and PlatformLogin.</summary>
@@ -46,10 +60,13 @@ public static partial class Scenes
         return dialog;
     }
 
-    /// <summary>The main menu's parts of the title issue: the tutorial prompt (hidden until the
-    /// scene opens it) and the root object PlatformPay with its bonus dialog.</summary>
+    /// <summary>The main menu's parts of the title issue: the settings menu (in the shop's
+    /// CenterAnchor), the tutorial prompt (hidden until the scene opens it) and the root object
+    /// PlatformPay with its bonus dialog.</summary>
     static void MainSceneTitleParts(MainSceneScript main, GameObject top)
     {
+        SettingMenu(main.transform.Find("CenterAnchor"));
+
         TutorialModuleScript tutorial = Child(main.transform, "TutorialModule").AddComponent<TutorialModuleScript>();
         tutorial.topObj = top;
         Label(tutorial.transform, "Title", "新手教程");
@@ -60,9 +77,39 @@ public static partial class Scenes
 
         GameObject pay = Child(null, "PlatformPay");
         pay.AddComponent<AndroidPlatformPay>();
-        BonusDialog bonus = Child(pay.transform, "BonusDialog").AddComponent<BonusDialog>();
-        bonus.itemPre = Label(bonus.transform, "Item", "");
-        Label(Button(bonus.transform, "OkButton", bonus.Close).transform, "Label", "确定");
-        bonus.gameObject.SetActive(false);
+        BonusDialog(pay.transform);
+    }
+
+    /// <summary>The settings corner menu: its button, the sliding panel with music, voice, help and
+    /// about, taps on the panel closing it; the help list and the about page, hidden.</summary>
+    static void SettingMenu(Transform anchor)
+    {
+        GameObject setting = Child(anchor, "Setting");
+        Child(setting.transform, "SettingButton").AddComponent<UIButton>();
+        GameObject panel = Child(setting.transform, "SettingPanel");
+        TapRecognizer tap = panel.AddComponent<TapRecognizer>();
+        tap.Raycaster = panel.AddComponent<ScreenRaycaster>();
+        tap.EventMessageTarget = setting;
+        foreach (string name in new[] { "Button-Music", "Button-Voice", "Button-Info", "Button-Help" })
+        {
+            GameObject button = Child(panel.transform, name);
+            button.AddComponent<UIButton>();
+            button.AddComponent<UISprite>();
+        }
+
+        SettingHelp help = Child(setting.transform, "SettingHelp").AddComponent<SettingHelp>();
+        help.cellMgr = FriendList(help.transform, "List", Child(null, "Row").AddComponent<SettingHelpCell>(), "ItemSkill", "NameLabel", "DescriptionLabel");
+        Button(help.transform, "CloseButton", help.Close);
+        help.gameObject.SetActive(false);
+
+        SettingInfo info = Child(setting.transform, "SettingInfo").AddComponent<SettingInfo>();
+        info.backgroundSprite = Child(info.transform, "Background").AddComponent<UISprite>();
+        info.bottomSprite = Child(info.transform, "Bottom").AddComponent<UISprite>();
+        info.companyLogosObj = Child(info.transform, "CompanyLogos");
+        info.descriptionLabel = Label(info.transform, "Description", "");
+        info.versionLabel = Label(info.transform, "Version", "");
+        info.button = Button(info.transform, "CloseButton", info.Close);
+        info.gameObject.SetActive(false);
+        setting.AddComponent<Setting>();
     }
 }

@@ -94,6 +94,64 @@ public class TitleTests
     }
 
     [Fact]
+    public void LoadLevelByLoadingPassesThroughTheLoadingScene()
+    {
+        Host.FreshStart();
+        Open("title");
+        SoundMgr.Instance.LoadMusic("m1");
+        LevelMgr.Instance.LoadLevelByLoading("MainScene");
+        Program.Frames(0.1f);
+        Assert.Equal("Loading", Application.loadedLevelName);
+        Assert.Null(GameObject.Find(Panel + "StartButton"));
+        Assert.False(SoundMgr.Instance.transform.Find("m1").GetComponent<AudioSource>().isPlaying);
+        Program.Frames(1.5f);
+        Assert.Equal("Loading", Application.loadedLevelName);
+        Program.Frames(0.5f);
+        Assert.Equal("MainScene", Application.loadedLevelName);
+        Assert.Null(GameObject.Find(Panel + "Label"));
+        Assert.NotNull(GameObject.Find(Panel + "CenterAnchor/Setting/SettingButton"));
+    }
+
+    [Fact]
+    public void TheSettingsMenuSlidesAndSwitchesSoundAndShowsHelpAndVersion()
+    {
+        Host.FreshStart();
+        Open("MainScene");
+        string menu = Panel + "CenterAnchor/Setting/";
+        SoundMgr.Instance.LoadMusic("m4");
+        AudioSource music = SoundMgr.Instance.transform.Find("m4").GetComponent<AudioSource>();
+        Program.Frames(0.2f);
+        Tap(menu + "SettingButton");
+        Program.Frames(1f);
+        Assert.Equal(new Vector3(50, 50, 0), GameObject.Find(menu + "SettingPanel").transform.localPosition);
+        Assert.False(Player.Instance.isCanTap);
+
+        Tap(menu + "SettingPanel/Button-Music");
+        Assert.True(music.mute);
+        Assert.Equal(0, PlayerPrefs.GetInt("musicFlag"));
+        Assert.Equal("btn-setting-music-close", GameObject.Find(menu + "SettingPanel/Button-Music").GetComponent<UISprite>().spriteName);
+        Tap(menu + "SettingPanel/Button-Voice");
+        Assert.Equal(0, PlayerPrefs.GetInt("voiceFlag"));
+
+        Tap(menu + "SettingPanel/Button-Help");
+        Assert.Equal("技能1", GameObject.Find(menu + "SettingHelp/List/ScrollView/Grid/0000/NameLabel").GetComponent<UILabel>().text);
+        Assert.Equal("技能1的说明", GameObject.Find(menu + "SettingHelp/List/ScrollView/Grid/0000/DescriptionLabel").GetComponent<UILabel>().text);
+        Assert.Equal("skill_1", GameObject.Find(menu + "SettingHelp/List/ScrollView/Grid/0000/ItemSkill").GetComponent<UISprite>().spriteName);
+        Tap(menu + "SettingHelp/CloseButton");
+        Tap(menu + "SettingPanel/Button-Info");
+        Assert.Equal("当前版本：1.0.0", GameObject.Find(menu + "SettingInfo/Version").GetComponent<UILabel>().text);
+        Tap(menu + "SettingInfo/CloseButton");
+
+        FingerGestures.Touch(10, 10);
+        Program.Frames(1f);
+        Assert.Null(GameObject.Find(menu + "SettingPanel"));
+
+        SoundMgr.Instance.SetMusicOn(true);
+        Open("MainScene");
+        Assert.True(music.mute);
+    }
+
+    [Fact]
     public void TheTutorialPromptStartsLevelMinus2OrIsClosedForGood()
     {
         Host.FreshStart();
@@ -101,7 +159,8 @@ public class TitleTests
         Tap(Panel + "StartButton");
         Tap(Panel + "TutorialModule/StartButton");
         Assert.Equal("Loading", Application.loadedLevelName);
-        Assert.Equal("-2", LevelMgr.Instance.LevelToLoad);
+        Program.Frames(2f);
+        Assert.Equal("-2", Application.loadedLevelName);
 
         Host.Restart();
         Open("MainScene");

@@ -7,6 +7,8 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("MainScene", MainScene);
+        RegisterTitle();
+        RegisterLevels();
     }
 
     static GameObject Child(Transform parent, string name)
@@ -50,6 +52,8 @@ public static partial class Scenes
         setting.audioSource = setting.gameObject.AddComponent<AudioSource>();
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
+        Shop(panel.transform, main);
+        MainSceneTitleParts(main, top);
         FriendsMainScene(main);
         MainSceneNetwork(main, top);
     }

@@ -32,6 +32,8 @@ public static partial class Scenes
     {
         Engine.RegisterPrefab("Prefabs/BonusDialog", () => BonusDialog(null).gameObject);
         UIAtlas atlas = Child(panel, "Atlas").AddComponent<UIAtlas>();
+        foreach (string img in new[] { "gold", "diamond", "live", "skill_1", "skill_2", "skill_9", "skill_17", "skill_21", "skill_22", "skill_23", "star_gift_1", "star_gift_2" })
+            atlas.spriteList.Add(new UISpriteData { name = img, width = 100, height = 100 });
         Transform center = Child(panel, "CenterAnchor").transform;
         Transform shop = Child(center, "Shop").transform;
 

@@ -181,6 +181,7 @@ public class ShopTests
         Assert.Equal(1500, player.GetGold());
         Assert.Equal(10, player.StarBonus);
         Assert.Equal("金币 x500", Text("PlatformPay/BonusDialog/Item(Clone)"));
+        Assert.Equal(new[] { "钻石 x 10", "小星星礼包 x 1" }, Shown<StarBonus>().Select(t => t.nameLabel.text + " " + t.numberLabel.text));
         Assert.Equal("20", Text(Stars + "Title"));
         Assert.Equal("需要再收集5颗星星哦!", Text(Stars + "Surplus"));
         Assert.Null(GameObject.Find(Top + "StarButton/Tip"));
@@ -212,5 +213,57 @@ public class ShopTests
         Assert.False(player.isCanTap);
         Tap(Stars + "CloseButton");
         Assert.True(player.isCanTap);
+    }
+
+    [Fact]
+    public void APaidDiamondPurchaseClosesTheGoldShop()
+    {
+        Player player = MainScene();
+        Tap(Top + "GiftPackButton");
+        Tap(Shop + "SureBuyDialog/BuyButton");
+        Tap(Top + "ShopButton");
+        Tap(Tabs + "DiamondTab");
+        const string Buy = Panel + "BuyModule/List/ScrollView/Grid(Clone)/Row(Clone)/BuyButton";
+        Tap(Buy);
+        Assert.Equal(50, player.GetDiamond());
+        Assert.NotNull(GameObject.Find(Shop + "GoldShop/GoldList"));
+        AndroidJavaObject.PurchasesPaid = true;
+        try { Tap(Buy); } finally { AndroidJavaObject.PurchasesPaid = false; }
+        Assert.Equal(110, player.GetDiamond());
+        Assert.Null(GameObject.Find(Shop + "GoldShop/GoldList"));
+        Assert.Equal("钻石 x60", Text("PlatformPay/BonusDialog/Item(Clone)"));
+    }
+
+    [Fact]
+    public void PanelsShowWhatTheyAreGiven()
+    {
+        MainScene();
+        Transform center = GameObject.Find(Panel + "CenterAnchor").transform;
+        DailyItem day = center.Find("DailyLogin/Day1").GetComponent<DailyItem>();
+        day.SetUp(ResourcesMgr.Instance.DailyLoginList[1]);
+        Assert.Equal(new[] { "gold", "skill_21" }, day.itemSprite.Select(s => s.spriteName));
+        Assert.Equal(new[] { "x200", "x1" }, day.amountLabel.Select(l => l.text));
+        Assert.Equal(new[] { false, true }, day.paopaoSprite.Select(s => s.gameObject.activeSelf));
+        Assert.Equal("dailyLogin_otherday", day.daySprite.spriteName);
+        day = center.Find("DailyLogin/Day0").GetComponent<DailyItem>();
+        day.SetUp(ResourcesMgr.Instance.DailyLoginList[0]);
+        Assert.Equal("dailyLogin_today", day.daySprite.spriteName);
+
+        EverydayBonus bonus = center.Find("DailyLogin/Bonus").GetComponent<EverydayBonus>();
+        bonus.ItemId = 21;
+        bonus.Amount = 2;
+        center.Find("DailyLogin").gameObject.SetActive(true);
+        Program.Frames(0.1f);
+        Assert.Equal(new[] { "技能21", "2", "skill_21" }, new[] { bonus.nameLabel.text, bonus.numberLabel.text, bonus.sprite.spriteName });
+
+        SkillInfos skill = center.Find("SkillInfo").GetComponent<SkillInfos>();
+        skill.SetUp("skill_1", "火球", "技能1的说明");
+        Assert.Equal(new[] { "skill_1", "火球", "技能1的说明" }, new[] { skill.skillSprite.spriteName, skill.nameLabel.text, skill.infoLabel.text });
+        RoleStarShower role = center.Find("RoleStars").GetComponent<RoleStarShower>();
+        role.ShowStars(3);
+        Assert.Equal(new[] { "星级", "星级", "星级", "星级灰", "星级灰" }, role.stars.Select(s => s.spriteName));
+        ClockScript clock = center.Find("Clock").GetComponent<ClockScript>();
+        clock.Refresh(2, 47);
+        Assert.Equal(new[] { "2", "4", "7" }, new[] { clock.minutesSprite.spriteName, clock.seconds1Sprite.spriteName, clock.seconds2Sprite.spriteName });
     }
 }

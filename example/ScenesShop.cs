@@ -32,7 +32,8 @@ public static partial class Scenes
     {
         Engine.RegisterPrefab("Prefabs/BonusDialog", () => BonusDialog(null).gameObject);
         UIAtlas atlas = Child(panel, "Atlas").AddComponent<UIAtlas>();
-        foreach (string img in new[] { "gold", "diamond", "live", "skill_1", "skill_2", "skill_9", "skill_17", "skill_21", "skill_22", "skill_23", "star_gift_1", "star_gift_2" })
+        foreach (string img in ("gold diamond live skill_1 skill_2 skill_9 skill_17 skill_time skill_21 skill_22 skill_23 skill_24 skill_25 skill_26 "
+            + "skill_27 skill_28 skill_29 star_gift_1 star_gift_2 star_gift_3 cannon_2 cannon_3 gift_60 gift_61 gift_62 gift_63 gift_64 gift_65").Split(' '))
             atlas.spriteList.Add(new UISpriteData { name = img, width = 100, height = 100 });
         Transform center = Child(panel, "CenterAnchor").transform;
         Transform shop = Child(center, "Shop").transform;

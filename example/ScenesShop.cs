@@ -1,6 +1,6 @@
 // The main scene's shop part: the shop module with its tabs and list, the gold shop, the
 // buy-lives, gift-pack, bag and star-bonus dialogs, the top bar's buttons and badges, and the
-// reward dialog under "PlatformPay", each under the path its scripts look it up by.
+// reward dialog's prefab ("Prefabs/BonusDialog"), each under the path its scripts look it up by.
 using UnityEngine;
 
 public static partial class Scenes
@@ -19,7 +19,7 @@ public static partial class Scenes
     }
 
     /// <summary>The reward dialog: a row template and the button that closes it.</summary>
-    public static BonusDialog BonusDialog(Transform parent)
+    static BonusDialog BonusDialog(Transform parent)
     {
         BonusDialog bonus = Child(parent, "BonusDialog").AddComponent<BonusDialog>();
         bonus.itemPre = Label(bonus.transform, "Item", "");

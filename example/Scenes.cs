@@ -8,6 +8,7 @@ public static partial class Scenes
     {
         Engine.RegisterScene("MainScene", MainScene);
         RegisterTitle();
+        RegisterLevels();
     }
 
     static GameObject Child(Transform parent, string name)
@@ -53,5 +54,6 @@ public static partial class Scenes
         main.modules[(int)Module.Setting] = setting;
         MainSceneTitleParts(main, top);
         Shop(panel.transform, main);
+        FriendsMainScene(main);
     }
 }

@@ -25,12 +25,18 @@ public class MainSceneScript : MonoBehaviour
     private Module openedModule = Module.Main;
 
     /// <summary>
-    /// A player who has not done the guide is offered the tutorial, once a run.
+    /// Reads the rankings whose reward is due and shows the rank reward module, once a run; else
+    /// a player who has not done the guide is offered the tutorial, once a run, over the main module.
     /// </summary>
     void Start()
     {
-        if (!TutorialModuleScript.Opened && !Player.Instance.GuideDone && modules[(int)Module.Tutorial] != null)
-            OpenModule(Module.Tutorial, null);
+        Player player = Player.Instance;
+        PlayerRankInfos rankInfos = player.GetPlayerDao().QueryRank(player);
+        ScoreRankInfoMgr.playerRankInfos = rankInfos;
+        if (!ScoreRankInfoMgr.isShowed && (rankInfos.PlayerFriendList.Count > 0 || rankInfos.SportFriendList.Count > 0))
+            OpenModule(Module.WeekRankReward, null);
+        else if (!TutorialModuleScript.Opened && !player.GuideDone && modules[(int)Module.Tutorial] != null)
+            modules[(int)Module.Tutorial].Open();
     }
 
     /// <summary>

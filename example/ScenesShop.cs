@@ -117,7 +117,8 @@ public static partial class Scenes
         stars.buttonMoveSprite.gameObject.AddComponent<ButtonAnimation>();
         Button(starsBody, "CloseButton", stars.Close);
 
-        // The top bar: the buttons that open these, the star tip, and the mail and task badges.
+        // The top bar: the buttons that open these, the star tip, and the mail and task badges
+        // (the task button itself is the network part's).
         Transform top = panel.Find("Top");
         Button(top, "ShopButton", () => main.OpenModule(Module.Buy, null));
         Button(top, "LiveButton", buyLive.Open);
@@ -127,7 +128,6 @@ public static partial class Scenes
         UISprite tip = Sprite(starButton.transform, "Tip", "red_point");
         tip.gameObject.AddComponent<Blinker>().spr = tip;
         Inactive(tip.gameObject);
-        Inactive(Child(top, "TaskButton"));
         MailAmountScript mail = Child(top, "Mail").AddComponent<MailAmountScript>();
         mail.background = Sprite(mail.transform, "Background", "red_point");
         mail.label = Label(mail.transform, "Count", "");

@@ -1,6 +1,6 @@
 // The main scene's shop part: the shop module with its tabs and list, the gold shop, the
 // buy-lives, gift-pack, bag and star-bonus dialogs, the top bar's buttons and badges, and the
-// reward dialog under "PlatformPay", each under the path its scripts look it up by.
+// reward dialog's prefab ("Prefabs/BonusDialog"), each under the path its scripts look it up by.
 using UnityEngine;
 
 public static partial class Scenes
@@ -19,7 +19,7 @@ public static partial class Scenes
     }
 
     /// <summary>The reward dialog: a row template and the button that closes it.</summary>
-    public static BonusDialog BonusDialog(Transform parent)
+    static BonusDialog BonusDialog(Transform parent)
     {
         BonusDialog bonus = Child(parent, "BonusDialog").AddComponent<BonusDialog>();
         bonus.itemPre = Label(bonus.transform, "Item", "");
@@ -32,6 +32,9 @@ public static partial class Scenes
     {
         Engine.RegisterPrefab("Prefabs/BonusDialog", () => BonusDialog(null).gameObject);
         UIAtlas atlas = Child(panel, "Atlas").AddComponent<UIAtlas>();
+        foreach (string img in ("gold diamond live skill_1 skill_2 skill_9 skill_17 skill_time skill_21 skill_22 skill_23 skill_24 skill_25 skill_26 "
+            + "skill_27 skill_28 skill_29 star_gift_1 star_gift_2 star_gift_3 cannon_2 cannon_3 gift_60 gift_61 gift_62 gift_63 gift_64 gift_65").Split(' '))
+            atlas.spriteList.Add(new UISpriteData { name = img, width = 100, height = 100 });
         Transform center = Child(panel, "CenterAnchor").transform;
         Transform shop = Child(center, "Shop").transform;
 
@@ -114,7 +117,8 @@ public static partial class Scenes
         stars.buttonMoveSprite.gameObject.AddComponent<ButtonAnimation>();
         Button(starsBody, "CloseButton", stars.Close);
 
-        // The top bar: the buttons that open these, the star tip, and the mail and task badges.
+        // The top bar: the buttons that open these, the star tip, and the mail and task badges
+        // (the task button itself is the network part's).
         Transform top = panel.Find("Top");
         Button(top, "ShopButton", () => main.OpenModule(Module.Buy, null));
         Button(top, "LiveButton", buyLive.Open);
@@ -124,7 +128,6 @@ public static partial class Scenes
         UISprite tip = Sprite(starButton.transform, "Tip", "red_point");
         tip.gameObject.AddComponent<Blinker>().spr = tip;
         Inactive(tip.gameObject);
-        Inactive(Child(top, "TaskButton"));
         MailAmountScript mail = Child(top, "Mail").AddComponent<MailAmountScript>();
         mail.background = Sprite(mail.transform, "Background", "red_point");
         mail.label = Label(mail.transform, "Count", "");

@@ -1,7 +1,8 @@
 // The start: the host's part, as the Unity player would be. It registers the scenes, loads the
 // main scene and runs the frame loop at 30 frames a second of game time, reading commands:
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
-//   show       prints each active label's path and text
+//   show       prints each active label's path and text (NGUI labels, 2D Toolkit text meshes),
+//              and each 2D Toolkit animator's clip in brackets
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
 using System;
@@ -62,6 +63,10 @@ public static class Program
         {
             UILabel label = go.GetComponent<UILabel>();
             if (label != null && label.enabled) Console.WriteLine(Engine.PathOf(go) + ": " + label.text);
+            tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
+            if (mesh != null && mesh.enabled) Console.WriteLine(Engine.PathOf(go) + ": " + mesh.shownText);
+            tk2dSpriteAnimator animator = go.GetComponent<tk2dSpriteAnimator>();
+            if (animator != null && animator.enabled && animator.CurrentClip != null) Console.WriteLine(Engine.PathOf(go) + ": (" + animator.CurrentClip.name + ")");
         }
     }
 }

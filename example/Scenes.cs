@@ -7,6 +7,7 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("MainScene", MainScene);
+        RegisterMap();
     }
 
     static GameObject Child(Transform parent, string name)
@@ -50,5 +51,6 @@ public static partial class Scenes
         setting.audioSource = setting.gameObject.AddComponent<AudioSource>();
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
+        MapEntry(panel.transform);
     }
 }

@@ -211,6 +211,14 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
     }
 
     /// <summary>
+    /// The stages of a chapter, in the catalogue's order.
+    /// </summary>
+    public List<Stage> GetChapterStages(int chapterId)
+    {
+        return stageList.FindAll(s => s.ChapterId == chapterId);
+    }
+
+    /// <summary>
     /// The type of the stage with that id, 0 when there is none.
     /// </summary>
     public int GetStageType(int level)

@@ -16,10 +16,10 @@ public static partial class Scenes
         }
     }
 
-    /// <summary>The main menu's play button: into the chapter screen.</summary>
+    /// <summary>The main module's play button: into the chapter screen.</summary>
     static void MapEntry(Transform panel)
     {
-        Button(panel, "PlayButton", () => Application.LoadLevel("ChapterChooseScene"));
+        Button(panel.Find("MainModuleFrame"), "PlayButton", () => Application.LoadLevel("ChapterChooseScene"));
     }
 
     /// <summary>UIRoot/Camera/Panel holds ChapterChoose with its chapter and back buttons.</summary>

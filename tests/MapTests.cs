@@ -22,7 +22,7 @@ public class MapTests
         Scenes.Register();
         Engine.LoadScene("MainScene");
         Program.Frames(0.1f);
-        Tap("UIRoot/Camera/Panel/PlayButton");
+        Tap("UIRoot/Camera/Panel/MainModuleFrame/PlayButton");
         Program.Frames(0.1f);
         Tap("UIRoot/Camera/Panel/Chapter1");
         Program.Frames(0.1f);

@@ -4,6 +4,7 @@
 //   type PATH TEXT  types the text into the active input at PATH
 //   show       prints each active label's path and text (NGUI labels, 2D Toolkit text meshes),
 //              and each 2D Toolkit animator's clip in brackets
+//   wait S     runs S seconds of game time at the pace of real time (servers' replies take real time)
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
 using System;
@@ -37,6 +38,8 @@ public static class Program
                 Type(line.Substring(5).Trim());
             else if (line == "show")
                 Show();
+            else if (line.StartsWith("wait "))
+                Wait(float.Parse(line.Substring(5).Trim(), System.Globalization.CultureInfo.InvariantCulture));
             else if (line.Length > 0)
                 Console.WriteLine("unknown command: " + line);
             Frames(1f);
@@ -47,6 +50,15 @@ public static class Program
     public static void Frames(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Engine.Frame(FrameTime);
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
+        {
+            Engine.Frame(FrameTime);
+            System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+        }
     }
 
     static void Tap(string path)

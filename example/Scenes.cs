@@ -52,6 +52,7 @@ public static partial class Scenes
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
         FriendsMainScene(main);
+        MainSceneNetwork(main, top);
         MapEntry(panel.transform);
     }
 }

@@ -48,7 +48,7 @@ public class LevelChooseMap : MonoBehaviour
         }
     }
 
-    public void OnLevelTap(int stageId)
+    void OnLevelTap(int stageId)
     {
         // The open dialog lies over the map and takes the taps.
         if (!gestures.enabled || !Player.Instance.isCanTap || dialog.gameObject.activeSelf)

@@ -9,6 +9,7 @@ public static partial class Scenes
         Engine.RegisterScene("MainScene", MainScene);
         RegisterTitle();
         RegisterLevels();
+        RegisterMap();
     }
 
     static GameObject Child(Transform parent, string name)
@@ -56,5 +57,6 @@ public static partial class Scenes
         MainSceneTitleParts(main, top);
         FriendsMainScene(main);
         MainSceneNetwork(main, top);
+        MapEntry(panel.transform);
     }
 }

@@ -8,6 +8,7 @@ public static partial class Scenes
     {
         Engine.RegisterScene("MainScene", MainScene);
         RegisterTitle();
+        RegisterLevels();
     }
 
     static GameObject Child(Transform parent, string name)

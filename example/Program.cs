@@ -2,7 +2,9 @@
 // title scene and runs the frame loop at 30 frames a second of game time, reading commands:
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
 //   touch X Y  a finger pressed and lifted at screen point (X, Y), in pixels from the bottom left
+//   type PATH TEXT  types the text into the active input at PATH
 //   show       prints each active label's path and text
+//   wait S     runs S seconds of game time at the pace of real time (servers' replies take real time)
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
 using System;
@@ -34,8 +36,12 @@ public static class Program
                 Tap(line.Substring(4).Trim());
             else if (line.StartsWith("touch "))
                 Touch(line.Substring(6).Trim());
+            else if (line.StartsWith("type "))
+                Type(line.Substring(5).Trim());
             else if (line == "show")
                 Show();
+            else if (line.StartsWith("wait "))
+                Wait(float.Parse(line.Substring(5).Trim(), System.Globalization.CultureInfo.InvariantCulture));
             else if (line.Length > 0)
                 Console.WriteLine("unknown command: " + line);
             Frames(1f);
@@ -46,6 +52,15 @@ public static class Program
     public static void Frames(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Engine.Frame(FrameTime);
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
+        {
+            Engine.Frame(FrameTime);
+            System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+        }
     }
 
     static void Tap(string path)
@@ -68,6 +83,19 @@ public static class Program
             Console.WriteLine("touch: X Y expected");
         else if (!FingerGestures.Touch(x, y))
             Console.WriteLine("touch: the touch screen is off");
+    }
+
+    static void Type(string args)
+    {
+        int space = args.IndexOf(' ');
+        GameObject go = GameObject.Find(space < 0 ? args : args.Substring(0, space));
+        UIInput input = go == null ? null : go.GetComponent<UIInput>();
+        if (input == null)
+        {
+            Console.WriteLine("type: no active input at " + args);
+            return;
+        }
+        input.label.text = space < 0 ? "" : args.Substring(space + 1);
     }
 
     static void Show()

@@ -25,10 +25,19 @@ public class MainSceneScript : MonoBehaviour
     private Module openedModule = Module.Main;
 
     /// <summary>
-    /// A player who has not done the guide is offered the tutorial, once a run.
+    /// Reads the rankings whose reward is due and shows the rank reward module, once a run; hears
+    /// the heartbeat. A player who has not done the guide is offered the tutorial, once a run.
     /// </summary>
     void Start()
     {
+        Messenger<int>.AddListener("OnHeartBeatSuccess", OnHeartBeatSuccess);
+        Messenger.AddListener("ShowDailyLoginRedPoint", ShowDailyLoginRedPoint);
+        Messenger.AddListener("CloseDailyLoginRedPoint", CloseDailyLoginRedPoint);
+        Player player = Player.Instance;
+        PlayerRankInfos rankInfos = player.GetPlayerDao().QueryRank(player);
+        ScoreRankInfoMgr.playerRankInfos = rankInfos;
+        if (!ScoreRankInfoMgr.isShowed && (rankInfos.PlayerFriendList.Count > 0 || rankInfos.SportFriendList.Count > 0))
+            OpenModule(Module.WeekRankReward, null);
         if (!TutorialModuleScript.Opened && !Player.Instance.GuideDone && modules[(int)Module.Tutorial] != null)
             OpenModule(Module.Tutorial, null);
     }
@@ -54,5 +63,36 @@ public class MainSceneScript : MonoBehaviour
     public void CloseWeekRankRewardModule()
     {
         OpenModule(Module.Main, null);
+    }
+
+    /// <summary>
+    /// The red point on the daily login button: shown while the day's reward waits (heartbeat).
+    /// </summary>
+    public GameObject dailyLoginRedPoint;
+
+    void OnDestroy()
+    {
+        Messenger<int>.RemoveListener("OnHeartBeatSuccess", OnHeartBeatSuccess);
+        Messenger.RemoveListener("ShowDailyLoginRedPoint", ShowDailyLoginRedPoint);
+        Messenger.RemoveListener("CloseDailyLoginRedPoint", CloseDailyLoginRedPoint);
+    }
+
+    /// <summary>
+    /// The heartbeat's mail count, which MailAmountScript shows.
+    /// </summary>
+    private void OnHeartBeatSuccess(int mailAmount)
+    {
+        Player.Instance.mailCount = mailAmount;
+        Player.Instance.updateMailCount = true;
+    }
+
+    private void ShowDailyLoginRedPoint()
+    {
+        dailyLoginRedPoint.SetActive(true);
+    }
+
+    private void CloseDailyLoginRedPoint()
+    {
+        dailyLoginRedPoint.SetActive(false);
     }
 }

@@ -1,9 +1,10 @@
 // The start: the host's part, as the Unity player would be. It registers the scenes, loads the
 // main scene and runs the frame loop at 30 frames a second of game time, reading commands:
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
-//   type PATH TEXT  types the text into the active input at PATH
 //   touch X Y  a finger pressed and lifted at screen point (X, Y), in pixels from the bottom left
+//   type PATH TEXT  types the text into the active input at PATH
 //   show       prints each active label's path and text
+//   wait S     runs S seconds of game time at the pace of real time (servers' replies take real time)
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
 using System;
@@ -33,12 +34,14 @@ public static class Program
             if (line == "quit") break;
             if (line.StartsWith("tap "))
                 Tap(line.Substring(4).Trim());
-            else if (line.StartsWith("type "))
-                Type(line.Substring(5).Trim());
             else if (line.StartsWith("touch "))
                 Touch(line.Substring(6).Trim());
+            else if (line.StartsWith("type "))
+                Type(line.Substring(5).Trim());
             else if (line == "show")
                 Show();
+            else if (line.StartsWith("wait "))
+                Wait(float.Parse(line.Substring(5).Trim(), System.Globalization.CultureInfo.InvariantCulture));
             else if (line.Length > 0)
                 Console.WriteLine("unknown command: " + line);
             Frames(1f);
@@ -49,6 +52,15 @@ public static class Program
     public static void Frames(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Engine.Frame(FrameTime);
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
+        {
+            Engine.Frame(FrameTime);
+            System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+        }
     }
 
     static void Tap(string path)
@@ -62,6 +74,17 @@ public static class Program
         go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
     }
 
+    static void Touch(string point)
+    {
+        string[] xy = point.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        float x, y;
+        if (xy.Length != 2 || !float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+            || !float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y))
+            Console.WriteLine("touch: X Y expected");
+        else if (!FingerGestures.Touch(x, y))
+            Console.WriteLine("touch: the touch screen is off");
+    }
+
     static void Type(string args)
     {
         int space = args.IndexOf(' ');
@@ -73,17 +96,6 @@ public static class Program
             return;
         }
         input.label.text = space < 0 ? "" : args.Substring(space + 1);
-    }
-
-    static void Touch(string point)
-    {
-        string[] xy = point.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        float x, y;
-        if (xy.Length != 2 || !float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
-            || !float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y))
-            Console.WriteLine("touch: X Y expected");
-        else if (!FingerGestures.Touch(x, y))
-            Console.WriteLine("touch: the touch screen is off");
     }
 
     static void Show()

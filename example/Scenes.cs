@@ -8,6 +8,7 @@ public static partial class Scenes
     {
         Engine.RegisterScene("MainScene", MainScene);
         RegisterLevels();
+        RegisterRing();
     }
 
     static GameObject Child(Transform parent, string name)

@@ -60,6 +60,7 @@ public class LevelMgr : Singleton<LevelMgr>
     private List<List<Vector3>> paths = new List<List<Vector3>>();
     private int curPath;
     private bool isRing;
+    private List<Vector3> ringPath;
 
     /// <summary>
     /// The level played: the number its scene is named by (the tutorial level's is negative).
@@ -109,6 +110,11 @@ public class LevelMgr : Singleton<LevelMgr>
     {
         isRing = _isRing;
         curPath = Mathf.Clamp(pathIndex, 0, Mathf.Max(0, paths.Count - 1));
+        if (isRing)
+        {
+            List<List<Vector3>> ringPaths = UtilAlgorithm.GetCurStage().RingPaths;
+            ringPath = ringPaths[pathIndex % ringPaths.Count];
+        }
     }
 
     public bool IsRing
@@ -118,6 +124,8 @@ public class LevelMgr : Singleton<LevelMgr>
 
     private List<Vector3> GetPath(int pathIndex)
     {
+        if (isRing && pathIndex == 0)
+            return ringPath;
         return paths[pathIndex == 0 ? curPath : pathIndex];
     }
 

@@ -87,4 +87,48 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
     {
         return waveIndex;
     }
+
+    RingRound ring;
+
+    /// <summary>The skill the ring round gives free (0 = none).</summary>
+    public int FreeSkill
+    {
+        get { return ring == null ? 0 : ring.FreeSkill; }
+    }
+
+    /// <summary>The largest clear of the ring round that grades it A (with the ring emptied).</summary>
+    public int ConditionA
+    {
+        get { return ring == null ? 0 : ring.ConditionA; }
+    }
+
+    /// <summary>The largest clear of the ring round that grades it B.</summary>
+    public int ConditionB
+    {
+        get { return ring == null ? 0 : ring.ConditionB; }
+    }
+
+    /// <summary>The shooter's balls of the ring round, in turn.</summary>
+    public List<int> RingShots
+    {
+        get { return ring == null ? new List<int>() : ring.Shots; }
+    }
+
+    /// <summary>
+    /// The balls of a ring round (round 1 to 5 of the ring run; below 1, one of the stage's rounds
+    /// at random), put on the ring path behind one another, front first.
+    /// </summary>
+    public List<Monster> GetSpecialList(int round)
+    {
+        List<RingRound> rings = UtilAlgorithm.GetCurStage().Rings;
+        ring = rings[round > 0 ? (round - 1) % rings.Count : Random.Range(0, rings.Count)];
+        List<Monster> list = new List<Monster>();
+        for (int i = 0; i < ring.Balls.Count; i++)
+        {
+            Monster m = MonsterListMgr.Instance.Spawn(ring.Balls[i]);
+            m.SetStep((ring.Balls.Count - i) * Monster.Size);
+            list.Add(m);
+        }
+        return list;
+    }
 }

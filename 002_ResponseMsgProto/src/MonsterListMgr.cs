@@ -35,6 +35,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     float restTime;
     int combo;
     bool isOver;
+    bool ringOver;
 
     public static MonsterListMgr Instance
     {
@@ -51,6 +52,9 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     public void ChangeMyList(List<Monster> list)
     {
         myList = new List<Monster>(list);
+        ringOver = false;
+        if (LevelMgr.Instance.IsRing)
+            isSpeedUp = false;
         foreach (Monster m in myList)
         {
             m.myState = MonsterState.MOVING;
@@ -251,6 +255,38 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         }
     }
 
+    /// <summary>After the ring run's fifth round the level ends with its score.</summary>
+    void Start()
+    {
+        Messenger.AddListener("BallOver", OnGameWin);
+    }
+
+    void OnDestroy()
+    {
+        Messenger.RemoveListener("BallOver", OnGameWin);
+    }
+
+    /// <summary>
+    /// A ring round is over once its shots are spent or the ring is empty, no shot flies and no
+    /// gap is closing: the endless level goes back to a normal path, a ring run reports the round
+    /// and the balls left.
+    /// </summary>
+    void CheckRingOver()
+    {
+        if (!LevelMgr.Instance.IsRing || ringOver || isOver || !ShootPoint.Instance.IsRingShootOver(myList.Count == 0))
+            return;
+        for (int i = 0; i < myList.Count - 1; i++)
+        {
+            if (!Touching(i, i + 1) && myList[i].GetKind() == myList[i + 1].GetKind())
+                return;
+        }
+        ringOver = true;
+        if (LevelMgr.Instance.IsEndlessLevel())
+            GameObject.Find("Scene").SendMessage("PathChange", false);
+        else
+            Messenger<int, int>.Broadcast("RingRoundOver", RingRunPathChanger.Round, myList.Count);
+    }
+
     /// <summary>Drops a ball from the chain (when it goes back to its pool).</summary>
     public void Forget(Monster m)
     {
@@ -274,6 +310,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         if (restTime > 0)
             restTime -= dt;
         UpdateSlow(dt);
+        CheckRingOver();
         if (IsStopped)
             return;
         float v = speed * slowFactor * (isSpeedUp ? speedUpRate : 1f);
@@ -326,7 +363,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
             tail.SetStep(tail.GetStep() + distance);
         }
         Push();
-        while (MonsterCreator.Instance.HasNext()
+        while (MonsterCreator.Instance.HasNext() && !LevelMgr.Instance.IsRing
             && (myList.Count == 0 || myList[myList.Count - 1].GetStep() >= 0))
         {
             float step = myList.Count == 0 ? 0 : myList[myList.Count - 1].GetStep() - Monster.Size;
@@ -336,7 +373,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         }
     }
 
-    Monster Spawn(int kind)
+    public Monster Spawn(int kind)
     {
         Monster m = PoolManager.Pools["MonsterPool"].Spawn(monsterPrefab.transform).GetComponent<Monster>();
         m.myState = MonsterState.MOVING;
@@ -503,6 +540,8 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         ScoreMgr.Instance.ShowScoreAt(center, score);
         GameStateController.Instance.OnCleared(kind, cleared, combo);
         Drop(center, cleared);
+        if (LevelMgr.Instance.IsRing && !LevelMgr.Instance.IsEndlessLevel())
+            Messenger<int>.Broadcast("RingRoundComboed", cleared);
         CheckCleared();
         return cleared;
     }
@@ -570,6 +609,8 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         if (MonsterCreator.Instance.NextWave())
         {
             isSpeedUp = true;
+            if (LevelMgr.Instance.IsEndlessLevel())
+                GameObject.Find("Scene").SendMessage("PathChange", true);
             return;
         }
         OnGameWin();

@@ -93,7 +93,7 @@ public class PathChanger : MonoBehaviour
             // Fills tmpList with the special wave; it stays held until the normal path returns, so
             // those monsters can be despawned then.
             ReadSpecialList();
-            tmpMyList.Clear();
+            tmpMyList = new List<Monster>(MonsterListMgr.Instance.GetMyList());
             ShootPoint.Instance.RefreshMonster();
             SkillBonusMgr.Instance.ClearAllBonus();
             MonsterListMgr.Instance.ChangeMyList(tmpList);

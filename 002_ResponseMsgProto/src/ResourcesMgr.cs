@@ -73,6 +73,14 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
             if (d.ContainsKey("paths"))
                 foreach (List<object> path in (List<object>)d["paths"])
                     stage.Paths.Add(path.ConvertAll(p => new Vector3(Convert.ToSingle(((List<object>)p)[0]), Convert.ToSingle(((List<object>)p)[1]), 0)));
+            if (d.ContainsKey("ringPaths"))
+                foreach (List<object> path in (List<object>)d["ringPaths"])
+                    stage.RingPaths.Add(path.ConvertAll(p => new Vector3(Convert.ToSingle(((List<object>)p)[0]), Convert.ToSingle(((List<object>)p)[1]), 0)));
+            if (d.ContainsKey("rings"))
+                foreach (Dictionary<string, object> r in (List<object>)d["rings"])
+                    stage.Rings.Add(new RingRound { Balls = ((List<object>)r["balls"]).ConvertAll(Convert.ToInt32),
+                        Shots = ((List<object>)r["shots"]).ConvertAll(Convert.ToInt32), FreeSkill = Int(r, "freeSkill"),
+                        ConditionA = Int(r, "conditionA"), ConditionB = Int(r, "conditionB") });
             if (d.ContainsKey("stars"))
                 foreach (object s in (List<object>)d["stars"])
                     stage.Stars.Add(Convert.ToInt32(s));

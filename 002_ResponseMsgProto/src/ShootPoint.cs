@@ -35,6 +35,9 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     float stunnedUntil = -100f;
     float skillProg;
     float skillTarget;
+    /// <summary>The shots of the ring round still to fire, and those fired.</summary>
+    System.Collections.Generic.List<int> ringShots = new System.Collections.Generic.List<int>();
+    System.Collections.Generic.List<Monster> ringFired = new System.Collections.Generic.List<Monster>();
 
     public static ShootPoint Instance
     {
@@ -82,12 +85,59 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     /// <summary>After the chain changed: a loaded colour no longer in the chain is rolled again.</summary>
     public void RefreshMonster()
     {
+        if (LevelMgr.Instance.IsRing)
+        {
+            LoadRingShots();
+            return;
+        }
         System.Collections.Generic.List<int> kinds = MonsterListMgr.Instance.GetShootableMonster();
         if (UtilAlgorithm.IsNormalBird(nowKind) && !kinds.Contains(nowKind))
             nowKind = UtilAlgorithm.GetRandomKind();
         if (UtilAlgorithm.IsNormalBird(nextKind) && !kinds.Contains(nextKind))
             nextKind = UtilAlgorithm.GetRandomKind();
         RefreshLook();
+    }
+
+    /// <summary>A ring round: the shooter fires the round's balls in turn, shown in the ball row.</summary>
+    void LoadRingShots()
+    {
+        ringShots = new System.Collections.Generic.List<int>(MonsterCreator.Instance.RingShots);
+        ringFired.RemoveAll(m => m.myState != MonsterState.FLYING);
+        InGameUI.Instance.ballShower.gameObject.SetActive(true);
+        InGameUI.Instance.ballShower.SetUp(ringShots);
+        if (ringShots.Count > 0)
+            nowKind = ringShots[0];
+        if (ringShots.Count > 1)
+            nextKind = ringShots[1];
+        RefreshLook();
+    }
+
+    /// <summary>A ring shot fired: the ball row moves on; the shot after the ready one is next.</summary>
+    void NextRingShot(Monster shot)
+    {
+        ringShots.Remove(shot.GetKind());
+        ringFired.Add(shot);
+        InGameUI.Instance.ballShower.AddIndex();
+        if (ringShots.Count > 1)
+            nextKind = ringShots[1];
+        RefreshLook();
+    }
+
+    /// <summary>The ring round's shots still flying go, so none hits the next round's ring.</summary>
+    public void ClearRingShoot()
+    {
+        foreach (Monster m in ringFired)
+        {
+            if (m.myState == MonsterState.FLYING)
+                m.SelfDespawn();
+        }
+        ringFired.Clear();
+    }
+
+    /// <summary>The ring round's shots are spent (or the ring is empty) and none is flying.</summary>
+    public bool IsRingShootOver(bool ringEmpty)
+    {
+        return (ringShots.Count == 0 || ringEmpty) && ringFired.TrueForAll(m => m.myState != MonsterState.FLYING);
     }
 
     /// <summary>Swaps the ready ball and the next one.</summary>
@@ -140,6 +190,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     {
         GameState state = GameStateController.Instance.GetGameState();
         return (state == GameState.RUN || state == GameState.RINGRUN)
+            && (!LevelMgr.Instance.IsRing || ringShots.Count > 0)
             && Time.time - lastShootTime >= shootCD
             && Time.time >= stunnedUntil;
     }
@@ -168,6 +219,8 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         m.OnShoot(dir * shootSpeed);
         nowKind = nextKind;
         nextKind = UtilAlgorithm.GetRandomKind();
+        if (LevelMgr.Instance.IsRing)
+            NextRingShot(m);
         RefreshLook();
         SoundMgr.Instance.PlaySound("发射", false);
         return m;

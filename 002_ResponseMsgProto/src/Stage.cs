@@ -31,6 +31,11 @@ public class Stage
     /// <summary>The skill the level unlocks; 0 for none.</summary>
     public int UnlockSkill { get; set; }
 
+    /// <summary>The ring paths of the ring waves and the ring run's rounds.</summary>
+    public List<List<UnityEngine.Vector3>> RingPaths { get; set; } = new List<List<UnityEngine.Vector3>>();
+    /// <summary>The rounds of the ring run, or the ring waves of an endless stage.</summary>
+    public List<RingRound> Rings { get; set; } = new List<RingRound>();
+
     public List<VictoryCondition> GetVictoryConditionList()
     {
         return victoryConditionList;
@@ -59,4 +64,17 @@ public class StageBonus
 public class VictoryCondition
 {
     public string Description { get; set; }
+}
+
+/// <summary>
+/// 环之轮次: the balls of the ring (front first), the shooter's balls in turn, the free skill
+/// (0 = none) and the largest clear needed for the grades A and B.
+/// </summary>
+public class RingRound
+{
+    public List<int> Balls { get; set; }
+    public List<int> Shots { get; set; }
+    public int FreeSkill { get; set; }
+    public int ConditionA { get; set; }
+    public int ConditionB { get; set; }
 }

@@ -1,0 +1,62 @@
+// The endless stage and the ring-run stage: the level scene with the path changer's background
+// (Scene/backGround/pathAnim, QiePingPar, the ring's background) and, for the endless stage, the
+// PathChanger on "Scene" (the wave code sends it PathChange) with the ring wave's and the boss's
+// warnings; for the ring run, RingRunPathChanger and its round panel (RingRunRemindPanel).
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>The stage type of the ring run (the endless stage's is LevelMgr.EndlessType).</summary>
+    public const int RingRunType = 7;
+
+    static void RegisterRing()
+    {
+        foreach (object o in (List<object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(
+            ((TextAsset)Resources.Load("catalogue")).text))["stages"])
+        {
+            Dictionary<string, object> stage = (Dictionary<string, object>)o;
+            int type = System.Convert.ToInt32(stage["type"]);
+            if (type == RingRunType)
+                Engine.RegisterScene(stage["stageId"].ToString(), RingRunScene);
+        }
+    }
+
+    /// <summary>The path's animation (a clip a path: "-1", "2", "3" the normal ones, "-2" the ring) and the change's particles.</summary>
+    static Transform PathBackground()
+    {
+        Transform back = GameObject.Find("Scene").transform.Find("backGround");
+        GameObject path = Child(back, "pathAnim");
+        path.AddComponent<tk2dSprite>();
+        tk2dSpriteAnimator anim = path.AddComponent<tk2dSpriteAnimator>();
+        anim.clips = new[] { "-1", "-2", "2", "3" }.Select(n => new tk2dSpriteAnimationClip { name = n, frames = new[] { "path" + n } }).ToArray();
+        Child(back, "QiePingPar").AddComponent<ParticleSystem>().loop = false;
+        return back;
+    }
+
+    static Transform LevelPanel()
+    {
+        return GameObject.Find("UIRoot").GetComponentInChildren<InGameUI>().transform;
+    }
+
+    static void RingRunScene()
+    {
+        LevelScene();
+        PathBackground();
+        Place(Child(null, "FreeSkillBornPoint"), 150, -100);
+        Child(null, "RingRunPathChanger").AddComponent<RingRunPathChanger>();
+
+        RingRunRemindPanel remind = Child(LevelPanel(), "RingRunRemindPanel").AddComponent<RingRunRemindPanel>();
+        GameObject bank = Child(remind.transform, "bank");
+        TweenPosition tween = bank.AddComponent<TweenPosition>();
+        tween.from = new Vector3(0, 400, 0);
+        tween.duration = 0.3f;
+        tween.enabled = false;
+        Sprite(bank.transform, "roundNum");
+        remind.pingJiaSprs = new UISprite[5];
+        for (int i = 0; i < 5; i++)
+            remind.pingJiaSprs[i] = Place(Sprite(bank.transform, "PingJia" + i).gameObject, -160 + 80 * i, -60).GetComponent<UISprite>();
+        Button(remind.transform, "ShieldButton", remind.ClosePanel);
+    }
+}

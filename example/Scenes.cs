@@ -10,6 +10,7 @@ public static partial class Scenes
         RegisterTitle();
         RegisterLevels();
         RegisterMap();
+        RegisterRing();
     }
 
     static GameObject Child(Transform parent, string name)

@@ -2,6 +2,7 @@
 // main scene and runs the frame loop at 30 frames a second of game time, reading commands:
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
 //   type PATH TEXT  types the text into the active input at PATH
+//   touch X Y  a finger pressed and lifted at screen point (X, Y), in pixels from the bottom left
 //   show       prints each active label's path and text
 //   wait S     runs S seconds of game time at the pace of real time (servers' replies take real time)
 //   quit       (or the end of input) stops
@@ -35,6 +36,8 @@ public static class Program
                 Tap(line.Substring(4).Trim());
             else if (line.StartsWith("type "))
                 Type(line.Substring(5).Trim());
+            else if (line.StartsWith("touch "))
+                Touch(line.Substring(6).Trim());
             else if (line == "show")
                 Show();
             else if (line.StartsWith("wait "))
@@ -82,6 +85,17 @@ public static class Program
             return;
         }
         input.label.text = space < 0 ? "" : args.Substring(space + 1);
+    }
+
+    static void Touch(string point)
+    {
+        string[] xy = point.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        float x, y;
+        if (xy.Length != 2 || !float.TryParse(xy[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
+            || !float.TryParse(xy[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y))
+            Console.WriteLine("touch: X Y expected");
+        else if (!FingerGestures.Touch(x, y))
+            Console.WriteLine("touch: the touch screen is off");
     }
 
     static void Show()

@@ -26,11 +26,6 @@ public static partial class Scenes
         return go;
     }
 
-    static UISprite Sprite(Transform parent, string name)
-    {
-        return Child(parent, name).AddComponent<UISprite>();
-    }
-
     static GameObject Place(GameObject go, float x, float y)
     {
         go.transform.localPosition = new Vector3(x, y, 0);

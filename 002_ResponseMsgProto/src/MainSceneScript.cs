@@ -25,9 +25,8 @@ public class MainSceneScript : MonoBehaviour
     private Module openedModule = Module.Main;
 
     /// <summary>
-    /// Reads the rankings whose reward is due and shows the rank reward module, once a run; else
-    /// a player who has not done the guide is offered the tutorial, once a run, over the main module;
-    /// hears the heartbeat.
+    /// Reads the rankings whose reward is due and shows the rank reward module, once a run; hears
+    /// the heartbeat. A player who has not done the guide is offered the tutorial, once a run.
     /// </summary>
     void Start()
     {
@@ -39,8 +38,8 @@ public class MainSceneScript : MonoBehaviour
         ScoreRankInfoMgr.playerRankInfos = rankInfos;
         if (!ScoreRankInfoMgr.isShowed && (rankInfos.PlayerFriendList.Count > 0 || rankInfos.SportFriendList.Count > 0))
             OpenModule(Module.WeekRankReward, null);
-        else if (!TutorialModuleScript.Opened && !player.GuideDone && modules[(int)Module.Tutorial] != null)
-            modules[(int)Module.Tutorial].Open();
+        if (!TutorialModuleScript.Opened && !Player.Instance.GuideDone && modules[(int)Module.Tutorial] != null)
+            OpenModule(Module.Tutorial, null);
     }
 
     /// <summary>

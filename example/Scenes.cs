@@ -7,7 +7,10 @@ public static partial class Scenes
     public static void Register()
     {
         Engine.RegisterScene("MainScene", MainScene);
+        RegisterTitle();
         RegisterLevels();
+        RegisterMap();
+        RegisterRing();
     }
 
     static GameObject Child(Transform parent, string name)
@@ -51,7 +54,10 @@ public static partial class Scenes
         setting.audioSource = setting.gameObject.AddComponent<AudioSource>();
         Label(setting.transform, "Title", "Settings");
         main.modules[(int)Module.Setting] = setting;
+        Shop(panel.transform, main);
+        MainSceneTitleParts(main, top);
         FriendsMainScene(main);
         MainSceneNetwork(main, top);
+        MapEntry(panel.transform);
     }
 }

@@ -37,7 +37,7 @@ public static partial class Scenes
 
     static Transform LevelPanel()
     {
-        return GameObject.Find("UIRoot").GetComponentInChildren<InGameUI>().transform;
+        return GameObject.Find("UIRoot").GetComponentInChildren<InGameUI>().transform.parent;
     }
 
     static void RingRunScene()

@@ -53,7 +53,7 @@ public class RingTests
         Host.Capture(() =>
         {
             StartStage("14");
-            GameObject panel = InGameUI.Instance.transform.Find("RingRunRemindPanel").gameObject;
+            GameObject panel = GameObject.Find("UIRoot/Camera/Panel/RingRunRemindPanel");
             RingRunRemindPanel remind = panel.GetComponent<RingRunRemindPanel>();
             GameObject bank = panel.transform.Find("bank").gameObject;
             List<string> grades = new List<string>();
@@ -61,6 +61,8 @@ public class RingTests
             {
                 Assert.Equal(round, RingRunPathChanger.Round);
                 Assert.False(bank.activeSelf);
+                // Round 4 gives its free skill at the scene's marker.
+                Assert.Equal(round == 4 ? 1 : 0, SkillBonusMgr.Instance.GetNumBonus());
                 if (round == 1)
                     ShootBetween(2);    // 1 1 [2 2] 1 1: three go, the 1s close up and four go
                 else if (round == 2)
@@ -78,6 +80,32 @@ public class RingTests
             Assert.Equal(new[] { "A", "B", "C", "C", "C" }, grades);
             Assert.True(GameStateController.Instance.IsOver());
             Assert.True(GameStateController.Instance.IsWin);
+        });
+    }
+
+    [Fact]
+    public void ARingRoundKeepsItsRingAndShotsAndOnlyItsOwnEndMovesOn()
+    {
+        Host.Capture(() =>
+        {
+            StartStage("14");
+            Program.Frames(3f);
+            // Nothing rolls in behind the ring.
+            Assert.Equal(new[] { 1, 1, 2, 2, 1, 1 }, Chain().Select(m => m.GetKind()));
+            Assert.Equal(2, ShootPoint.Instance.GetNowKind());
+            Assert.Equal(3, ShootPoint.Instance.GetNextKind());
+            Assert.Equal(new[] { "b2", "b3" }, InGameUI.Instance.ballShower.balls.Where(b => b.gameObject.activeSelf).Select(b => b.spriteName));
+            // The end of another round changes nothing.
+            Messenger<int>.Broadcast("RingRoundOverDelay", 2);
+            Program.Frames(1f);
+            Assert.Equal(1, RingRunPathChanger.Round);
+            Assert.Equal(6, Chain().Count);
+            // Swapped, the ball fired leaves the other one ready; spent, the shooter fires no more.
+            ShootPoint.Instance.OnChangeMonster();
+            Waste();
+            Assert.Equal(2, ShootPoint.Instance.GetNowKind());
+            Waste();
+            Assert.Null(ShootPoint.Instance.ShootTo(new Vector3(0, -5000, 0)));
         });
     }
 }

@@ -9,6 +9,7 @@ public static partial class Scenes
         Engine.RegisterScene("MainScene", MainScene);
         RegisterTitle();
         RegisterLevels();
+        RegisterBosses();
     }
 
     static GameObject Child(Transform parent, string name)

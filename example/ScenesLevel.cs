@@ -136,5 +136,6 @@ public static partial class Scenes
         ui.lostPanel = lost;
         Button(lost.transform, "QuitButton", ui.OnQuitButton);
         SkillsPart();
+        BossParts(panel);
     }
 }

@@ -16,6 +16,15 @@ public class LevelConfig : MonoBehaviour
     public List<string> textList = new List<string>();
     public List<int> StarScores = new List<int>();
     public int ScoreGoal;
+    /// <summary>The boss of the stage: which one, how it moves and fires, the seconds between
+    /// volleys, shots a volley, its health.</summary>
+    public bool HasBoss;
+    public string Boss;
+    public BOSSTYPE BossType;
+    public FIRETYPE FireType;
+    public float FireCD = 5f;
+    public int FireCount = 1;
+    public int BossHealth = 3;
 
     /// <summary>The level's chain runs on two paths.</summary>
     public static bool DoublePath;
@@ -65,6 +74,49 @@ public class LevelConfig : MonoBehaviour
         LevelMgr.Instance.SetUpPaths(stage.Paths);
         MonsterCreator.Instance.SetUp(stage.Kinds, stage.Balls, stage.Waves);
         MonsterListMgr.Instance.speed = stage.Speed;
+        HasBoss = !string.IsNullOrEmpty(stage.Boss);
+        Boss = stage.Boss;
+        BossType = stage.BossType;
+        FireType = stage.FireType;
+        FireCD = stage.FireCD > 0 ? stage.FireCD : FireCD;
+        FireCount = Mathf.Max(1, stage.FireCount);
+        BossHealth = stage.BossHealth > 0 ? stage.BossHealth : BossHealth;
+        // The debug panel, while it is on, overrides the timer and the boss.
+        if (LevelDebuger.UseDebuger)
+        {
+            HasBoss = LevelDebuger.HasBoss;
+            NeedTiming = LevelDebuger.NeedTiming;
+            LimitTimeConfig = LevelDebuger.LimitTimeConfig;
+            TimeDeltaConfig = LevelDebuger.TimeDeltaConfig;
+            FireCD = LevelDebuger.FireCD;
+            FireCount = LevelDebuger.FireCount;
+            BossType = LevelDebuger.BossType;
+            FireType = LevelDebuger.FireType;
+        }
+    }
+
+    void Start()
+    {
+        if (HasBoss)
+            Invoke("RemindBoss", 1f);
+    }
+
+    /// <summary>A second into the level the warning shows; the boss comes 3 s later, standing
+    /// between the shooter and the path.</summary>
+    void RemindBoss()
+    {
+        Messenger.Broadcast("ShowBossReminder");
+        Invoke("CreateBoss", 3f);
+    }
+
+    void CreateBoss()
+    {
+        if (Boss == "BullBoss")
+            BossMgr.Instance.CreateBullBoss(BossHealth);
+        else if (Boss == "TweenBoss")
+            BossMgr.Instance.CreateTweenBoss();
+        else
+            BossMgr.Instance.CreateBossAt(new Vector3(0, -130, -3), BossType, FireType, FireCD, FireCount, 1f, false, BossHealth);
     }
 
     void OnDestroy()

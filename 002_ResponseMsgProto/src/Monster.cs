@@ -41,6 +41,7 @@ public class Monster : MonoBehaviour
     bool isEnemy;
     bool isSlowed;
     bool isDark;
+    bool inWall;
 
     /// <summary>Balls that a special shot erases around where it lands (ERASE2).</summary>
     public int ElcCount;
@@ -150,8 +151,27 @@ public class Monster : MonoBehaviour
             Destroy(gameObject);
     }
 
+    /// <summary>A player's shot hitting an enemy tower takes one of its health; one hitting a boss hurts it.</summary>
+    bool HitsTowerOrBoss()
+    {
+        if (BadTower.IfBadTowerCollision(this))
+        {
+            foreach (BadTower t in BadTower.btList)
+            {
+                if (Vector3.SqrMagnitude(t.transform.position - transform.position) < 80 * 80)
+                {
+                    t.AddHealth(-1);
+                    break;
+                }
+            }
+            return true;
+        }
+        return BossMgr.HasBoss && BossMgr.Instance.CheckCollision(transform.position);
+    }
+
     void OnSpawned()
     {
+        inWall = false;
         myState = MonsterState.MOVING;
         pathIndex = 0;
     }
@@ -169,6 +189,19 @@ public class Monster : MonoBehaviour
     public void Fly(float dt)
     {
         transform.position += velocity * dt;
+        // A wall turns the ball once as it comes into its reach.
+        Vector3 v = velocity;
+        bool atWall = WallMgr.Instance.CheckWallCollsion(this, ref v);
+        if (atWall && !inWall)
+            velocity = v;
+        inWall = atWall;
+        if (!isEnemy && HitsTowerOrBoss())
+        {
+            SelfDespawn();
+            return;
+        }
+        if (!isEnemy)
+            BonusTower.CheckBonusCollsion(this);
         if (MonsterListMgr.Instance.CheckHit(this))
             return;
         if (!isEnemy)

@@ -97,10 +97,10 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         get { return frozenByTutorial || frozenTime > 0; }
     }
 
-    /// <summary>Balls are still to roll in from the path's start.</summary>
+    /// <summary>The first balls are still being pushed in (the speed-up).</summary>
     public bool IsPushingBall()
     {
-        return MonsterCreator.Instance.HasNext();
+        return isSpeedUp;
     }
 
     public void OnFrozenByTutorial()
@@ -503,6 +503,9 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         ScoreMgr.Instance.ShowScoreAt(center, score);
         GameStateController.Instance.OnCleared(kind, cleared, combo);
         Drop(center, cleared);
+        // The balls burst like a bomb: a boss near them is bombed.
+        if (BossMgr.HasBoss)
+            BossMgr.Instance.CheckBombed(center);
         CheckCleared();
         return cleared;
     }

@@ -69,6 +69,8 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
             Stage stage = new Stage { ChapterId = Int(d, "chapterId"), StageId = Int(d, "stageId"), Type = Int(d, "type"),
                 Kinds = Int(d, "kinds"), Balls = Int(d, "balls"), Waves = Int(d, "waves"), Speed = Float(d, "speed"),
                 Time = Float(d, "time"), Goal = Int(d, "goal"), UnlockSkill = Int(d, "unlockSkill"),
+                Boss = Str(d, "boss"), BossType = (BOSSTYPE)Int(d, "bossType"), FireType = (FIRETYPE)Int(d, "fireType"),
+                FireCD = Float(d, "fireCD"), FireCount = Int(d, "fireCount"), BossHealth = Int(d, "bossHealth"),
                 Paths = new List<List<Vector3>>(), Stars = new List<int>() };
             if (d.ContainsKey("paths"))
                 foreach (List<object> path in (List<object>)d["paths"])

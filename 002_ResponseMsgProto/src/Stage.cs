@@ -30,6 +30,14 @@ public class Stage
     public List<int> Stars { get; set; }
     /// <summary>The skill the level unlocks; 0 for none.</summary>
     public int UnlockSkill { get; set; }
+    /// <summary>The boss that comes (NormalBoss, BullBoss or TweenBoss); empty for none.</summary>
+    public string Boss { get; set; }
+    /// <summary>How the boss moves and fires, the seconds between its volleys, its shots a volley and its health.</summary>
+    public BOSSTYPE BossType { get; set; }
+    public FIRETYPE FireType { get; set; }
+    public float FireCD { get; set; }
+    public int FireCount { get; set; }
+    public int BossHealth { get; set; }
 
     public List<VictoryCondition> GetVictoryConditionList()
     {

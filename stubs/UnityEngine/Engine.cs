@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the frame loop that drives scripts as Unity does
 // (Awake, OnEnable, Start, Update, coroutines, Invoke, LateUpdate, Destroy with OnDisable and
-// OnDestroy, scene loading), with MonoBehaviour, Time, Application and Debug. `Engine` is the
+// OnDestroy, OnGUI, scene loading), with MonoBehaviour, Time, Application and Debug. `Engine` is the
 // host's handle on it: the example and the tests register scenes and prefabs and run frames.
 using System;
 using System.Collections;
@@ -42,8 +42,9 @@ namespace UnityEngine
             if (prefabs.TryGetValue(path, out o)) return o;
             Func<Object> build;
             if (!prefabBuilders.TryGetValue(path, out build)) return null;
+            bool building = BuildingAsset;
             BuildingAsset = true;
-            try { o = build(); } finally { BuildingAsset = false; }
+            try { o = build(); } finally { BuildingAsset = building; }
             prefabs[path] = o;
             return o;
         }
@@ -216,6 +217,9 @@ namespace UnityEngine
                 if (routines.Contains(r) && r.steppedFrame != Time.frameCount && r.Ready()) r.Step();
             foreach (MonoBehaviour b in Running())
                 if (!b.m_Destroyed && b.isActiveAndEnabled && started.Contains(b)) Call(b, "LateUpdate", null);
+            foreach (MonoBehaviour b in Running())
+                if (!b.m_Destroyed && b.isActiveAndEnabled && started.Contains(b)) Call(b, "OnGUI", null);
+            GUI.EndFrame();
             while (toDestroy.Count > 0)
             {
                 Object o = toDestroy[0];

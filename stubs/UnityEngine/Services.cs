@@ -211,14 +211,29 @@ namespace UnityEngine
         public byte[] EncodeToPNG() { return data; }
     }
 
-    /// <summary>Immediate-mode GUI: nothing is drawn and no control is ever pressed.</summary>
+    /// <summary>Draws nothing; the host's click (GUI.Click) is taken by the control drawn under it
+    /// in the next OnGUI pass: a button is pressed, a toggle flips, a toolbar picks the button
+    /// there, a text field takes the text typed with the click.</summary>
     public sealed class GUI
     {
-        public static bool Button(Rect position, string text) { return false; }
+        static float clickX = -1, clickY = -1;
+        static string typed;
+
+        /// <summary>A click at (x, y), from the screen's top left, with text typed into a field there.</summary>
+        public static void Click(float x, float y, string text) { clickX = x; clickY = y; typed = text; }
+
+        internal static void EndFrame() { clickX = clickY = -1; typed = null; }
+
+        static bool Hit(Rect r) { return clickX >= r.x && clickX < r.x + r.width && clickY >= r.y && clickY < r.y + r.height; }
+
+        public static bool Button(Rect position, string text) { return Hit(position); }
         public static void Label(Rect position, string text) { }
-        public static string TextField(Rect position, string text) { return text; }
-        public static bool Toggle(Rect position, bool value, string text) { return value; }
-        public static int Toolbar(Rect position, int selected, string[] texts) { return selected; }
+        public static string TextField(Rect position, string text) { return Hit(position) && typed != null ? typed : text; }
+        public static bool Toggle(Rect position, bool value, string text) { return Hit(position) ? !value : value; }
+        public static int Toolbar(Rect position, int selected, string[] texts)
+        {
+            return Hit(position) ? (int)((clickX - position.x) * texts.Length / position.width) : selected;
+        }
     }
 
     public sealed class WWWForm

@@ -10,6 +10,8 @@ public static partial class Scenes
         RegisterTitle();
         RegisterLevels();
         RegisterBosses();
+        RegisterMap();
+        RegisterRing();
     }
 
     static GameObject Child(Transform parent, string name)
@@ -57,5 +59,6 @@ public static partial class Scenes
         MainSceneTitleParts(main, top);
         FriendsMainScene(main);
         MainSceneNetwork(main, top);
+        MapEntry(panel.transform);
     }
 }

@@ -26,7 +26,8 @@ public class MainSceneScript : MonoBehaviour
 
     /// <summary>
     /// Reads the rankings whose reward is due and shows the rank reward module, once a run; else
-    /// a player who has not done the guide is offered the tutorial, once a run, over the main module.
+    /// a player who has not done the guide is offered the tutorial, once a run, over the main
+    /// module; hears the heartbeat.
     /// </summary>
     void Start()
     {

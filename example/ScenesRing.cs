@@ -1,7 +1,7 @@
 // The endless stage and the ring-run stage: the level scene with the path changer's background
 // (Scene/backGround/pathAnim, QiePingPar, the ring's background) and, for the endless stage, the
-// PathChanger on "Scene" (the wave code sends it PathChange) with the ring wave's and the boss's
-// warnings; for the ring run, RingRunPathChanger and its round panel (RingRunRemindPanel).
+// PathChanger on "Scene" (the wave code sends it PathChange) with the ring wave's warning (the
+// boss's is in every level scene); for the ring run, RingRunPathChanger and its round panel (RingRunRemindPanel).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -18,7 +18,9 @@ public static partial class Scenes
         {
             Dictionary<string, object> stage = (Dictionary<string, object>)o;
             int type = System.Convert.ToInt32(stage["type"]);
-            if (type == RingRunType)
+            if (type == LevelMgr.EndlessType)
+                Engine.RegisterScene(stage["stageId"].ToString(), EndlessScene);
+            else if (type == RingRunType)
                 Engine.RegisterScene(stage["stageId"].ToString(), RingRunScene);
         }
     }
@@ -38,6 +40,21 @@ public static partial class Scenes
     static Transform LevelPanel()
     {
         return GameObject.Find("UIRoot").GetComponentInChildren<InGameUI>().transform.parent;
+    }
+
+    static void EndlessScene()
+    {
+        LevelScene();
+        Transform back = PathBackground();
+        PathChanger changer = GameObject.Find("Scene").AddComponent<PathChanger>();
+        changer.pathAnim = back.Find("pathAnim").GetComponent<tk2dSpriteAnimator>();
+        changer.changePathPar = back.Find("QiePingPar").GetComponent<ParticleSystem>();
+        changer.reminderPar = Child(back, "reminderPar").AddComponent<ParticleSystem>();
+        changer.bgSpr = Child(back, "ringBg").AddComponent<tk2dSprite>();
+
+        Transform panel = LevelPanel();
+        SpecialReminder special = Child(panel, "SpecialReminder").AddComponent<SpecialReminder>();
+        special.reminderSpr = Sprite(special.transform, "Sprite");
     }
 
     static void RingRunScene()

@@ -43,8 +43,52 @@ public class RingTests
     /// <summary>Balls out of the pool that are neither in the chain nor flying.</summary>
     static int LostBalls()
     {
-        return Engine.SceneObjects().Select(g => g.GetComponent<Monster>())
-            .Count(m => m != null && m.gameObject.activeInHierarchy && m.myState == MonsterState.MOVING && !Chain().Contains(m));
+        return Engine.SceneObjects().Select(g => g.GetComponent<Monster>()).Count(m => m != null && m.gameObject.activeInHierarchy
+            && m.transform.parent.name == "MonsterPool" && m.myState == MonsterState.MOVING && !Chain().Contains(m));
+    }
+
+    [Fact]
+    public void EndlessWaveEndsBringTheRingWaveThenAnotherPathAndSometimesABoss()
+    {
+        Host.Capture(() =>
+        {
+            StartStage("13");
+            Program.Frames(2f);
+            Assert.Equal("-1", PathClip());
+            GameObject boss = GameObject.Find("UIRoot/Camera/Panel/BossReminder").transform.Find("Back").gameObject;
+            Assert.False(BossMgr.HasBoss);
+            List<string> paths = new List<string> { "-1" };
+            for (int i = 0; i < 40 && (!BossMgr.HasBoss || i < 3); i++)
+            {
+                // The wave's last balls cleared: the wave ends.
+                MonsterCreator.Instance.SetQueue(new List<int>());
+                MonsterListMgr.Instance.ClearFront(100);
+                Program.Frames(1f);
+                Assert.True(LevelMgr.Instance.IsRing);
+                Assert.Equal(GameState.RINGRUN, GameStateController.Instance.GetGameState());
+                Assert.Equal("-2", PathClip());
+                Assert.Equal("d", GameObject.Find("UIRoot/Camera/Panel/SpecialReminder/Sprite").GetComponent<UISprite>().spriteName);
+                Assert.Equal(6, Chain().Count);
+                for (int n = 0; n < 30 && LevelMgr.Instance.IsRing; n++)
+                    Waste();
+                Program.Frames(0.5f);
+                Assert.False(LevelMgr.Instance.IsRing);
+                Assert.Equal(GameState.RUN, GameStateController.Instance.GetGameState());
+                // Another path than the last; paths 1 and 2 ("2", "3") both come before path 0 again.
+                paths.Add(PathClip());
+                Assert.NotEqual(paths[i], paths[i + 1]);
+                // The wave's balls that rolled in before the ring are the chain again.
+                Assert.Equal(0, LostBalls());
+                Assert.True(Chain().Count > 1);
+                if (boss.activeSelf)
+                {
+                    Program.Frames(3f);
+                    Assert.True(BossMgr.HasBoss);
+                }
+            }
+            Assert.True(BossMgr.HasBoss);
+            Assert.Equal(new[] { "2", "3" }, paths.Skip(1).Take(2).OrderBy(p => p));
+        });
     }
 
     [Fact]

@@ -122,6 +122,7 @@ public class TitleTests
         AudioSource music = SoundMgr.Instance.transform.Find("m4").GetComponent<AudioSource>();
         Program.Frames(0.2f);
         Tap(menu + "SettingButton");
+        Tap(menu + "SettingButton"); // during the slide: ignored
         Program.Frames(1f);
         Assert.Equal(new Vector3(50, 50, 0), GameObject.Find(menu + "SettingPanel").transform.localPosition);
         Assert.False(Player.Instance.isCanTap);

@@ -3,7 +3,9 @@
 //   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
 //   touch X Y  a finger pressed and lifted at screen point (X, Y), in pixels from the bottom left
 //   type PATH TEXT  types the text into the active input at PATH
-//   show       prints each active label's path and text
+//   show       prints each active label's path and text (NGUI labels, 2D Toolkit text meshes),
+//              and each 2D Toolkit animator's clip in brackets
+//   wait S     runs S seconds of game time at the pace of real time (servers' replies take real time)
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
 using System;
@@ -39,6 +41,8 @@ public static class Program
                 Type(line.Substring(5).Trim());
             else if (line == "show")
                 Show();
+            else if (line.StartsWith("wait "))
+                Wait(float.Parse(line.Substring(5).Trim(), System.Globalization.CultureInfo.InvariantCulture));
             else if (line.Length > 0)
                 Console.WriteLine("unknown command: " + line);
             Frames(1f);
@@ -49,6 +53,15 @@ public static class Program
     public static void Frames(float seconds)
     {
         for (int i = 0; i < Math.Round(seconds / FrameTime); i++) Engine.Frame(FrameTime);
+    }
+
+    static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / FrameTime); i++)
+        {
+            Engine.Frame(FrameTime);
+            System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+        }
     }
 
     static void Tap(string path)
@@ -92,6 +105,10 @@ public static class Program
         {
             UILabel label = go.GetComponent<UILabel>();
             if (label != null && label.enabled) Console.WriteLine(Engine.PathOf(go) + ": " + label.text);
+            tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
+            if (mesh != null && mesh.enabled) Console.WriteLine(Engine.PathOf(go) + ": " + mesh.shownText);
+            tk2dSpriteAnimator animator = go.GetComponent<tk2dSpriteAnimator>();
+            if (animator != null && animator.enabled && animator.CurrentClip != null) Console.WriteLine(Engine.PathOf(go) + ": (" + animator.CurrentClip.name + ")");
         }
     }
 }

@@ -9,6 +9,8 @@ public static partial class Scenes
         Engine.RegisterScene("MainScene", MainScene);
         RegisterTitle();
         RegisterLevels();
+        RegisterMap();
+        RegisterRing();
     }
 
     static GameObject Child(Transform parent, string name)
@@ -55,5 +57,7 @@ public static partial class Scenes
         Shop(panel.transform, main);
         MainSceneTitleParts(main, top);
         FriendsMainScene(main);
+        MainSceneNetwork(main, top);
+        MapEntry(panel.transform);
     }
 }

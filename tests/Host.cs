@@ -38,5 +38,6 @@ public static class Host
         typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(Player).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         TutorialModuleScript.Opened = false;
+        ((System.Collections.IDictionary)typeof(LevelChooseController).GetField("forbitDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
     }
 }

@@ -52,7 +52,7 @@ public class MapTests
             Assert.Equal("ChapterChooseScene", Application.loadedLevelName);
             Tap("UIRoot/Camera/Panel/BackButton");
             Program.Frames(0.1f);
-            Assert.Equal("MENU", Application.loadedLevelName);
+            Assert.Equal("MainScene", Application.loadedLevelName);
         });
     }
 

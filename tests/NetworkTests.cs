@@ -31,6 +31,7 @@ public class NetworkTests
     {
         string dir = Host.FreshStart();
         Scenes.Register();
+        TutorialModuleScript.Opened = true;
         if (mainScene) Engine.LoadScene("MainScene");
         HttpClient.authServerAddress = HttpClient.gameServerAddress = new ServerAddress("127.0.0.1", port);
         foreach (Type t in new[] { typeof(HeartBeat), typeof(LogUploader) })

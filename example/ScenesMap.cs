@@ -19,7 +19,7 @@ public static partial class Scenes
     /// <summary>The main module's play button: into the chapter screen.</summary>
     static void MapEntry(Transform panel)
     {
-        Button(panel.Find("MainModuleFrame"), "PlayButton", () => Application.LoadLevel("ChapterChooseScene"));
+        Named(Button(panel.Find("MainModuleFrame"), "PlayButton", () => Application.LoadLevel("ChapterChooseScene")), "开始");
     }
 
     /// <summary>UIRoot/Camera/Panel holds ChapterChoose with its chapter and back buttons.</summary>
@@ -30,8 +30,8 @@ public static partial class Scenes
         camera.AddComponent<Camera>();
         GameObject panel = Child(camera.transform, "Panel");
         ChapterChoose choose = panel.AddComponent<ChapterChoose>();
-        Button(panel.transform, "Chapter1", choose.Chapter1OnClick);
-        Button(panel.transform, "BackButton", choose.BackButton);
+        Named(Button(panel.transform, "Chapter1", choose.Chapter1OnClick), "第一章");
+        Named(Button(panel.transform, "BackButton", choose.BackButton), "返回");
     }
 
     /// <summary>
@@ -60,13 +60,13 @@ public static partial class Scenes
         foreground.AddComponent<Camera>().depth = 1f;
         GameObject uiPanel = Child(foreground.transform, "UIPanel");
         LevelChooseScene scene = uiPanel.AddComponent<LevelChooseScene>();
-        Button(uiPanel.transform, "BackButton", scene.BackChapterChooseScene);
-        Button(uiPanel.transform, "MenuButton", scene.BackMenuScene);
+        Named(Button(uiPanel.transform, "BackButton", scene.BackChapterChooseScene), "返回");
+        Named(Button(uiPanel.transform, "MenuButton", scene.BackMenuScene), "主菜单");
         uiPanel.AddComponent<ChapterStar>().label = Label(uiPanel.transform, "Stars", "");
         GameObject dialogObj = Child(uiPanel.transform, "LevelChooseDialog");
         map.dialog = dialogObj.AddComponent<LevelChooseDialog>();
         map.dialog.label = Label(dialogObj.transform, "Message", "");
-        Button(dialogObj.transform, "OKButton", map.dialog.OK);
+        Named(Button(dialogObj.transform, "OKButton", map.dialog.OK), "确定");
         dialogObj.SetActive(false);
 
         GameObject background = Child(root.transform, "BackgroundCamera");
@@ -84,8 +84,8 @@ public static partial class Scenes
         panel.task1 = Task(panelObj.transform, "Task1");
         panel.task2 = Task(panelObj.transform, "Task2");
         panel.task3 = Task(panelObj.transform, "Task3");
-        map.playButton = Button(panelObj.transform, "PlayButton", panel.Play).gameObject.AddComponent<ShieldPlayButton>();
-        Button(panelObj.transform, "CloseButton", panel.Close);
+        map.playButton = Named(Button(panelObj.transform, "PlayButton", panel.Play), "开始").gameObject.AddComponent<ShieldPlayButton>();
+        Named(Button(panelObj.transform, "CloseButton", panel.Close), "关闭");
     }
 
     /// <summary>A chapter's thumbnails: one sprite "chapter<chapter>-<stage>" per stage.</summary>
@@ -95,6 +95,12 @@ public static partial class Scenes
         foreach (Stage stage in ResourcesMgr.Instance.GetChapterStages(chapter))
             atlas.spriteList.Add(new UISpriteData { name = "chapter" + chapter + "-" + stage.StageId, width = 256, height = 160 });
         return atlas.gameObject;
+    }
+
+    static UIButton Named(UIButton button, string text)
+    {
+        Label(button.transform, "Label", text);
+        return button;
     }
 
     static GameObject Task(Transform parent, string name)

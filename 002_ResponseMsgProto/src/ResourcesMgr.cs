@@ -66,7 +66,28 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
         starList.Sort((a, b) => a.Amount.CompareTo(b.Amount));
         foreach (Dictionary<string, object> d in List("stages"))
         {
-            Stage stage = new Stage { ChapterId = Int(d, "chapterId"), StageId = Int(d, "stageId"), Type = Int(d, "type") };
+            Stage stage = new Stage { ChapterId = Int(d, "chapterId"), StageId = Int(d, "stageId"), Type = Int(d, "type"),
+                Kinds = Int(d, "kinds"), Balls = Int(d, "balls"), Waves = Int(d, "waves"), Speed = Float(d, "speed"),
+                Time = Float(d, "time"), Goal = Int(d, "goal"), UnlockSkill = Int(d, "unlockSkill"),
+                Paths = new List<List<Vector3>>(), Stars = new List<int>() };
+            if (d.ContainsKey("paths"))
+                foreach (List<object> path in (List<object>)d["paths"])
+                    stage.Paths.Add(path.ConvertAll(p => new Vector3(Convert.ToSingle(((List<object>)p)[0]), Convert.ToSingle(((List<object>)p)[1]), 0)));
+            if (d.ContainsKey("ringPaths"))
+                foreach (List<object> path in (List<object>)d["ringPaths"])
+                    stage.RingPaths.Add(path.ConvertAll(p => new Vector3(Convert.ToSingle(((List<object>)p)[0]), Convert.ToSingle(((List<object>)p)[1]), 0)));
+            if (d.ContainsKey("rings"))
+                foreach (Dictionary<string, object> r in (List<object>)d["rings"])
+                    stage.Rings.Add(new RingRound { Balls = ((List<object>)r["balls"]).ConvertAll(Convert.ToInt32),
+                        Shots = ((List<object>)r["shots"]).ConvertAll(Convert.ToInt32), FreeSkill = Int(r, "freeSkill"),
+                        ConditionA = Int(r, "conditionA"), ConditionB = Int(r, "conditionB") });
+            if (d.ContainsKey("stars"))
+                foreach (object s in (List<object>)d["stars"])
+                    stage.Stars.Add(Convert.ToInt32(s));
+            if (d.ContainsKey("bonuses"))
+                foreach (Dictionary<string, object> b in (List<object>)d["bonuses"])
+                    stage.Bonuses.Add(new StageBonus { Skill = (Skill)Int(b, "skill"), Cleared = Int(b, "cleared"),
+                        Pos = new Vector3(Float(b, "x"), Float(b, "y"), 0) });
             foreach (object condition in (List<object>)d["victoryConditions"])
                 stage.GetVictoryConditionList().Add(new VictoryCondition { Description = (string)condition });
             stageList.Add(stage);

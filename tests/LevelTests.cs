@@ -30,11 +30,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheChainRollsInAndATouchFiresTheReadyBallIntoIt()
+    public void AStageLoadsThroughLoadingItsChainRollsAndATouchFiresIntoIt()
     {
         Host.Capture(() =>
         {
-            StartLevel("1");
+            Host.FreshStart();
+            Scenes.Register();
+            LevelMgr.Instance.LoadLevelByLoading("1");
+            Program.Frames(2.5f);
+            Assert.Equal("1", Application.loadedLevelName);
             Script(Enumerable.Range(0, 30).Select(i => 1 + i % 2).ToArray());
             ShootPoint.Instance.SetNowKind(3);
             Program.Frames(5f);
@@ -43,9 +47,11 @@ public class LevelTests
             float front = Chain()[0].GetStep();
             Program.Frames(1f);
             Assert.True(Chain()[0].GetStep() > front);
+            Assert.Equal(LevelMgr.Instance.GetPosByStep(Chain()[0].GetStep()), Chain()[0].transform.position);
             FingerGestures.Touch(480, 600);
             Program.Frames(0.5f);
-            Assert.True(Chain().Count > count);
+            Assert.Equal(count + 1, Chain().Count);
+            Assert.Equal(1, Chain().Count(m => m.GetKind() == 3));
         });
     }
 }
@@ -111,6 +117,7 @@ public class LevelRuleTests
             ShootBeside(1, 1, 1);
             Assert.StartsWith("222313", Kinds());
             Assert.Equal(30, ScoreMgr.Instance.GetScore());
+            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Top/Score").GetComponent<UILabel>().text);
             Assert.True(Chain()[0].GetStep() - Chain()[1].GetStep() > Monster.Size * 2);
             MonsterListMgr.Instance.DisFrozen();
             Program.Frames(1f);

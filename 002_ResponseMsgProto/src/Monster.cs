@@ -41,6 +41,7 @@ public class Monster : MonoBehaviour
     bool isEnemy;
     bool isSlowed;
     bool isDark;
+    bool inWall;
 
     /// <summary>Balls that a special shot erases around where it lands (ERASE2).</summary>
     public int ElcCount;
@@ -154,6 +155,7 @@ public class Monster : MonoBehaviour
     {
         myState = MonsterState.MOVING;
         pathIndex = 0;
+        inWall = false;
     }
 
     void Update()
@@ -163,12 +165,18 @@ public class Monster : MonoBehaviour
     }
 
     /// <summary>
-    /// One step of flight: bounces off walls, hits what lies on its way (towers, pickups,
-    /// bosses), joins the chain where it touches it, and goes when it leaves the screen.
+    /// One step of flight: bounces off a wall it comes to (once while it is at the wall), joins
+    /// the chain where it touches it, collects the pickups it meets, and goes when it leaves the
+    /// screen.
     /// </summary>
     public void Fly(float dt)
     {
         transform.position += velocity * dt;
+        Vector3 v = velocity;
+        bool hitWall = WallMgr.Instance.CheckWallCollsion(this, ref v);
+        if (hitWall && !inWall)
+            velocity = v;
+        inWall = hitWall;
         if (MonsterListMgr.Instance.CheckHit(this))
             return;
         if (!isEnemy)

@@ -107,6 +107,7 @@ public class RingTests
                 Assert.False(bank.activeSelf);
                 // Round 4 gives its free skill at the scene's marker.
                 Assert.Equal(round == 4 ? 1 : 0, SkillBonusMgr.Instance.GetNumBonus());
+                Assert.Equal(0, LostBalls());
                 if (round == 1)
                     ShootBetween(2);    // 1 1 [2 2] 1 1: three go, the 1s close up and four go
                 else if (round == 2)

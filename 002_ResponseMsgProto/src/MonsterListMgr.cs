@@ -51,6 +51,15 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     /// <summary>Swaps in another chain (a ring round's balls); the balls keep their own steps.</summary>
     public void ChangeMyList(List<Monster> list)
     {
+        // The ring run's next round: the balls left of the round over go.
+        if (ringOver && LevelMgr.Instance.IsRing)
+        {
+            foreach (Monster m in myList.ToArray())
+            {
+                if (!list.Contains(m))
+                    m.SelfDespawn();
+            }
+        }
         myList = new List<Monster>(list);
         ringOver = false;
         if (LevelMgr.Instance.IsRing)

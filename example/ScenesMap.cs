@@ -32,6 +32,7 @@ public static partial class Scenes
         ChapterChoose choose = panel.AddComponent<ChapterChoose>();
         Named(Button(panel.transform, "Chapter1", choose.Chapter1OnClick), "第一章");
         Named(Button(panel.transform, "BackButton", choose.BackButton), "返回");
+        Spinner(panel.transform);
     }
 
     /// <summary>
@@ -54,7 +55,9 @@ public static partial class Scenes
         ShieldButton shield = Child(mapObj.transform, "ShieldButton").AddComponent<ShieldButton>();
         shield.gameObject.AddComponent<BoxCollider>();
 
-        Child(root.transform, "Camera").AddComponent<Camera>();
+        GameObject nguiCamera = Child(root.transform, "Camera");
+        nguiCamera.AddComponent<Camera>();
+        Spinner(nguiCamera.transform);
 
         GameObject foreground = Child(root.transform, "ForegroundCamera");
         foreground.AddComponent<Camera>().depth = 1f;
@@ -95,6 +98,20 @@ public static partial class Scenes
         foreach (Stage stage in ResourcesMgr.Instance.GetChapterStages(chapter))
             atlas.spriteList.Add(new UISpriteData { name = "chapter" + chapter + "-" + stage.StageId, width = 256, height = 160 });
         return atlas.gameObject;
+    }
+
+    /// <summary>
+    /// The net loading spinner, as in the main menu: it locks the map while a sign-in runs, and a
+    /// reply that comes after a scene change closes it here.
+    /// </summary>
+    static void Spinner(Transform parent)
+    {
+        NetLoading loading = Child(parent, "NetLoading").AddComponent<NetLoading>();
+        loading.array = new NetLoadingBall[6];
+        for (int i = 0; i < loading.array.Length; i++)
+            loading.array[i] = Child(loading.transform, "Ball" + i).AddComponent<NetLoadingBall>();
+        Label(loading.transform, "Tip", "Connecting...");
+        Button(loading.transform, "CloseButton", loading.Close);
     }
 
     static UIButton Named(UIButton button, string text)

@@ -16,13 +16,11 @@ public class MapTests
         Player.Instance.AddPlayerStage(new PlayerStage { ChapterId = 1, StageId = stageId, Star = star, Gold = gold });
     }
 
-    /// <summary>A new player on the level map of chapter 1, through the main menu and the chapter screen.</summary>
+    /// <summary>The level map of chapter 1, through the chapter screen.</summary>
     static void OpenMap()
     {
         Scenes.Register();
-        Engine.LoadScene("MainScene");
-        Program.Frames(0.1f);
-        Tap("UIRoot/Camera/Panel/MainModuleFrame/PlayButton");
+        Engine.LoadScene("ChapterChooseScene");
         Program.Frames(0.1f);
         Tap("UIRoot/Camera/Panel/Chapter1");
         Program.Frames(0.1f);
@@ -45,14 +43,21 @@ public class MapTests
         Host.FreshStart();
         Host.Capture(() =>
         {
-            OpenMap();
+            Scenes.Register();
+            Engine.LoadScene("MainScene");
+            Program.Frames(0.1f);
+            Tap("UIRoot/Camera/Panel/MainModuleFrame/PlayButton");
+            Program.Frames(0.1f);
+            Tap("UIRoot/Camera/Panel/Chapter1");
+            Program.Frames(0.1f);
             Assert.Equal("LevelChooseScene", Application.loadedLevelName);
             Tap("UIRoot/ForegroundCamera/UIPanel/BackButton");
             Program.Frames(0.1f);
             Assert.Equal("ChapterChooseScene", Application.loadedLevelName);
             Tap("UIRoot/Camera/Panel/BackButton");
             Program.Frames(0.1f);
-            Assert.Equal("MENU", Application.loadedLevelName);
+            Assert.Equal("MainScene", Application.loadedLevelName);
+            Assert.NotNull(GameObject.Find("UIRoot/Camera/Panel/MainModuleFrame/PlayButton"));
         });
     }
 
@@ -119,6 +124,8 @@ public class MapTests
         Assert.Equal(29, Player.Instance.Live);
         Assert.Equal("1", LevelMgr.Instance.LevelToLoad);
         Assert.Equal("Loading", Application.loadedLevelName);
+        Host.Capture(() => Program.Frames(2.5f));
+        Assert.Equal("1", Application.loadedLevelName);
 
         Player.Instance.AddLive(-29);
         Host.Capture(() =>

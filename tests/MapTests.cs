@@ -157,4 +157,24 @@ public class MapTests
             Assert.Equal("Level  1", Text(Panel + "Level"));
         });
     }
+
+    [Fact]
+    public void ASignInStartedBeforeTheMapLocksItUntilItsReplyComes()
+    {
+        Host.FreshStart();
+        Host.Capture(() =>
+        {
+            Scenes.Register();
+            Engine.LoadScene("ChapterChooseScene");
+            Program.Frames(0.1f);
+            Messenger<string, int>.Broadcast("NetLoadingOpen", CommandConstants.AUTH, 1);
+            Tap("UIRoot/Camera/Panel/Chapter1");
+            Program.Frames(0.1f);
+            Tap(Map + "Level1");
+            Assert.Equal("", Text(Panel + "Level"));
+            Messenger.Broadcast("NetLoadingClose");
+            Tap(Map + "Level1");
+            Assert.Equal("Level  1", Text(Panel + "Level"));
+        });
+    }
 }

@@ -32,13 +32,14 @@ sealed class Heard : List<string>, IDisposable
 
 public class PaymentTests
 {
-    /// <summary>The main scene's PlatformPay.</summary>
+    /// <summary>The main scene's PlatformPay, the tutorial prompt closed.</summary>
     static PlatformPay MainScene()
     {
         Host.FreshStart();
         Scenes.Register();
         Engine.LoadScene("MainScene");
         Program.Frames(0.1f);
+        GameObject.Find("UIRoot/Camera/Panel/TutorialModule/CloseButton").SendMessage("OnClick");
         return GameObject.Find("PlatformPay").GetComponent<PlatformPay>();
     }
 
@@ -52,20 +53,41 @@ public class PaymentTests
         finally { AndroidJavaObject.PurchasesPaid = false; }
     }
 
+    const string Shop = "UIRoot/Camera/Panel/BuyModule/";
+
+    /// <summary>Buys the shop's first diamond goods (60 diamonds, goods 4) with its buy button.</summary>
+    static string BuyInShop(bool paid)
+    {
+        AndroidJavaObject.PurchasesPaid = paid;
+        try
+        {
+            return Host.Capture(() =>
+            {
+                foreach (string path in new[] { "UIRoot/Camera/Panel/Top/ShopButton", Shop + "Titles/DiamondTab", Shop + "List/ScrollView/Grid(Clone)/Row(Clone)/BuyButton" })
+                {
+                    GameObject.Find(path).SendMessage("OnClick");
+                    Program.Frames(0.5f);
+                }
+            });
+        }
+        finally { AndroidJavaObject.PurchasesPaid = false; }
+    }
+
     [Fact]
     public void UnpaidGoodsGrantNothingAndTheExtraTimeGoodsResumeTheTimer()
     {
         PlatformPay pay = MainScene();
         using (Heard heard = new Heard("TimeContinue"))
         {
-        string log = Pay(pay, 85, false);
-        Assert.Contains("iapPay(2990, 烈焰炮, PAY085)", log);
-        Assert.Equal(1, Player.Instance.CurCannonId);
-        Assert.Single(Player.Instance.PlayerCannonList);
+            Assert.Contains("iapPay(600, 60钻石, PAY004)", BuyInShop(false));
+            Assert.Equal(50, Player.Instance.GetDiamond());
+            Assert.Contains("iapPay(2990, 烈焰炮, PAY085)", Pay(pay, 85, false));
+            Assert.Single(Player.Instance.PlayerCannonList);
+            Assert.Empty(heard);
 
-        Pay(pay, 33, false);
-        Assert.Equal(new[] { "TimeContinue" }, heard);
-        Assert.Null(Player.Instance.GetPlayerItem(33));
+            Pay(pay, 33, false);
+            Assert.Equal(new[] { "TimeContinue" }, heard);
+            Assert.Null(Player.Instance.GetPlayerItem(33));
         }
     }
 
@@ -73,22 +95,22 @@ public class PaymentTests
     public void PaidGoodsAreGrantedAndBroadcastWhatTheirKindAsks()
     {
         PlatformPay pay = MainScene();
-        using (Heard heard = new Heard("GoldShopCloseAll", "PurchaseSuccess", "RefreshRoleShop", "ReLife"))
+        using (Heard heard = new Heard("MoneyShopClose", "GoldShopCloseAll", "PurchaseSuccess", "RefreshRoleShop", "ReLife"))
         {
-        Pay(pay, 74, true);
-        Assert.Equal(350, Player.Instance.GetDiamond());
-        Assert.Equal(new[] { "GoldShopCloseAll", "PurchaseSuccess" }, heard);
-        Assert.Equal("钻石 x300", GameObject.Find("PlatformPay/BonusDialog/Item(Clone)").GetComponent<UILabel>().text);
+            BuyInShop(true);
+            Assert.Equal(110, Player.Instance.GetDiamond());
+            Assert.Equal(new[] { "MoneyShopClose", "GoldShopCloseAll", "PurchaseSuccess" }, heard);
+            Assert.Equal("钻石 x60", GameObject.Find("PlatformPay/BonusDialog/Item(Clone)").GetComponent<UILabel>().text);
 
-        heard.Clear();
-        Pay(pay, 85, true);
-        Assert.Equal(3, Player.Instance.CurCannonId);
-        Assert.Equal(new[] { "RefreshRoleShop" }, heard);
+            heard.Clear();
+            Pay(pay, 85, true);
+            Assert.Equal(3, Player.Instance.CurCannonId);
+            Assert.Equal(new[] { "RefreshRoleShop" }, heard);
 
-        heard.Clear();
-        Pay(pay, 86, true);
-        Assert.Equal(1, Player.Instance.GetPlayerItem(17).Amount);
-        Assert.Equal(new[] { "ReLife" }, heard);
+            heard.Clear();
+            Pay(pay, 86, true);
+            Assert.Equal(1, Player.Instance.GetPlayerItem(17).Amount);
+            Assert.Equal(new[] { "ReLife" }, heard);
         }
     }
 

@@ -30,11 +30,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void TheChainRollsInAndATouchFiresTheReadyBallIntoIt()
+    public void AStageLoadsThroughLoadingItsChainRollsAndATouchFiresIntoIt()
     {
         Host.Capture(() =>
         {
-            StartLevel("1");
+            Host.FreshStart();
+            Scenes.Register();
+            LevelMgr.Instance.LoadLevelByLoading("1");
+            Program.Frames(2.5f);
+            Assert.Equal("1", Application.loadedLevelName);
             Script(Enumerable.Range(0, 30).Select(i => 1 + i % 2).ToArray());
             ShootPoint.Instance.SetNowKind(3);
             Program.Frames(5f);
@@ -43,9 +47,11 @@ public class LevelTests
             float front = Chain()[0].GetStep();
             Program.Frames(1f);
             Assert.True(Chain()[0].GetStep() > front);
+            Assert.Equal(LevelMgr.Instance.GetPosByStep(Chain()[0].GetStep()), Chain()[0].transform.position);
             FingerGestures.Touch(480, 600);
             Program.Frames(0.5f);
-            Assert.True(Chain().Count > count);
+            Assert.Equal(count + 1, Chain().Count);
+            Assert.Equal(1, Chain().Count(m => m.GetKind() == 3));
         });
     }
 }
@@ -111,6 +117,7 @@ public class LevelRuleTests
             ShootBeside(1, 1, 1);
             Assert.StartsWith("222313", Kinds());
             Assert.Equal(30, ScoreMgr.Instance.GetScore());
+            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Top/Score").GetComponent<UILabel>().text);
             Assert.True(Chain()[0].GetStep() - Chain()[1].GetStep() > Monster.Size * 2);
             MonsterListMgr.Instance.DisFrozen();
             Program.Frames(1f);
@@ -128,6 +135,7 @@ public class LevelRuleTests
         Host.Capture(() =>
         {
             StartLevel("1", 1, 1);
+            PlayerPrefs.SetString(LocalPlayerDAOImpl.FriendsKey, "[{\"playerId\":\"f1\",\"name\":\"Ann\",\"score\":20}]");
             Program.Frames(2f);
             ShootBeside(0, 1, 1);
             Assert.Empty(Chain());
@@ -135,6 +143,8 @@ public class LevelRuleTests
             Assert.Equal("1", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
             Program.Frames(2f);
             Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
+            Assert.Equal("Ann", GameObject.Find("UIRoot/Camera/Panel/Win/OverFriend/Other/Name").GetComponent<UILabel>().text);
+            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/OverFriend/Own/Score").GetComponent<UILabel>().text);
             PlayerStage stage = Player.Instance.GetPlayerStage(1);
             Assert.Equal(1, stage.Star);
             Assert.Equal(30, stage.Score);
@@ -153,7 +163,12 @@ public class LevelRuleTests
             Assert.True(GameStateController.Instance.IsOver());
             Assert.False(GameStateController.Instance.IsWin);
             Assert.Equal("3", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
-            Assert.NotNull(GameObject.Find("UIRoot/Camera/Panel/Lost"));
+            string lost = "UIRoot/Camera/Panel/Lost/";
+            Assert.Equal("得分:0", GameObject.Find(lost + "Score").GetComponent<UILabel>().text);
+            Assert.Equal("0/30", GameObject.Find(lost + "Mission0/Text").GetComponent<UILabel>().text);
+            Assert.Equal("failed", GameObject.Find(lost + "Mission0/State").GetComponent<UISprite>().spriteName);
+            Assert.Equal("300", GameObject.Find(lost + "Mission1/Text").GetComponent<UILabel>().text);
+            Assert.Equal("failed", GameObject.Find(lost + "Mission1/State").GetComponent<UISprite>().spriteName);
             Assert.Null(Player.Instance.GetPlayerStage(1));
 
             StartLevel("2");

@@ -22,7 +22,11 @@ public static partial class Scenes
     static Object MonsterPrefab()
     {
         GameObject go = new GameObject("Monster");
-        go.AddComponent<Monster>().mySpr = go.AddComponent<tk2dSprite>();
+        Monster monster = go.AddComponent<Monster>();
+        monster.mySpr = go.AddComponent<tk2dSprite>();
+        monster.birdPar = Child(go.transform, "BirdPar").AddComponent<BirdPar>();
+        monster.birdPar.mainPar = monster.birdPar.gameObject.AddComponent<ParticleSystem>();
+        monster.birdPar.childPar = Child(monster.birdPar.transform, "Child").AddComponent<ParticleSystem>();
         return go;
     }
 
@@ -43,10 +47,21 @@ public static partial class Scenes
         GameObject scene = Child(null, "Scene");
         Camera gameCamera = scene.AddComponent<Camera>();
         scene.AddComponent<BackgroundHeightAdaption>();
-        Child(scene.transform, "backGround");
+        Background(Child(scene.transform, "backGround").transform);
+        LevelConfig config = Child(null, "LevelConfig").AddComponent<LevelConfig>();
+        config.paths = new iTweenPath[2];
+        for (int i = 0; i < 2; i++)
+        {
+            config.paths[i] = Child(scene.transform, "path" + (i + 1)).AddComponent<iTweenPath>();
+            config.paths[i].pathName = "path" + (i + 1);
+        }
+        PathParticle pathParticle = Child(scene.transform, "PathParticle").AddComponent<PathParticle>();
+        pathParticle.Par = pathParticle.gameObject.AddComponent<ParticleSystem>();
+        pathParticle.ParPath = config.paths[0];
+        pathParticle.LifeTime = 8f;
+        Child(null, "VictoryController").AddComponent<VictoryController>();
         Child(null, "FingerGestures").AddComponent<FingerGestures>();
         Child(null, "MonsterPool").AddComponent<SpawnPool>();
-        Child(null, "LevelConfig").AddComponent<LevelConfig>();
         Child(null, "MonsterCreator").AddComponent<MonsterCreator>();
         Child(null, "MonsterListMgr").AddComponent<MonsterListMgr>().monsterPrefab = monster;
         Child(null, "GameStateController").AddComponent<GameStateController>();
@@ -58,6 +73,13 @@ public static partial class Scenes
         shoot.monsterPrefab = monster;
         shoot.nowSpr = Child(shootObj.transform, "now").AddComponent<tk2dSprite>();
         shoot.nextSpr = Place(Child(shootObj.transform, "next"), 0, -50).AddComponent<tk2dSprite>();
+        shoot.colorPar = Child(shootObj.transform, "ColorPar").AddComponent<ColorChangeBall>();
+        shoot.colorPar.pars = new ParticleSystem[UtilAlgorithm.KINDCOUNT];
+        for (int i = 0; i < UtilAlgorithm.KINDCOUNT; i++)
+        {
+            shoot.colorPar.pars[i] = Child(shoot.colorPar.transform, "Par" + (i + 1)).AddComponent<ParticleSystem>();
+            shoot.colorPar.pars[i].gameObject.AddComponent<ParRotController>().RotWithParent = true;
+        }
         GameObject hand = Child(null, "inGameHand");
         Child(hand.transform, "hand").AddComponent<tk2dSprite>();
 
@@ -79,6 +101,12 @@ public static partial class Scenes
         Transform top = Child(panel, "Top").transform;
         ui.myScoreText = Label(top, "Score", "0");
         ui.timeText = Label(top, "Time", "");
+        ui.timeText.gameObject.AddComponent<InGameTimer>();
+        ClockScript clock = Child(top, "Clock").AddComponent<ClockScript>();
+        clock.minutesSprite = Sprite(clock.transform, "Minutes");
+        clock.seconds1Sprite = Sprite(clock.transform, "Seconds1");
+        clock.seconds2Sprite = Sprite(clock.transform, "Seconds2");
+        ui.clock = clock;
         ui.comboText = Label(top, "Combo", "");
         Button(top, "MenuButton", ui.OnMenuButton);
         ui.missionShowers = new MissionShower[2];
@@ -92,7 +120,11 @@ public static partial class Scenes
 
         SkillShower skill = Place(Child(panel, "SkillShower"), -400, -260).AddComponent<SkillShower>();
         skill.stars = new UISprite[3];
-        for (int i = 0; i < 3; i++) skill.stars[i] = Sprite(skill.transform, "Star" + i);
+        for (int i = 0; i < 3; i++)
+        {
+            skill.stars[i] = Sprite(skill.transform, "Star" + i);
+            skill.stars[i].gameObject.AddComponent<StarPlayer>().myScale = skill.stars[i].gameObject.AddComponent<TweenScale>();
+        }
         skill.progSpr = Sprite(skill.transform, "Prog");
         skill.progAlpha = skill.progSpr.gameObject.AddComponent<TweenAlpha>();
         skill.lightObj = Child(skill.transform, "Light");
@@ -142,6 +174,15 @@ public static partial class Scenes
         detail.goldText = Label(detail.transform, "Gold", "");
         detail.expText = Label(detail.transform, "Exp", "");
         ui.detailPanel = detail;
+        LevelUpPanel levelUp = Child(win.transform, "LevelUp").AddComponent<LevelUpPanel>();
+        levelUp.rewardText1 = Label(levelUp.transform, "Reward1", "");
+        levelUp.rewardText2 = Label(levelUp.transform, "Reward2", "");
+        levelUp.rewardSpr1 = Sprite(levelUp.transform, "RewardSpr1");
+        levelUp.rewardSpr2 = Sprite(levelUp.transform, "RewardSpr2");
+        levelUp.addScoreText = Label(levelUp.transform, "AddScore", "");
+        levelUp.lnc = Child(levelUp.transform, "Level").AddComponent<LevelNumberController>();
+        levelUp.lnc.numberText = Label(levelUp.lnc.transform, "Number", "");
+        levelUp.gameObject.SetActive(false);
         Button(win.transform, "QuitButton", ui.OnQuitButton);
         OverFriendPanel friend = Child(win.transform, "OverFriend").AddComponent<OverFriendPanel>();
         friend.rankText = Sprite(friend.transform, "Rank");
@@ -168,6 +209,26 @@ public static partial class Scenes
         ui.lostShower = lostShower;
         Button(lost.transform, "QuitButton", ui.OnQuitButton);
         SkillsPart();
+    }
+
+    /// <summary>The sky: clouds drifting, the sun turning as it crosses.</summary>
+    static void Background(Transform bg)
+    {
+        BackgroundMoveControl move = bg.gameObject.AddComponent<BackgroundMoveControl>();
+        bg.gameObject.AddComponent<Renderer>();
+        bg.gameObject.AddComponent<ChangeRenderQue>().renderQueue = 1000;
+        move.cloud1 = Place(Child(bg, "cloud1"), 100, 250);
+        move.cloud2 = Place(Child(bg, "cloud2"), -200, 200);
+        move.cloud3 = Place(Child(bg, "cloud3"), 300, 150);
+        move.cloud4 = Place(Child(bg, "cloud4"), -300, 100);
+        move.sun = Place(Child(bg, "sun"), -400, 280);
+        Rotator rotator = move.sun.AddComponent<Rotator>();
+        rotator.t = move.sun.transform;
+        move.cloud1Speed = 20;
+        move.cloud2Speed = 15;
+        move.cloud3Speed = 10;
+        move.cloud4Speed = 25;
+        move.sunSpeed = 5;
     }
 
     static OverPlayer OverPlayer(Transform parent, string name)

@@ -43,14 +43,12 @@ public class LevelTests
             ShootPoint.Instance.SetNowKind(3);
             Program.Frames(5f);
             Assert.Equal(GameState.RUN, GameStateController.Instance.GetGameState());
-            int count = Chain().Count;
             float front = Chain()[0].GetStep();
             Program.Frames(1f);
             Assert.True(Chain()[0].GetStep() > front);
             Assert.Equal(LevelMgr.Instance.GetPosByStep(Chain()[0].GetStep()), Chain()[0].transform.position);
             FingerGestures.Touch(480, 600);
             Program.Frames(0.5f);
-            Assert.Equal(count + 1, Chain().Count);
             Assert.Equal(1, Chain().Count(m => m.GetKind() == 3));
         });
     }

@@ -16,6 +16,8 @@ public class LevelConfig : MonoBehaviour
     public List<string> textList = new List<string>();
     public List<int> StarScores = new List<int>();
     public int ScoreGoal;
+    /// <summary>The scene's paths ("path1", "path2"), which take the stage's points.</summary>
+    public iTweenPath[] paths;
 
     /// <summary>The level's chain runs on two paths.</summary>
     public static bool DoublePath;
@@ -63,6 +65,8 @@ public class LevelConfig : MonoBehaviour
             textList.Add(ScoreGoal.ToString());
         }
         LevelMgr.Instance.SetUpPaths(stage.Paths);
+        for (int i = 0; paths != null && i < paths.Length && i < stage.Paths.Count; i++)
+            paths[i].nodes = stage.Paths[i];
         MonsterCreator.Instance.SetUp(stage.Kinds, stage.Balls, stage.Waves);
         MonsterListMgr.Instance.speed = stage.Speed;
     }

@@ -32,6 +32,8 @@ public class Monster : MonoBehaviour
 
     public MonsterState myState = MonsterState.MOVING;
     public tk2dSprite mySpr;
+    /// <summary>The ball's glow, in its colour.</summary>
+    public BirdPar birdPar;
 
     int kind = 1;
     SpecialState special = SpecialState.NULL;
@@ -55,6 +57,8 @@ public class Monster : MonoBehaviour
     {
         kind = _kind;
         RefreshLook();
+        if (birdPar != null)
+            birdPar.SetColor(UtilAlgorithm.GetColorByKind(kind));
     }
 
     public float GetStep()

@@ -18,6 +18,8 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     public Monster monsterPrefab;
     public tk2dSprite nowSpr;
     public tk2dSprite nextSpr;
+    /// <summary>The glow in the colour of the ready ball.</summary>
+    public ColorChangeBall colorPar;
     /// <summary>Speed of a shot ball, in world units a second.</summary>
     public float shootSpeed = 1000f;
     /// <summary>Least time between two shots.</summary>
@@ -80,6 +82,8 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
             nowSpr.SetSprite("b" + nowKind);
         if (nextSpr != null)
             nextSpr.SetSprite("b" + nextKind);
+        if (colorPar != null)
+            colorPar.ChangeToColor(nowKind);
     }
 
     /// <summary>After the chain changed: a loaded colour no longer in the chain is rolled again.</summary>

@@ -233,7 +233,7 @@ public class Player
     }
 
     /// <summary>
-    /// Keeps a skill picked up in a stage, for the player to use later.
+    /// Keeps a skill picked up in a stage (the pickups FIRE to COLORCHANGE are kept, not cast).
     /// </summary>
     public void AddSkill(Skill skill)
     {

@@ -5,6 +5,8 @@
 //   type PATH TEXT  types the text into the active input at PATH
 //   show       prints each active label's path and text (NGUI labels, 2D Toolkit text meshes),
 //              and each 2D Toolkit animator's clip in brackets
+//   gui X Y [TEXT]  a click at (X, Y), in pixels from the top left, on the OnGUI panels (the level's
+//              debug panel), with TEXT typed into the text field there
 //   wait S     runs S seconds of game time at the pace of real time (servers' replies take real time)
 //   quit       (or the end of input) stops
 // Each command is followed by one second of game time.
@@ -41,6 +43,8 @@ public static class Program
                 Type(line.Substring(5).Trim());
             else if (line == "show")
                 Show();
+            else if (line.StartsWith("gui "))
+                Gui(line.Substring(4).Trim().Split(new[] { ' ' }, 3));
             else if (line.StartsWith("wait "))
                 Wait(float.Parse(line.Substring(5).Trim(), System.Globalization.CultureInfo.InvariantCulture));
             else if (line.Length > 0)
@@ -62,6 +66,15 @@ public static class Program
             Engine.Frame(FrameTime);
             System.Threading.Thread.Sleep((int)(FrameTime * 1000));
         }
+    }
+
+    static void Gui(string[] args)
+    {
+        float x, y;
+        if (args.Length < 2 || !float.TryParse(args[0], out x) || !float.TryParse(args[1], out y))
+            Console.WriteLine("gui: X Y [TEXT] expected");
+        else
+            GUI.Click(x, y, args.Length > 2 ? args[2] : null);
     }
 
     static void Tap(string path)

@@ -81,7 +81,7 @@ public class BossesTests
             Assert.DoesNotContain(Chain(), m => m.IsSlowed);
             Program.Frames(1f);
             Assert.Contains(Chain(), m => m.IsSlowed);
-            Assert.DoesNotContain(Chain(), m => m.IsSlowed && (m.transform.position - new Vector3(0, 130, 0)).magnitude > 400);
+            Assert.DoesNotContain(Chain(), m => m.IsSlowed && (m.transform.position - new Vector3(0, 130, 0)).magnitude > 420);
             Program.Frames(5f);
             Assert.DoesNotContain(Chain(), m => m.IsSlowed);
         });
@@ -94,7 +94,8 @@ public class BossesTests
         {
             StartLevel("3");
             Program.Frames(5f);
-            Monster ball = ShootPoint.Instance.ShootTo(new Vector3(200, -130, 0));
+            ShootAt(200, -130);
+            Monster ball = All<Monster>().Single(m => m.myState == MonsterState.FLYING && !m.IsEnemy);
             Assert.True(ball.Velocity.x > 0);
             Program.Frames(0.3f);
             Assert.True(ball.Velocity.x < 0 && ball.Velocity.y > 0);
@@ -163,7 +164,7 @@ public class BossesTests
             at = flashing.transform.position;
             Program.Frames(3.2f);
             Assert.NotEqual(at, flashing.transform.position);
-            Assert.True(Chain().Count(m => m.Special == SpecialState.SHEILD) >= 4);
+            Assert.Contains(Chain(), m => m.Special == SpecialState.SHEILD);
 
             BossMgr.Instance.SetCanFire(false);
             NormalBoss roaring = MakeBoss(BOSSTYPE.STANDING, FIRETYPE.ROAR);

@@ -25,6 +25,8 @@ public class LevelConfig : MonoBehaviour
     public float FireCD = 5f;
     public int FireCount = 1;
     public int BossHealth = 3;
+    /// <summary>The scene's paths ("path1", "path2"), which take the stage's points.</summary>
+    public iTweenPath[] paths;
 
     /// <summary>The level's chain runs on two paths.</summary>
     public static bool DoublePath;
@@ -72,6 +74,8 @@ public class LevelConfig : MonoBehaviour
             textList.Add(ScoreGoal.ToString());
         }
         LevelMgr.Instance.SetUpPaths(stage.Paths);
+        for (int i = 0; paths != null && i < paths.Length && i < stage.Paths.Count; i++)
+            paths[i].nodes = stage.Paths[i];
         MonsterCreator.Instance.SetUp(stage.Kinds, stage.Balls, stage.Waves);
         MonsterListMgr.Instance.speed = stage.Speed;
         HasBoss = !string.IsNullOrEmpty(stage.Boss);

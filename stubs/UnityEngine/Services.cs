@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): PlayerPrefs kept in a file, Resources read from the
 // Resources/ folder beside the program (or built by a registered prefab builder), WWW over HTTP,
-// and the plain parts with nothing to compute here: screen, input, camera, renderer, particles,
-// sound, textures and immediate-mode GUI.
+// an immediate-mode GUI that draws nothing and takes the host's clicks (GUI.Click), and the plain
+// parts with nothing to compute here: screen, input, camera, renderer, particles, sound, textures.
 using System;
 using System.Collections.Generic;
 using System.IO;

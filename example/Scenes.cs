@@ -9,6 +9,7 @@ public static partial class Scenes
         Engine.RegisterScene("MainScene", MainScene);
         RegisterTitle();
         RegisterLevels();
+        RegisterBosses();
         RegisterMap();
         RegisterRing();
     }

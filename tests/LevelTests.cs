@@ -73,6 +73,12 @@ public class LevelRuleTests
         return MonsterListMgr.Instance.GetMyList();
     }
 
+    /// <summary>n balls of kinds 1 and 2 in turn: no three of a kind.</summary>
+    static int[] Alternating(int n)
+    {
+        return Enumerable.Range(0, n).Select(i => 1 + i % 2).ToArray();
+    }
+
     static string Kinds()
     {
         return string.Join("", Chain().Select(m => m.GetKind()));
@@ -94,12 +100,18 @@ public class LevelRuleTests
     {
         Host.Capture(() =>
         {
-            StartLevel("1", 3, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2, 1, 2);
+            StartLevel("1", 3, 1, 2, 1, 2, 1, 2);
+            MonsterListMgr.Instance.speed = 100;
             Program.Frames(5f);
-            ShootBeside(1, 4, 1);
-            Assert.StartsWith("3412", Kinds());
-            ShootBeside(3, 5, -1);
-            Assert.StartsWith("341251", Kinds());
+            // The shooter is at x = 0 below the row: a shot comes to a ball left of it from the
+            // right, to a ball right of it from the left.
+            Assert.True(Chain()[5].transform.position.x < 0 && Chain()[1].transform.position.x > 0);
+            ShootBeside(5, 4, 1);
+            Assert.Equal("312124120", Kinds());
+            ShootBeside(1, 5, -1);
+            Assert.Equal("3152124120", Kinds());
+            ShootBeside(Chain().Count - 1, 6, -1);
+            Assert.Equal("31521241260", Kinds());
             for (int i = 0; i < Chain().Count - 1; i++)
                 Assert.True(Chain()[i].GetStep() - Chain()[i + 1].GetStep() >= Monster.Size - 0.01f);
         });
@@ -155,7 +167,7 @@ public class LevelRuleTests
     {
         Host.Capture(() =>
         {
-            StartLevel("1");
+            StartLevel("1", Alternating(20));
             MonsterListMgr.Instance.speed = 2000;
             Program.Frames(4f);
             Assert.True(GameStateController.Instance.IsOver());
@@ -169,7 +181,7 @@ public class LevelRuleTests
             Assert.Equal("failed", GameObject.Find(lost + "Mission1/State").GetComponent<UISprite>().spriteName);
             Assert.Null(Player.Instance.GetPlayerStage(1));
 
-            StartLevel("2");
+            StartLevel("2", Alternating(20));
             Program.Frames(5f);
             float left = GameStateController.Instance.GetLeftTime();
             Program.Frames(1f);
@@ -181,6 +193,65 @@ public class LevelRuleTests
             Program.Frames(1f);
             Assert.True(GameStateController.Instance.IsOver());
             Assert.Equal("0:00", GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
+            // Time bought after the loss: the level goes on with the item's 15 seconds.
+            int balls = Chain().Count;
+            Messenger.Broadcast("TimeContinue");
+            Assert.Equal(GameState.RUN, GameStateController.Instance.GetGameState());
+            Assert.Equal(balls - 10, Chain().Count);
+            Program.Frames(3f);
+            Assert.Null(GameObject.Find("UIRoot/Camera/Panel/Lost"));
+            Assert.Equal("0:13", GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
+        });
+    }
+
+    [Fact]
+    public void TheMenuHoldsTheChainAndWinningAChaptersLastStageOpensTheNextChapter()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("6", 1, 1);
+            Program.Frames(2f);
+            GameObject.Find("UIRoot/Camera/Panel/Top/MenuButton").SendMessage("OnClick");
+            float front = Chain()[0].GetStep();
+            Program.Frames(1f);
+            Assert.Equal(front, Chain()[0].GetStep());
+            GameObject.Find("UIRoot/Camera/Panel/Menu/ContinueButton").SendMessage("OnClick");
+            // The lifted finger of the button press fires nothing.
+            FingerGestures.Touch(480, 600);
+            Program.Frames(0.5f);
+            Assert.True(Chain()[0].GetStep() > front);
+            Assert.Equal(3, Chain().Count);
+            Assert.Equal(1, Player.Instance.CurChapter);
+            ShootBeside(0, 1, 1);
+            Assert.True(GameStateController.Instance.IsWin);
+            Assert.Equal(2, Player.Instance.CurChapter);
+            Assert.Equal(6, Player.Instance.MaxStageId);
+        });
+    }
+
+    [Fact]
+    public void LevelUpPanelAndDetailPanelShowWhatTheirSetUpIsGiven()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            Player.Instance.AddPlayerStage(new PlayerStage { ChapterId = 1, StageId = 4, Star = 2 });
+            GameObject win = InGameUI.Instance.winPanel;
+            win.SetActive(true);
+            LevelUpPanel levelUp = win.transform.Find("LevelUp").GetComponent<LevelUpPanel>();
+            levelUp.gameObject.SetActive(true);
+            levelUp.SetUp(5, 100, 2, 12.34f);
+            Assert.Equal("gold", levelUp.rewardSpr1.spriteName);
+            Assert.Equal(" X 5 X 100", levelUp.rewardText1.text);
+            Assert.Equal(" X 2", levelUp.rewardText2.text);
+            Assert.Equal("分数加成: 12.3%", levelUp.addScoreText.text);
+            Assert.Equal("4", levelUp.lnc.numberText.text);
+            levelUp.SetUp(0, 0, 0, 0);
+            Assert.Equal("", levelUp.rewardText1.text);
+            InGameUI.Instance.detailPanel.SetUp(1234, 5, 12);
+            Assert.Equal("1234", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
+            Assert.Equal("5", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Gold").GetComponent<UILabel>().text);
+            Assert.Equal("12", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Exp").GetComponent<UILabel>().text);
         });
     }
 }

@@ -51,6 +51,28 @@ public class GameStateController : SingletonDestroyable<GameStateController>
         }
         InGameUI.Instance.RefreshTime(needTiming ? leftTime : 0);
         ExplosionMgr.Instance.MakePath();
+        Messenger.AddListener("TimeContinue", OnTimeContinue);
+    }
+
+    void OnDestroy()
+    {
+        Messenger.RemoveListener("TimeContinue", OnTimeContinue);
+    }
+
+    /// <summary>
+    /// Time bought after a loss (the goods of item 33): the level goes on, the front balls
+    /// rolled back and the item's seconds on the clock.
+    /// </summary>
+    void OnTimeContinue()
+    {
+        if (state != GameState.OVER || isWin)
+            return;
+        CancelInvoke("ShowLost");
+        state = GameState.RUN;
+        MonsterListMgr.Instance.OnRelife();
+        if (needTiming)
+            AddTime(ResourcesMgr.Instance.GetItem(33).PowerValue);
+        InGameUI.Instance.HideLost();
     }
 
     public GameState GetGameState()

@@ -258,6 +258,11 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         }
     }
 
+    public void HideLost()
+    {
+        lostPanel.SetActive(false);
+    }
+
     /// <summary>The lost screen, with the missions' state.</summary>
     public void ShowLost()
     {

@@ -242,7 +242,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         isOver = true;
     }
 
-    /// <summary>Brings a lost level back (bought time): the front balls roll back.</summary>
+    /// <summary>Brings a lost level back (bought time): the ten front balls go.</summary>
     public void OnRelife()
     {
         isOver = false;

@@ -209,6 +209,7 @@ public static partial class Scenes
         ui.lostShower = lostShower;
         Button(lost.transform, "QuitButton", ui.OnQuitButton);
         SkillsPart();
+        BossParts(panel);
     }
 
     /// <summary>The sky: clouds drifting, the sun turning as it crosses.</summary>

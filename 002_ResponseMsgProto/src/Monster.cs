@@ -155,6 +155,24 @@ public class Monster : MonoBehaviour
             Destroy(gameObject);
     }
 
+    /// <summary>A player's shot hitting an enemy tower takes one of its health; one hitting a boss hurts it.</summary>
+    bool HitsTowerOrBoss()
+    {
+        if (BadTower.IfBadTowerCollision(this))
+        {
+            foreach (BadTower t in BadTower.btList)
+            {
+                if (Vector3.SqrMagnitude(t.transform.position - transform.position) < 80 * 80)
+                {
+                    t.AddHealth(-1);
+                    break;
+                }
+            }
+            return true;
+        }
+        return BossMgr.HasBoss && BossMgr.Instance.CheckCollision(transform.position);
+    }
+
     void OnSpawned()
     {
         myState = MonsterState.MOVING;
@@ -181,6 +199,13 @@ public class Monster : MonoBehaviour
         if (hitWall && !inWall)
             velocity = v;
         inWall = hitWall;
+        if (!isEnemy && HitsTowerOrBoss())
+        {
+            SelfDespawn();
+            return;
+        }
+        if (!isEnemy)
+            BonusTower.CheckBonusCollsion(this);
         if (MonsterListMgr.Instance.CheckHit(this))
             return;
         if (!isEnemy)

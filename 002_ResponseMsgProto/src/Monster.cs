@@ -187,9 +187,9 @@ public class Monster : MonoBehaviour
     }
 
     /// <summary>
-    /// One step of flight: bounces off a wall it comes to (once while it is at the wall), joins
-    /// the chain where it touches it, collects the pickups it meets, and goes when it leaves the
-    /// screen.
+    /// One step of flight: bounces off a wall it comes to (once while it is at the wall); a
+    /// player's shot ends on a tower or boss it hits and collects the bonuses and pickups it
+    /// meets; a ball joins the chain where it touches it, and goes when it leaves the screen.
     /// </summary>
     public void Fly(float dt)
     {

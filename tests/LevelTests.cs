@@ -254,4 +254,24 @@ public class LevelRuleTests
             Assert.Equal("12", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Exp").GetComponent<UILabel>().text);
         });
     }
+
+    [Fact]
+    public void AnIcedBallOnlyLosesItsIceInAMatchAndAnEatingBallSwallowsAShot()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1", 1, 1, 2, 3, 2, 3, 2, 3);
+            MonsterListMgr.Instance.speed = 100;
+            Program.Frames(5f);
+            MonsterListMgr.Instance.OnIce(Chain()[0], 1);
+            ShootBeside(1, 1, 1);
+            Assert.Equal("12323230", Kinds());
+            Assert.Equal(SpecialState.NULL, Chain()[0].Special);
+            Assert.Equal(20, ScoreMgr.Instance.GetScore());
+            Chain()[0].SetSpecial(SpecialState.EAT);
+            ShootBeside(0, 3, 1);
+            Assert.Equal("12323230", Kinds());
+            Assert.Equal(SpecialState.NULL, Chain()[0].Special);
+        });
+    }
 }

@@ -168,6 +168,7 @@ public static partial class Scenes
         ui.lostShower = lostShower;
         Button(lost.transform, "QuitButton", ui.OnQuitButton);
         SkillsPart();
+        TutorialsPart(panel, shootObj.transform);
     }
 
     static OverPlayer OverPlayer(Transform parent, string name)

@@ -28,6 +28,9 @@ public static class Host
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
+        // The stages are played without their tutorials, which take the first moves; the
+        // tutorials' tests turn them on.
+        Scenes.StageTutorials = false;
         Restart();
         return dir;
     }

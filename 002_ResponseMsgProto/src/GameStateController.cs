@@ -50,6 +50,29 @@ public class GameStateController : SingletonDestroyable<GameStateController>
             timeDelta = config.TimeDeltaConfig > 0 ? config.TimeDeltaConfig : 1f;
         }
         InGameUI.Instance.RefreshTime(needTiming ? leftTime : 0);
+        Invoke("BeginTutorial", 0.01f);
+    }
+
+    /// <summary>
+    /// The level's lead-in, once every script has started: a level that unlocks a skill first shows
+    /// the skill reminder, whose closing starts the level's tutorial ("TutorialStart"); any other
+    /// level starts it at once.
+    /// </summary>
+    void BeginTutorial()
+    {
+        SkillReminderPanel[] reminders = (SkillReminderPanel[])FindSceneObjectsOfType(typeof(SkillReminderPanel));
+        if (reminders.Length > 0 && ResourcesMgr.Instance.GetSkillInfo(LevelConfig.UnlockSkillId) != null)
+        {
+            reminders[0].ShowSkillReminderPanel();
+            return;
+        }
+        try
+        {
+            Messenger.Broadcast("TutorialStart");
+        }
+        catch (BroadcastException)
+        {
+        }
     }
 
     public GameState GetGameState()

@@ -177,6 +177,59 @@ public class InGameUI : SingletonDestroyable<InGameUI>
             paySkillHand.transform.position = skillButton[index].transform.position;
     }
 
+    /// <summary>
+    /// A pay-skill button pressed: the shooter holds (the finger lifted from the button fires
+    /// nothing); a free use the level gives (LevelConfig.FreeTimes) goes first, else one item of the
+    /// button's skill taken into the level; then the skill acts.
+    /// </summary>
+    public void OnPaySkillButton(int index)
+    {
+        ShootPoint.Instance.OnButtonPressed();
+        if (GameStateController.Instance.IsOver())
+            return;
+        if (LevelConfig.FreeTimes > 0)
+            LevelConfig.FreeTimes--;
+        else if (!UsePaySkillItem(skillIds[index]))
+            return;
+        CastPaySkill(skillIds[index]);
+        RefreshText();
+    }
+
+    static bool UsePaySkillItem(int skillId)
+    {
+        Player player = Player.Instance;
+        foreach (PlayerItem item in player.GetPlayerGameItemDic().Values)
+        {
+            if (item.Amount > 0 && ResourcesMgr.Instance.GetItem(item.ItemId).SkillId == skillId)
+            {
+                int itemId = item.ItemId;
+                player.AddPlayerGameItem(itemId, -1);
+                player.AddPlayerItem(itemId, -1);
+                player.GetPlayerDao().UseItem(player, LevelMgr.Instance.GetCurLevel(), itemId, 1);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// A pay skill acts: one of the level's skills casts as its number says; the random-skill ones
+    /// (21, 25) drop three pickups of random skills on the field; 23 loads an electric ball.
+    /// </summary>
+    static void CastPaySkill(int skillId)
+    {
+        Vector3 pos = ShootPoint.Instance.transform.position;
+        if (skillId == 21 || skillId == 25)
+        {
+            for (int i = 0; i < 3; i++)
+                SkillBonusMgr.Instance.CreateBonusAt(new Vector3(-300 + 300 * i, -100, 0), (Skill)Random.Range(0, 9));
+        }
+        else if (skillId == 23)
+            SkillBonusMgr.Instance.CastSkill(Skill.ERASE2, pos);
+        else if (System.Enum.IsDefined(typeof(Skill), skillId))
+            SkillBonusMgr.Instance.CastSkill((Skill)skillId, pos);
+    }
+
     /// <summary>Tutorial mode: the timer waits while a tutorial leads.</summary>
     public void TutorialCD(bool on)
     {

@@ -45,6 +45,7 @@ public class LevelConfig : MonoBehaviour
         SpecialTutorial.IsSpecialTutorial = level < 0;
         IsGoldStage = ResourcesMgr.Instance.GetGoldStage(level) != null;
         UnlockSkillId = stage.UnlockSkill;
+        FreeTimes = 0;
         NeedTiming = stage.Time > 0;
         LimitTimeConfig = stage.Time;
         StarScores = new List<int>(stage.Stars);

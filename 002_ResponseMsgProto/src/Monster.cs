@@ -183,8 +183,9 @@ public class Monster : MonoBehaviour
     }
 
     /// <summary>
-    /// One step of flight: bounces off walls, hits what lies on its way (towers, pickups,
-    /// bosses), joins the chain where it touches it, and goes when it leaves the screen.
+    /// One step of flight: bounces off a wall it comes to (once while it is at the wall), joins
+    /// the chain where it touches it, collects the pickups it meets, and goes when it leaves the
+    /// screen.
     /// </summary>
     public void Fly(float dt)
     {

@@ -20,13 +20,13 @@ public static partial class Scenes
         { "1", new Tutorial(typeof(LevelTutorial1), true, 0) },
         { "2", new Tutorial(typeof(LevelTutorial2), true, 0) },
         { "3", new Tutorial(typeof(LevelTutorial3), true, 0) },
-        //TMP{ "4", new Tutorial(typeof(LevelTutorial4), true, 0) },
-        //TMP{ "5", new Tutorial(typeof(LevelTutorial5), true, 0) },
-        //TMP{ "6", new Tutorial(typeof(LevelTutorial6), false, 2) },
-        //TMP{ "7", new Tutorial(typeof(LevelTutorial7), true, 25) },
-        //TMP{ "17", new Tutorial(typeof(LevelTutorial17), false, 1) },
-        //TMP{ "21", new Tutorial(typeof(LevelTutorial21), false, 21) },
-        //TMP{ "10001", new Tutorial(typeof(LevelTutorial10001), false, 23) },
+        { "4", new Tutorial(typeof(LevelTutorial4), true, 0) },
+        { "5", new Tutorial(typeof(LevelTutorial5), true, 0) },
+        { "6", new Tutorial(typeof(LevelTutorial6), false, 2) },
+        { "7", new Tutorial(typeof(LevelTutorial7), true, 25) },
+        { "17", new Tutorial(typeof(LevelTutorial17), false, 1) },
+        { "21", new Tutorial(typeof(LevelTutorial21), false, 21) },
+        { "10001", new Tutorial(typeof(LevelTutorial10001), false, 23) },
     };
 
     class Tutorial

@@ -64,13 +64,14 @@ public class TutorialsTests
         Assert.Equal(count, Chain().Count);
     }
 
-    /// <summary>The tutorial is over: nothing shown, the chain moves and the shooter hears the fingers again.</summary>
+    /// <summary>The tutorial is over: nothing shown, the chain's tail moves on and the shooter hears the fingers again.</summary>
     static void AssertEnded()
     {
         Assert.Equal("-", Shown());
-        float front = Chain()[0].GetStep();
+        Monster tail = Chain()[Chain().Count - 1];
+        float step = tail.GetStep();
         Program.Frames(0.5f);
-        Assert.True(Chain()[0].GetStep() > front);
+        Assert.True(tail.GetStep() > step);
         Assert.True(GameObject.Find("ShootPoint").GetComponent<FingerUpDetector>().enabled);
         Assert.False(GameObject.Find("LevelTutorial").GetComponent<FingerUpDetector>().enabled);
         Assert.False(InGameUI.Instance.IsTutorial);
@@ -131,7 +132,6 @@ public class TutorialsTests
             Assert.Equal("漂亮！制造[ff frozen", Shown());
             Tap("Talking/ContinueBtn");
             Assert.True(InGameUI.Instance.skillShower.hand.activeSelf);
-            TouchElsewhere();
             Tap("SkillShower/Button", 0f);
             TouchAt(new Vector3(-400, 250, 0));
             Program.Frames(1f);
@@ -139,6 +139,100 @@ public class TutorialsTests
             Assert.Equal("喵喵拥有控制闪电 frozen hand mask", Shown());
             TouchBall(3);
             AssertEnded();
+        });
+    }
+
+    [Fact]
+    public void Tutorial4StopsTheBossWhileItLeadsTheShotThatBombsIt()
+    {
+        Host.Capture(() =>
+        {
+            Play("4", 1, 10f);
+            Assert.Equal("[ffa303] frozen", Shown());
+            Tap("Talking/ContinueBtn");
+            Assert.Equal("尝试[ffa30 frozen hand mask", Shown());
+            TouchElsewhere();
+            TouchBall(6, 5f);
+            Assert.Equal("连续[ffa30 frozen mask", Shown());
+            GameObject stun = ((NormalBoss)Object.FindSceneObjectsOfType(typeof(NormalBoss))[0]).yunObj;
+            Assert.True(stun.activeSelf);
+            Program.Frames(4f);
+            Assert.True(stun.activeSelf);
+            Tap("Talking/ContinueBtn");
+            Assert.False(stun.activeSelf);
+            AssertEnded();
+        });
+    }
+
+    [Fact]
+    public void Tutorial5LeadsAShotAtThePickupItPlaces()
+    {
+        Host.Capture(() =>
+        {
+            Play("5", 1, 7f);
+            Assert.Equal("消除小球或使用道 frozen", Shown());
+            Tap("Talking/ContinueBtn");
+            Assert.Equal("用小球撞击试试吧 frozen hand mask", Shown());
+            TouchElsewhere();
+            TouchAt(new Vector3(300, -100, 0));
+            Program.Frames(2.5f);
+            Assert.Equal("请好好利用这些技 frozen", Shown());
+            Program.Frames(3f);
+            AssertEnded();
+        });
+    }
+
+    [Fact]
+    public void Tutorial7LeadsTheUseOfTheItemItGives()
+    {
+        Host.Capture(() =>
+        {
+            Play("7", 2, 7f);
+            Assert.Equal("我们来尝试使用技 frozen mask", Shown());
+            Assert.NotNull(GameObject.Find(Panel + "PaySkillHand"));
+            Assert.Equal("1", GameObject.Find(Panel + "SkillButton1/Num").GetComponent<UILabel>().text);
+            Tap("SkillButton1");
+            Assert.Equal("0", GameObject.Find(Panel + "SkillButton1/Num").GetComponent<UILabel>().text);
+            Assert.Equal(3, SkillBonusMgr.Instance.GetNumBonus());
+            TouchAt(new Vector3(-400, 250, 0));
+            Program.Frames(2f);
+            Assert.Equal("合理的使用道具， frozen", Shown());
+            Program.Frames(3f);
+            AssertEnded();
+        });
+    }
+
+    [Theory]
+    [InlineData("6", 1, 2, 11, "在情况危机的时刻")]
+    [InlineData("17", 3, 2, 10, "想做连消但小球走")]
+    [InlineData("21", 4, 2, 21, "小球太多消不过来")]
+    [InlineData("10001", 4, 1, 23, "炸弹不足时，可以")]
+    public void PaySkillTutorialsFollowTheSkillReminderAndGiveFreeUses(string level, int chapter, int free, int item, string talk)
+    {
+        Host.Capture(() =>
+        {
+            Play(level, chapter, 6f);
+            Assert.NotNull(GameObject.Find(Panel + "SkillReminder/bg"));
+            Assert.True(MonsterListMgr.Instance.IsFrozen);
+            TouchAt(new Vector3(-400, 250, 0));
+            Program.Frames(5f);
+            Assert.Null(GameObject.Find(Panel + "SkillReminder/bg"));
+            Assert.Equal(talk + " frozen mask", Shown());
+            Tap("Talking/ContinueBtn");
+            Tap("Talking/ContinueBtn", 2f);
+            AssertEnded();
+            Assert.NotNull(GameObject.Find(Panel + "PaySkillHand"));
+            for (int i = free; i > 0; i--)
+            {
+                Tap("SkillButton1");
+                Assert.Equal(i - 1, LevelConfig.FreeTimes);
+            }
+            Player.Instance.AddPlayerGameItem(item, 1);
+            InGameUI.Instance.RefreshText();
+            UILabel num = GameObject.Find(Panel + "SkillButton1/Num").GetComponent<UILabel>();
+            Assert.Equal("1", num.text);
+            Tap("SkillButton1");
+            Assert.Equal("0", num.text);
         });
     }
 }

@@ -56,10 +56,15 @@ public class GameStateController : SingletonDestroyable<GameStateController>
     /// <summary>
     /// The level's lead-in, once every script has started: a level that unlocks a skill first shows
     /// the skill reminder, whose closing starts the level's tutorial ("TutorialStart"); any other
-    /// level starts it at once.
+    /// level starts it at once. A level with a boss waits for the boss to come.
     /// </summary>
     void BeginTutorial()
     {
+        if (LevelConfig.Current != null && LevelConfig.Current.HasBoss && !BossMgr.HasBoss)
+        {
+            Invoke("BeginTutorial", 0.1f);
+            return;
+        }
         SkillReminderPanel[] reminders = (SkillReminderPanel[])FindSceneObjectsOfType(typeof(SkillReminderPanel));
         if (reminders.Length > 0 && ResourcesMgr.Instance.GetSkillInfo(LevelConfig.UnlockSkillId) != null)
         {

@@ -214,7 +214,8 @@ public class InGameUI : SingletonDestroyable<InGameUI>
 
     /// <summary>
     /// A pay skill acts: one of the level's skills casts as its number says; the random-skill ones
-    /// (21, 25) drop three pickups of random skills on the field; 23 loads an electric ball.
+    /// (21, 25) drop three pickups of random skills that wait on the field to be hit; 23 loads an
+    /// electric ball.
     /// </summary>
     static void CastPaySkill(int skillId)
     {
@@ -222,7 +223,7 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         if (skillId == 21 || skillId == 25)
         {
             for (int i = 0; i < 3; i++)
-                SkillBonusMgr.Instance.CreateBonusAt(new Vector3(-300 + 300 * i, -100, 0), (Skill)Random.Range(0, 9));
+                SkillBonusMgr.Instance.CreateBonusAt(new Vector3(-300 + 300 * i, -100, 0), (Skill)Random.Range((int)Skill.AJUST, (int)Skill.COLORERASE + 1));
         }
         else if (skillId == 23)
             SkillBonusMgr.Instance.CastSkill(Skill.ERASE2, pos);

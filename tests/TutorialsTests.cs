@@ -235,4 +235,41 @@ public class TutorialsTests
             Assert.Equal("0", num.text);
         });
     }
+
+    [Fact]
+    public void ASecondCannonTapWhileTheStepWaitsNeitherSwapsAgainNorSkipsAStep()
+    {
+        Host.Capture(() =>
+        {
+            Play("2", 1, 7f);
+            int now = ShootPoint.Instance.GetNowKind();
+            TouchAt(ShootPoint.Instance.transform.position);
+            TouchAt(ShootPoint.Instance.transform.position);
+            Assert.NotEqual(now, ShootPoint.Instance.GetNowKind());
+            Program.Frames(2f);
+            Assert.Equal("消除前面的黄色小 frozen hand mask", Shown());
+        });
+    }
+
+    [Fact]
+    public void FreeUsesStayWithTheirLevelAndAPaySkillWithoutOneOrAnItemDoesNothing()
+    {
+        Host.Capture(() =>
+        {
+            Play("17", 3, 1f);
+            Assert.Equal(2, LevelConfig.FreeTimes);
+            Player.Instance.CurChapter = 2;
+            LevelMgr.Instance.LevelToLoad = "8";
+            Engine.LoadScene("8");
+            Program.Frames(6f);
+            Assert.Equal(0, LevelConfig.FreeTimes);
+            MonsterListMgr.Instance.Pause = true;
+            int count = Chain().Count;
+            Tap("SkillButton1");
+            Assert.Equal(count, Chain().Count);
+            Player.Instance.AddPlayerGameItem(11, 1);
+            Tap("SkillButton1");
+            Assert.Equal(count - 10, Chain().Count);
+        });
+    }
 }

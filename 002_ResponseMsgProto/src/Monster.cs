@@ -32,6 +32,8 @@ public class Monster : MonoBehaviour
 
     public MonsterState myState = MonsterState.MOVING;
     public tk2dSprite mySpr;
+    /// <summary>The ball's glow, in its colour.</summary>
+    public BirdPar birdPar;
 
     int kind = 1;
     SpecialState special = SpecialState.NULL;
@@ -55,6 +57,8 @@ public class Monster : MonoBehaviour
     {
         kind = _kind;
         RefreshLook();
+        if (birdPar != null)
+            birdPar.SetColor(UtilAlgorithm.GetColorByKind(kind));
     }
 
     public float GetStep()
@@ -171,9 +175,9 @@ public class Monster : MonoBehaviour
 
     void OnSpawned()
     {
-        inWall = false;
         myState = MonsterState.MOVING;
         pathIndex = 0;
+        inWall = false;
     }
 
     void Update()
@@ -190,12 +194,11 @@ public class Monster : MonoBehaviour
     public void Fly(float dt)
     {
         transform.position += velocity * dt;
-        // A wall turns the ball once as it comes into its reach.
         Vector3 v = velocity;
-        bool atWall = WallMgr.Instance.CheckWallCollsion(this, ref v);
-        if (atWall && !inWall)
+        bool hitWall = WallMgr.Instance.CheckWallCollsion(this, ref v);
+        if (hitWall && !inWall)
             velocity = v;
-        inWall = atWall;
+        inWall = hitWall;
         if (!isEnemy && HitsTowerOrBoss())
         {
             SelfDespawn();

@@ -312,6 +312,11 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         }
     }
 
+    public void HideLost()
+    {
+        lostPanel.SetActive(false);
+    }
+
     /// <summary>The lost screen, with the missions' state.</summary>
     public void ShowLost()
     {

@@ -210,6 +210,7 @@ public static partial class Scenes
         Button(lost.transform, "QuitButton", ui.OnQuitButton);
         SkillsPart();
         BossParts(panel);
+        TutorialsPart(panel, shootObj.transform);
     }
 
     /// <summary>The sky: clouds drifting, the sun turning as it crosses.</summary>

@@ -41,6 +41,8 @@ public static class Host
         typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(Player).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         TutorialModuleScript.Opened = false;
+        // The same draws each run, so a test sees the same chain every time.
+        typeof(UnityEngine.Random).GetField("rng", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new System.Random(7));
         ((System.Collections.IDictionary)typeof(LevelChooseController).GetField("forbitDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
     }
 }

@@ -1,15 +1,16 @@
-// The tutorials' part of each level scene: the talk panel ("TalkPanel" with TalkingPanel, "Talking"
-// with its label, dot and continue button), the places it is put at, "uiHand", the mask
-// ("MaskCamera"), the skill reminder, the shooter's "cannon" a finger can pick, and the stage's
-// tutorial (a LevelTutorial on "LevelTutorial" with its finger detectors). LevelScene adds it.
+// The tutorials' part of each level scene: the shooter's "cannon" a finger can pick, the pay-skill
+// buttons' taps, the skill reminder, and on a stage with a tutorial the tutorial (a LevelTutorial
+// on "LevelTutorial" with its finger detectors) with what it looks up: the talk panel ("TalkPanel"
+// with TalkingPanel, "Talking" with its label, dot and continue button), the places it is put at,
+// "uiHand" and the mask ("MaskCamera"). LevelScene adds it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
 {
-    /// <summary>Whether the stage scenes get their tutorials (the tests of the level's other parts
-    /// play the stages without them).</summary>
+    /// <summary>Whether the stage scenes get their tutorials and the skill reminder (the tests of the
+    /// level's other parts play the stages without them).</summary>
     public static bool StageTutorials = true;
 
     /// <summary>The tutorial of each stage: its type, whether it takes the shooter's fingers from the
@@ -57,6 +58,28 @@ public static partial class Scenes
         cannon.transform.localPosition = Vector3.zero;
         cannon.size = new Vector3(80f, 80f, 10f);
 
+        InGameUI ui = panel.Find("InGameUI").GetComponent<InGameUI>();
+        for (int i = 0; i < ui.skillButton.Length; i++)
+        {
+            int index = i;
+            ui.skillButton[i].gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => ui.OnPaySkillButton(index)));
+        }
+
+        if (!StageTutorials)
+            return;
+        SkillReminderPanel reminder = Child(panel, "SkillReminder").AddComponent<SkillReminderPanel>();
+        reminder.gameObject.AddComponent<FingerUpDetector>().enabled = false;
+        reminder.gameObject.AddComponent<FingerDownDetector>().enabled = false;
+        GameObject bg = Child(reminder.transform, "bg");
+        Tween<TweenAlpha>(bg);
+        Place(Child(bg.transform, "Pos"), 0, -120);
+        Tween<TweenAlpha>(Label(bg.transform, "Label", "").gameObject);
+        Tween<TweenAlpha>(Sprite(bg.transform, "Title").gameObject);
+        Tween<TweenAlpha>(Child(bg.transform, "Round"));
+
+        Tutorial tutorial;
+        if (!tutorials.TryGetValue(Application.loadedLevelName, out tutorial))
+            return;
         TalkingPanel talk = Child(panel, "TalkPanel").AddComponent<TalkingPanel>();
         Tween<TweenAlpha>(talk.gameObject);
         talk.talkObj = Child(talk.transform, "Talk");
@@ -81,26 +104,6 @@ public static partial class Scenes
         Child(mask.transform, "Background");
         mask.AddComponent<MaskCamera>();
 
-        SkillReminderPanel reminder = Child(panel, "SkillReminder").AddComponent<SkillReminderPanel>();
-        reminder.gameObject.AddComponent<FingerUpDetector>().enabled = false;
-        reminder.gameObject.AddComponent<FingerDownDetector>().enabled = false;
-        GameObject bg = Child(reminder.transform, "bg");
-        Tween<TweenAlpha>(bg);
-        Place(Child(bg.transform, "Pos"), 0, -120);
-        Tween<TweenAlpha>(Label(bg.transform, "Label", "").gameObject);
-        Tween<TweenAlpha>(Sprite(bg.transform, "Title").gameObject);
-        Tween<TweenAlpha>(Child(bg.transform, "Round"));
-
-        InGameUI ui = panel.Find("InGameUI").GetComponent<InGameUI>();
-        for (int i = 0; i < ui.skillButton.Length; i++)
-        {
-            int index = i;
-            ui.skillButton[i].gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(() => ui.OnPaySkillButton(index)));
-        }
-
-        Tutorial tutorial;
-        if (!StageTutorials || !tutorials.TryGetValue(Application.loadedLevelName, out tutorial))
-            return;
         if (tutorial.paySkill != 0)
             ui.skillIds[1] = tutorial.paySkill;
         GameObject go = Child(null, "LevelTutorial");

@@ -50,6 +50,7 @@ public class GameStateController : SingletonDestroyable<GameStateController>
             timeDelta = config.TimeDeltaConfig > 0 ? config.TimeDeltaConfig : 1f;
         }
         InGameUI.Instance.RefreshTime(needTiming ? leftTime : 0);
+        InGameUI.Instance.timeText.gameObject.SetActive(needTiming);
         ExplosionMgr.Instance.MakePath();
         Messenger.AddListener("TimeContinue", OnTimeContinue);
     }

@@ -52,6 +52,7 @@ public class GameStateController : SingletonDestroyable<GameStateController>
         InGameUI.Instance.RefreshTime(needTiming ? leftTime : 0);
         InGameUI.Instance.timeText.gameObject.SetActive(needTiming);
         ExplosionMgr.Instance.MakePath();
+        Invoke("BeginTutorial", 0.01f);
         Messenger.AddListener("TimeContinue", OnTimeContinue);
     }
 
@@ -74,6 +75,33 @@ public class GameStateController : SingletonDestroyable<GameStateController>
         if (needTiming)
             AddTime(ResourcesMgr.Instance.GetItem(33).PowerValue);
         InGameUI.Instance.HideLost();
+    }
+
+    /// <summary>
+    /// The level's lead-in, once every script has started: a level that unlocks a skill first shows
+    /// the skill reminder, whose closing starts the level's tutorial ("TutorialStart"); any other
+    /// level starts it at once. A level with a boss waits for the boss to come.
+    /// </summary>
+    void BeginTutorial()
+    {
+        if (LevelConfig.Current != null && LevelConfig.Current.HasBoss && !BossMgr.HasBoss)
+        {
+            Invoke("BeginTutorial", 0.1f);
+            return;
+        }
+        SkillReminderPanel[] reminders = (SkillReminderPanel[])FindSceneObjectsOfType(typeof(SkillReminderPanel));
+        if (reminders.Length > 0 && ResourcesMgr.Instance.GetSkillInfo(LevelConfig.UnlockSkillId) != null)
+        {
+            reminders[0].ShowSkillReminderPanel();
+            return;
+        }
+        try
+        {
+            Messenger.Broadcast("TutorialStart");
+        }
+        catch (BroadcastException)
+        {
+        }
     }
 
     public GameState GetGameState()

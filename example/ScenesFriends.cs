@@ -5,11 +5,6 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static UISprite Sprite(Transform parent, string name)
-    {
-        return Child(parent, name).AddComponent<UISprite>();
-    }
-
     /// <summary>A vertical list clipped to 100 x 300 at the panel's centre, with a Grid under it.</summary>
     static T ScrollList<T>(Transform parent) where T : UIScrollView
     {

@@ -101,15 +101,18 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The net loading spinner, as in the main menu: it locks the map while a sign-in runs, and a
-    /// reply that comes after a scene change closes it here.
+    /// The net loading spinner, its balls in a row: it locks the menu or the map while a sign-in
+    /// runs, and a reply that comes after a scene change closes it there.
     /// </summary>
     static void Spinner(Transform parent)
     {
         NetLoading loading = Child(parent, "NetLoading").AddComponent<NetLoading>();
         loading.array = new NetLoadingBall[6];
         for (int i = 0; i < loading.array.Length; i++)
+        {
             loading.array[i] = Child(loading.transform, "Ball" + i).AddComponent<NetLoadingBall>();
+            loading.array[i].transform.localPosition = new Vector3(-50 + 20 * i, 0, 0);
+        }
         Label(loading.transform, "Tip", "Connecting...");
         Button(loading.transform, "CloseButton", loading.Close);
     }

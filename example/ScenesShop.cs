@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    static UISprite Sprite(Transform parent, string name, string spriteName)
+    static UISprite Sprite(Transform parent, string name, string spriteName = "")
     {
         UISprite sprite = Child(parent, name).AddComponent<UISprite>();
         sprite.spriteName = spriteName;

@@ -10,8 +10,6 @@ public class DynamicButtonMgr : Singleton<DynamicButtonMgr>
 {
     private const string TopPath = "/UIRoot/Camera/Panel/Top";
     private bool isStarsEnough;
-    private int taskId = -1;
-    private int taskStatus;
 
     void Awake()
     {
@@ -35,17 +33,9 @@ public class DynamicButtonMgr : Singleton<DynamicButtonMgr>
         }
     }
 
-    public int TaskId
-    {
-        get { return taskId; }
-        set { taskId = value; }
-    }
+    public int TaskId { get; set; } = -1;
 
-    public int TaskStatus
-    {
-        get { return taskStatus; }
-        set { taskStatus = value; }
-    }
+    public int TaskStatus { get; set; }
 
     private void ShowTaskButton()
     {

@@ -5,19 +5,10 @@ public interface Protocol
 {
     void Connect(string ip, int port);
 
-    /// <summary>Connects again to the last ip and port.</summary>
-    void ReConnect();
-
     void Send(byte[] data);
 
     /// <summary>The bytes received in one read; null or empty when the peer closed.</summary>
     byte[] Receive();
 
     void Close();
-
-    bool Connected();
-
-    string GetIP();
-
-    int GetPort();
 }

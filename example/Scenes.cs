@@ -35,13 +35,18 @@ public static partial class Scenes
         return button;
     }
 
+    /// <summary>UIRoot/Camera/Panel, the NGUI camera's panel.</summary>
+    static GameObject CameraPanel()
+    {
+        GameObject camera = Child(Child(null, "UIRoot").transform, "Camera");
+        camera.AddComponent<Camera>();
+        return Child(camera.transform, "Panel");
+    }
+
     /// <summary>The main menu: UIRoot/Camera/Panel holds MainSceneScript and the modules.</summary>
     static void MainScene()
     {
-        GameObject root = Child(null, "UIRoot");
-        GameObject camera = Child(root.transform, "Camera");
-        camera.AddComponent<Camera>();
-        GameObject panel = Child(camera.transform, "Panel");
+        GameObject panel = CameraPanel();
         MainSceneScript main = panel.AddComponent<MainSceneScript>();
 
         GameObject top = Child(panel.transform, "Top");

@@ -25,10 +25,7 @@ public static partial class Scenes
     /// <summary>UIRoot/Camera/Panel holds ChapterChoose with its chapter and back buttons.</summary>
     static void ChapterChooseScene()
     {
-        GameObject root = Child(null, "UIRoot");
-        GameObject camera = Child(root.transform, "Camera");
-        camera.AddComponent<Camera>();
-        GameObject panel = Child(camera.transform, "Panel");
+        GameObject panel = CameraPanel();
         ChapterChoose choose = panel.AddComponent<ChapterChoose>();
         Named(Button(panel.transform, "Chapter1", choose.Chapter1OnClick), "第一章");
         Named(Button(panel.transform, "BackButton", choose.BackButton), "返回");

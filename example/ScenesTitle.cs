@@ -13,10 +13,7 @@ public static partial class Scenes
     /// <summary>The Loading scene: its script loads LevelMgr.LevelToLoad; a background camera.</summary>
     static void Loading()
     {
-        GameObject root = Child(null, "UIRoot");
-        GameObject camera = Child(root.transform, "Camera");
-        camera.AddComponent<Camera>();
-        GameObject panel = Child(camera.transform, "Panel");
+        GameObject panel = CameraPanel();
         panel.AddComponent<Loading>().progressBar = Child(panel.transform, "ProgressBar").AddComponent<UISlider>();
         Label(panel.transform, "Label", "加载中...");
         GameObject background = Child(null, "Background");
@@ -35,10 +32,7 @@ public static partial class Scenes
         TencentAndroidReceiver android = login.AddComponent<TencentAndroidReceiver>();
         android.loginServer = server;
 
-        GameObject root = Child(null, "UIRoot");
-        GameObject camera = Child(root.transform, "Camera");
-        camera.AddComponent<Camera>();
-        GameObject panel = Child(camera.transform, "Panel");
+        GameObject panel = CameraPanel();
         GameObject start = Child(panel.transform, "StartButton");
         start.AddComponent<StartButton>();
         Label(start.transform, "Label", "开始游戏");

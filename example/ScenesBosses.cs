@@ -91,10 +91,8 @@ public static partial class Scenes
             Child(null, "DebugInstance").AddComponent<DebugInstance>();
 
         Dictionary<string, object> stage = null;
-        foreach (object o in (List<object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(
-            ((TextAsset)Resources.Load("catalogue")).text))["stages"])
+        foreach (Dictionary<string, object> d in Stages())
         {
-            Dictionary<string, object> d = (Dictionary<string, object>)o;
             if (System.Convert.ToInt32(d["chapterId"]) > 0 && d["stageId"].ToString() == Application.loadedLevelName)
                 stage = d;
         }

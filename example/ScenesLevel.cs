@@ -9,13 +9,18 @@ public static partial class Scenes
     {
         Engine.RegisterPrefab("Prefabs/Monster", MonsterPrefab);
         Engine.RegisterScene("-2", LevelScene);
-        foreach (object o in (List<object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(
-            ((TextAsset)Resources.Load("catalogue")).text))["stages"])
+        foreach (Dictionary<string, object> stage in Stages())
         {
-            Dictionary<string, object> stage = (Dictionary<string, object>)o;
             if (System.Convert.ToInt32(stage["chapterId"]) > 0)
                 Engine.RegisterScene(stage["stageId"].ToString(), LevelScene);
         }
+    }
+
+    /// <summary>The stages' records in the catalogue.</summary>
+    static List<object> Stages()
+    {
+        return (List<object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(
+            ((TextAsset)Resources.Load("catalogue")).text))["stages"];
     }
 
     /// <summary>One ball, as the pools copy it.</summary>
@@ -70,7 +75,6 @@ public static partial class Scenes
         ShootPoint shoot = shootObj.AddComponent<ShootPoint>();
         shootObj.AddComponent<FingerUpDetector>();
         shootObj.AddComponent<FingerDownDetector>();
-        shoot.monsterPrefab = monster;
         shoot.nowSpr = Child(shootObj.transform, "now").AddComponent<tk2dSprite>();
         shoot.nextSpr = Place(Child(shootObj.transform, "next"), 0, -50).AddComponent<tk2dSprite>();
         shoot.colorPar = Child(shootObj.transform, "ColorPar").AddComponent<ColorChangeBall>();

@@ -13,10 +13,8 @@ public static partial class Scenes
 
     static void RegisterRing()
     {
-        foreach (object o in (List<object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(
-            ((TextAsset)Resources.Load("catalogue")).text))["stages"])
+        foreach (Dictionary<string, object> stage in Stages())
         {
-            Dictionary<string, object> stage = (Dictionary<string, object>)o;
             int type = System.Convert.ToInt32(stage["type"]);
             if (type == LevelMgr.EndlessType)
                 Engine.RegisterScene(stage["stageId"].ToString(), EndlessScene);

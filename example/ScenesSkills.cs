@@ -14,16 +14,6 @@ public static partial class Scenes
         return par;
     }
 
-    static tk2dSpriteAnimator SkillAnimator(GameObject go, params string[] clips)
-    {
-        go.AddComponent<tk2dSprite>();
-        tk2dSpriteAnimator anim = go.AddComponent<tk2dSpriteAnimator>();
-        anim.clips = new tk2dSpriteAnimationClip[clips.Length];
-        for (int i = 0; i < clips.Length; i++)
-            anim.clips[i] = new tk2dSpriteAnimationClip { name = clips[i], frames = new[] { clips[i] + "_0", clips[i] + "_1" }, fps = 8f };
-        return anim;
-    }
-
     /// <summary>The prefabs of the effects and pickups, children of one asset.</summary>
     static Object SkillPrefabs()
     {
@@ -49,12 +39,12 @@ public static partial class Scenes
 
         GameObject fly = Child(root, "flyPrefab");
         FlyMonster flyMonster = fly.AddComponent<FlyMonster>();
-        flyMonster.myAnim = SkillAnimator(fly, "0", "1", "2", "3", "4", "5");
+        flyMonster.myAnim = Animator(fly, "0", "1", "2", "3", "4", "5");
         flyMonster.myPars = new ParticleSystem[3];
         for (int i = 0; i < 3; i++) flyMonster.myPars[i] = Par(fly.transform, "par" + i);
 
         GameObject bonus = Child(root, "skillBonus");
-        bonus.AddComponent<SkillBonus>().bonusSpr = SkillAnimator(bonus, System.Enum.GetNames(typeof(Skill)));
+        bonus.AddComponent<SkillBonus>().bonusSpr = Animator(bonus, System.Enum.GetNames(typeof(Skill)));
 
         Child(root, "gold").AddComponent<MakeGold>();
         return root.gameObject;
@@ -68,10 +58,7 @@ public static partial class Scenes
         System.Func<string, ParticleSystem> par = n => prefabs.Find(n).GetComponent<ParticleSystem>();
 
         foreach (string pool in new[] { "BombExp", "BonusPool", "GoldPool" })
-        {
-            if (GameObject.Find(pool) == null)
-                Child(null, pool).AddComponent<SpawnPool>();
-        }
+            Pool(pool);
 
         GameObject.Find("MonsterListMgr").AddComponent<BirdAjuster>();
         Child(null, "SkillBonusMgr").AddComponent<SkillBonusMgr>().skillBonusPrefab =

@@ -191,9 +191,10 @@ public class GameStateController : SingletonDestroyable<GameStateController>
         isWin = true;
         MonsterListMgr.Instance.OnGameWin();
         if (needTiming && leftTime > 0)
+        {
             ScoreMgr.Instance.AddScore((int)leftTime * timeBonusScore);
-        if (needTiming && leftTime > 0)
             ExplosionMgr.Instance.MakeTimeVFXPar();
+        }
         int score = ScoreMgr.Instance.GetScore();
         star = GetStar(score);
         Record(score, star);

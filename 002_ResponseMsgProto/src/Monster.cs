@@ -125,11 +125,6 @@ public class Monster : MonoBehaviour
         RefreshLook();
     }
 
-    public bool IsDark
-    {
-        get { return isDark; }
-    }
-
     void RefreshLook()
     {
         if (mySpr == null)

@@ -24,12 +24,6 @@ public class MonsterCreator : SingletonDestroyable<MonsterCreator>
         get { return numKinds; }
     }
 
-    /// <summary>Balls of one wave, the pusher not counted.</summary>
-    public int NumBalls
-    {
-        get { return numBalls; }
-    }
-
     /// <summary>Sets the stage's waves up and makes the first: kinds 1 to kinds, balls a wave, waves (0 = no end).</summary>
     public void SetUp(int kinds, int balls, int waves)
     {

@@ -15,7 +15,6 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     public const int COLORERASEKIND = 10;
     public const int STRONGCOLORERASEKIND = 11;
 
-    public Monster monsterPrefab;
     public tk2dSprite nowSpr;
     public tk2dSprite nextSpr;
     /// <summary>The glow in the colour of the ready ball.</summary>
@@ -163,20 +162,11 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         isButtonPressed = false;
     }
 
-    public bool IsButtonPressed
-    {
-        get { return isButtonPressed; }
-    }
-
     /// <summary>The world point under a screen point, as the game camera sees it.</summary>
     public static Vector3 ScreenToWorld(Vector2 screenPos)
     {
         Vector3 p = (Vector3)(screenPos - new Vector2(Screen.width / 2f, Screen.height / 2f));
         return p * (BackgroundHeightAdaption.CameraHeight * 2f / Screen.height);
-    }
-
-    void OnFingerDown(FingerEvent e)
-    {
     }
 
     /// <summary>Fires toward the lifted finger, unless a button of the HUD was pressed.</summary>
@@ -215,9 +205,7 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
     Monster Fire(Vector3 dir)
     {
         lastShootTime = Time.time;
-        Monster m = PoolManager.Pools["MonsterPool"].Spawn(monsterPrefab.transform).GetComponent<Monster>();
-        m.SetKind(nowKind);
-        m.SetSpecial(SpecialState.NULL);
+        Monster m = MonsterListMgr.Instance.Spawn(nowKind);
         m.ElcCount = nowKind == ELCKIND ? elcCount : 0;
         m.transform.position = transform.position;
         m.OnShoot(dir * shootSpeed);

@@ -198,16 +198,6 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
         get { return Str(catalogue, "version"); }
     }
 
-    public string ServerIp
-    {
-        get { return Str(catalogue, "serverIp"); }
-    }
-
-    public int ServerPort
-    {
-        get { return Int(catalogue, "serverPort"); }
-    }
-
     public string PayServerIp
     {
         get { return Str(catalogue, "payServerIp"); }

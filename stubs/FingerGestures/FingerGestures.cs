@@ -1,7 +1,7 @@
 // Stand-in for FingerGestures, the touch input plug-in. There is no touch screen here: the host
 // calls FingerGestures.Touch(x, y) for one finger pressed and lifted at a screen point. Every
-// active, enabled FingerDownDetector then sends OnFingerDown(FingerDownEvent) to its object (or
-// its EventMessageTarget), every FingerUpDetector OnFingerUp(FingerUpEvent), every TapRecognizer
+// active, enabled FingerDownDetector then sends OnFingerDown(FingerEvent) to its object (or
+// its EventMessageTarget), every FingerUpDetector OnFingerUp(FingerEvent), every TapRecognizer
 // OnTap(TapGesture). Each event's Selection is the object under the point: the nearest enabled
 // collider hit through the cameras of the source's ScreenRaycaster (its Raycaster, else the one on
 // its object), else through every camera, the deepest first. A disabled FingerGestures object
@@ -63,20 +63,11 @@ public class ScreenRaycaster : MonoBehaviour
 
 public class FingerEvent
 {
-    public virtual Vector2 Position { get; internal set; }
-    public GameObject Selection { get; internal set; }
-}
-
-public class FingerDownEvent : FingerEvent { }
-public class FingerUpEvent : FingerEvent { }
-
-public class Gesture
-{
     public Vector2 Position { get; internal set; }
     public GameObject Selection { get; internal set; }
 }
 
-public class TapGesture : Gesture { }
+public class TapGesture : FingerEvent { }
 
 /// <summary>What the detectors and the tap recognizer share: where the event goes and how its
 /// Selection is found.</summary>
@@ -100,13 +91,13 @@ public abstract class FingerEventDetector : MonoBehaviour
 public class FingerDownDetector : FingerEventDetector
 {
     internal override string Message { get { return "OnFingerDown"; } }
-    internal override object Event(Vector2 pos, GameObject selection) { return new FingerDownEvent { Position = pos, Selection = selection }; }
+    internal override object Event(Vector2 pos, GameObject selection) { return new FingerEvent { Position = pos, Selection = selection }; }
 }
 
 public class FingerUpDetector : FingerEventDetector
 {
     internal override string Message { get { return "OnFingerUp"; } }
-    internal override object Event(Vector2 pos, GameObject selection) { return new FingerUpEvent { Position = pos, Selection = selection }; }
+    internal override object Event(Vector2 pos, GameObject selection) { return new FingerEvent { Position = pos, Selection = selection }; }
 }
 
 /// <summary>Sees a touch as a tap.</summary>

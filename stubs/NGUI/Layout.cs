@@ -226,14 +226,13 @@ public class UIScrollView : MonoBehaviour
 
 /// <summary>
 /// Lays its active children out in cells of cellWidth x cellHeight, in child order, from the top
-/// left: along a row (Horizontal) or down a column (Vertical), starting a new line after maxPerLine
-/// (0: one line). It does so at Start and in the Update after repositionNow is set.
+/// left: along a row (Horizontal) or down a column (Vertical). It does so at Start and in the
+/// Update after repositionNow is set.
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical }
     public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     public bool repositionNow;
@@ -253,10 +252,8 @@ public class UIGrid : MonoBehaviour
         foreach (Transform t in transform)
         {
             if (!t.gameObject.activeSelf) continue;
-            int line = maxPerLine > 0 ? i / maxPerLine : 0, cell = maxPerLine > 0 ? i % maxPerLine : i;
             float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cell * cellWidth, -line * cellHeight, z) : new Vector3(line * cellWidth, -cell * cellHeight, z);
+            t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(i * cellWidth, 0f, z) : new Vector3(0f, -i * cellHeight, z);
             i++;
         }
     }

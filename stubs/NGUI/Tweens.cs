@@ -72,13 +72,6 @@ public class TweenAlpha : UITweener
 
     public float value
     {
-        get
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null) return w.alpha;
-            UIPanel p = GetComponent<UIPanel>();
-            return p != null ? p.alpha : 1f;
-        }
         set
         {
             UIWidget w = GetComponent<UIWidget>();

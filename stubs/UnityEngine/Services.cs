@@ -48,7 +48,6 @@ namespace UnityEngine
             return int.TryParse(GetString(key, null), out v) ? v : defaultValue;
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 
         public static void Save()
         {

@@ -238,7 +238,6 @@ namespace UnityEngine
     public sealed class WWWForm
     {
         readonly List<string> fields = new List<string>();
-        public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
         public void AddField(string fieldName, string value, Encoding e)
         {
             fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value ?? ""));

@@ -48,7 +48,6 @@ namespace UnityEngine
             return int.TryParse(GetString(key, null), out v) ? v : defaultValue;
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 
         public static void Save()
         {
@@ -239,7 +238,6 @@ namespace UnityEngine
     public sealed class WWWForm
     {
         readonly List<string> fields = new List<string>();
-        public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
         public void AddField(string fieldName, string value, Encoding e)
         {
             fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value ?? ""));

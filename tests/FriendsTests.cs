@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 public class FriendsTests
 {
@@ -55,36 +56,20 @@ public class FriendsSceneTests
         FriendsTests.Friends(rows.ToArray());
     }
 
-    static void Start()
-    {
-        Scenes.Register();
-        Engine.LoadScene("MainScene");
-        Program.Frames(0.1f);
-    }
-
     static void Tap(string path)
     {
-        GameObject.Find(P + path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-        Program.Frames(0.1f);
-        for (int i = 0; i < 500 && GameObject.Find(P + "Load") != null; i++)
-        {
-            System.Threading.Thread.Sleep(10);
-            Program.Frames(Program.FrameTime);
-        }
+        Host.Tap(P + path, 0.1f);
+        RunUntil(() => GameObject.Find(P + "Load") == null);
     }
 
-    static string Text(string path)
-    {
-        GameObject go = GameObject.Find(P + path);
-        return go == null ? null : go.GetComponent<UILabel>().text;
-    }
+    static string Text(string path) { return Host.Text(P + path); }
 
     [Fact]
     public void FriendsModuleSwitchesTabsAndShowsRankedRows()
     {
         Seed(250, 250, 3);
         ScoreRankInfoMgr.isShowed = true;
-        Start();
+        Open("MainScene");
         string sport = "MainModuleFrame/FriendPanel/SportList/ScrollView/Grid/";
         Assert.Equal("运动会", Text("MainModuleFrame/SportTab/WeekLabel"));
         Assert.Equal("nf0", Text(sport + "0000/NameLabel"));
@@ -107,7 +92,7 @@ public class FriendsSceneTests
     {
         Seed(0, 0, 0);
         ScoreRankInfoMgr.isShowed = true;
-        Start();
+        Open("MainScene");
         Tap("MainModuleFrame/AddFriendButton");
         Assert.Equal(Player.Instance.Id, Text("MainModuleFrame/AddFriend/GameId"));
         UILabel input = GameObject.Find(P + "MainModuleFrame/AddFriend/Input/Label").GetComponent<UILabel>();
@@ -135,7 +120,7 @@ public class FriendsSceneTests
     public void RankRewardsAreClaimedWeekThenDay(int myScore, int friends, string screen, int gold)
     {
         Seed(myScore, myScore, friends);
-        Start();
+        Open("MainScene");
         Assert.Equal("每周排行", Text(Reward + "RankList/Title"));
         ScoreRankInfo mine = GameObject.Find(P + Reward + "RankList/ScrollView/Grid").transform.Cast<Transform>().Select(t => t.GetComponent<ScoreRankInfo>()).Single(r => r.playerFriend.PlayerId == Player.Instance.Id);
         Assert.Equal("bottom-orange", mine.bottom.spriteName);
@@ -154,7 +139,7 @@ public class FriendsSceneTests
     public void AClaimRefusedShowsTheErrorAndClosesTheModule()
     {
         Seed(0, 0, 24);
-        Start();
+        Open("MainScene");
         Player.Instance.GetPlayerDao().ReceiveRankReward(Player.Instance, 1);
         Tap(Reward + "RankList/ReceiveButton");
         Assert.Equal("奖励已领取", Text("Dialog/Message"));
@@ -166,7 +151,7 @@ public class FriendsSceneTests
     public void ScrollViewsKeepTheirRowsWithinBoundsAndCullThoseOutside()
     {
         Seed(0, 0, 24);
-        Start();
+        Open("MainScene");
         UISelfScrollView ranks = GameObject.Find(P + Reward + "RankList/ScrollView").GetComponent<UISelfScrollView>();
         float top = ranks.transform.localPosition.y;
         ranks.MoveRelative(new Vector3(0f, -5000f, 0f));
@@ -175,7 +160,7 @@ public class FriendsSceneTests
 
         Seed(0, 0, 9);
         ScoreRankInfoMgr.isShowed = true;
-        Start();
+        Open("MainScene");
         string grid = "MainModuleFrame/FriendPanel/SportList/ScrollView/Grid/";
         Assert.NotNull(GameObject.Find(P + grid + "0002"));
         Assert.Null(GameObject.Find(P + grid + "0004"));

@@ -3,32 +3,10 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 public class LevelTests
 {
-    /// <summary>A fresh player in stage level, loaded as the Loading scene loads it.</summary>
-    static void StartLevel(string level)
-    {
-        Host.FreshStart();
-        Scenes.Register();
-        LevelMgr.Instance.LevelToLoad = level;
-        Engine.LoadScene(level);
-    }
-
-    /// <summary>The chain's kinds, front first: the stage's balls get kinds, the pusher closes them.</summary>
-    static void Script(params int[] kinds)
-    {
-        List<int> list = kinds.ToList();
-        list.Add(UtilAlgorithm.PUSHKIND);
-        list.Reverse();
-        MonsterListMgr.Instance.SetRemoveListForTutorial(list);
-    }
-
-    static List<Monster> Chain()
-    {
-        return MonsterListMgr.Instance.GetMyList();
-    }
-
     [Fact]
     public void AStageLoadsThroughLoadingItsChainRollsAndATouchFiresIntoIt()
     {
@@ -39,7 +17,7 @@ public class LevelTests
             LevelMgr.Instance.LoadLevelByLoading("1");
             Program.Frames(2.5f);
             Assert.Equal("1", Application.loadedLevelName);
-            Script(Enumerable.Range(0, 30).Select(i => 1 + i % 2).ToArray());
+            Script(Enumerable.Range(0, 30).Select(i => 1 + i % 2));
             ShootPoint.Instance.SetNowKind(3);
             Program.Frames(5f);
             Assert.Equal(GameState.RUN, GameStateController.Instance.GetGameState());
@@ -58,19 +36,8 @@ public class LevelRuleTests
 {
     static void StartLevel(string level, params int[] kinds)
     {
-        Host.FreshStart();
-        Scenes.Register();
-        LevelMgr.Instance.LevelToLoad = level;
-        Engine.LoadScene(level);
-        List<int> list = kinds.ToList();
-        list.Add(UtilAlgorithm.PUSHKIND);
-        list.Reverse();
-        MonsterListMgr.Instance.SetRemoveListForTutorial(list);
-    }
-
-    static List<Monster> Chain()
-    {
-        return MonsterListMgr.Instance.GetMyList();
+        Host.StartLevel(level);
+        Script(kinds);
     }
 
     /// <summary>n balls of kinds 1 and 2 in turn: no three of a kind.</summary>

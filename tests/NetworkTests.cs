@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 public class NetworkTests
 {
@@ -17,13 +18,6 @@ public class NetworkTests
         l.Start();
         port = ((IPEndPoint)l.LocalEndpoint).Port;
         return l;
-    }
-
-    static int FreePort()
-    {
-        int port;
-        Peer(out port).Stop();
-        return port;
     }
 
     /// <summary>A fresh start (with the main scene) talking to the server stand-in's port.</summary>
@@ -44,18 +38,6 @@ public class NetworkTests
         GameServer server = new GameServer(Path.Combine(Start(port, mainScene), "server"));
         server.Start(port);
         return server;
-    }
-
-    /// <summary>Frames, with real time for requests, until done (at most seconds of game time).</summary>
-    static bool RunUntil(Func<bool> done, float seconds = 20f)
-    {
-        for (int i = 0; i < seconds * 30; i++)
-        {
-            Engine.Frame(1f / 30f);
-            if (done()) return true;
-            Thread.Sleep(10);
-        }
-        return false;
     }
 
     static void End(params GameServer[] servers)

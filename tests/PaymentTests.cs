@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 /// <summary>Records the messages broadcast while it lives.</summary>
 sealed class Heard : List<string>, IDisposable
@@ -36,10 +36,8 @@ public class PaymentTests
     static PlatformPay MainScene()
     {
         Host.FreshStart();
-        Scenes.Register();
-        Engine.LoadScene("MainScene");
-        Program.Frames(0.1f);
-        GameObject.Find("UIRoot/Camera/Panel/TutorialModule/CloseButton").SendMessage("OnClick");
+        Open("MainScene");
+        Tap("UIRoot/Camera/Panel/TutorialModule/CloseButton");
         return GameObject.Find("PlatformPay").GetComponent<PlatformPay>();
     }
 
@@ -64,10 +62,7 @@ public class PaymentTests
             return Host.Capture(() =>
             {
                 foreach (string path in new[] { "UIRoot/Camera/Panel/Top/ShopButton", Shop + "Titles/DiamondTab", Shop + "List/ScrollView/Grid(Clone)/Row(Clone)/BuyButton" })
-                {
-                    GameObject.Find(path).SendMessage("OnClick");
-                    Program.Frames(0.5f);
-                }
+                    Tap(path, 0.5f);
             });
         }
         finally { AndroidJavaObject.PurchasesPaid = false; }
@@ -121,10 +116,7 @@ public class PaymentTests
         Player player = Player.Instance;
         player.PlatformId = "OPENID";
         Assert.Equal("127.0.0.1", player.payserverIp);
-        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        player.payserverPort = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
+        player.payserverPort = FreePort();
         string query = null;
         HttpListener server = new HttpListener();
         server.Prefixes.Add("http://" + player.payserverIp + ":" + player.payserverPort + "/");
@@ -146,7 +138,7 @@ public class PaymentTests
             string log = Host.Capture(() =>
             {
                 AndroidPurchaseController.Instance.PurchaseUseCash(ResourcesMgr.Instance.GetGoods(74), load);
-                for (int i = 0; i < 100 && heard.Count == 0; i++) { Thread.Sleep(20); Program.Frames(0.1f); }
+                RunUntil(() => heard.Count > 0);
             });
             Assert.StartsWith("/project-queryserver/query?openid=OPENID&", query);
             Assert.Contains("&goods_id=74&id=" + player.Id, query);

@@ -2,23 +2,15 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 public class RingTests
 {
     /// <summary>A fresh player in chapter 3 (the endless stage 13, the ring run 14), loaded as the Loading scene loads it.</summary>
     static void StartStage(string level)
     {
-        Host.FreshStart();
-        Scenes.Register();
-        Player.Instance.CurChapter = 3;
-        LevelMgr.Instance.LevelToLoad = level;
-        Engine.LoadScene(level);
+        StartLevel(level, 3);
         Program.Frames(0.5f);
-    }
-
-    static List<Monster> Chain()
-    {
-        return MonsterListMgr.Instance.GetMyList();
     }
 
     static string PathClip()

@@ -1,23 +1,13 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 public class TitleTests
 {
     const string Panel = "UIRoot/Camera/Panel/";
 
-    static void Open(string scene)
-    {
-        Scenes.Register();
-        Engine.LoadScene(scene);
-        Program.Frames(0.1f);
-    }
-
-    static void Tap(string path)
-    {
-        GameObject.Find(path).SendMessage("OnClick");
-        Program.Frames(0.1f);
-    }
+    static void Tap(string path) { Host.Tap(path, 0.1f); }
 
     [Fact]
     public void TheStartShowsTheTitleAndItsStartButtonEntersTheMainMenu()

@@ -94,7 +94,7 @@ public class LevelRuleTests
             ShootBeside(1, 1, 1);
             Assert.StartsWith("222313", Kinds());
             Assert.Equal(30, ScoreMgr.Instance.GetScore());
-            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Top/Score").GetComponent<UILabel>().text);
+            Assert.Equal("30", Text("UIRoot/Camera/Panel/Top/Score"));
             Assert.True(Chain()[0].GetStep() - Chain()[1].GetStep() > Monster.Size * 2);
             MonsterListMgr.Instance.DisFrozen();
             Program.Frames(1f);
@@ -119,9 +119,9 @@ public class LevelRuleTests
             Assert.True(GameStateController.Instance.IsWin);
             Assert.Equal("1", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
             Program.Frames(2f);
-            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
-            Assert.Equal("Ann", GameObject.Find("UIRoot/Camera/Panel/Win/OverFriend/Other/Name").GetComponent<UILabel>().text);
-            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/OverFriend/Own/Score").GetComponent<UILabel>().text);
+            Assert.Equal("30", Text("UIRoot/Camera/Panel/Win/Detail/Score"));
+            Assert.Equal("Ann", Text("UIRoot/Camera/Panel/Win/OverFriend/Other/Name"));
+            Assert.Equal("30", Text("UIRoot/Camera/Panel/Win/OverFriend/Own/Score"));
             PlayerStage stage = Player.Instance.GetPlayerStage(1);
             Assert.Equal(1, stage.Star);
             Assert.Equal(30, stage.Score);
@@ -141,10 +141,10 @@ public class LevelRuleTests
             Assert.False(GameStateController.Instance.IsWin);
             Assert.Equal("3", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
             string lost = "UIRoot/Camera/Panel/Lost/";
-            Assert.Equal("得分:0", GameObject.Find(lost + "Score").GetComponent<UILabel>().text);
-            Assert.Equal("0/30", GameObject.Find(lost + "Mission0/Text").GetComponent<UILabel>().text);
+            Assert.Equal("得分:0", Text(lost + "Score"));
+            Assert.Equal("0/30", Text(lost + "Mission0/Text"));
             Assert.Equal("failed", GameObject.Find(lost + "Mission0/State").GetComponent<UISprite>().spriteName);
-            Assert.Equal("300", GameObject.Find(lost + "Mission1/Text").GetComponent<UILabel>().text);
+            Assert.Equal("300", Text(lost + "Mission1/Text"));
             Assert.Equal("failed", GameObject.Find(lost + "Mission1/State").GetComponent<UISprite>().spriteName);
             Assert.Null(Player.Instance.GetPlayerStage(1));
 
@@ -153,13 +153,13 @@ public class LevelRuleTests
             float left = GameStateController.Instance.GetLeftTime();
             Program.Frames(1f);
             Assert.InRange(GameStateController.Instance.GetLeftTime(), left - 1.05f, left - 0.95f);
-            Assert.Equal("1:" + Mathf.CeilToInt(left - 61), GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
+            Assert.Equal("1:" + Mathf.CeilToInt(left - 61), Text("UIRoot/Camera/Panel/Top/Time"));
             GameStateController.Instance.AddTime(1.5f - GameStateController.Instance.GetLeftTime());
             Program.Frames(1f);
             Assert.False(GameStateController.Instance.IsOver());
             Program.Frames(1f);
             Assert.True(GameStateController.Instance.IsOver());
-            Assert.Equal("0:00", GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
+            Assert.Equal("0:00", Text("UIRoot/Camera/Panel/Top/Time"));
             // Time bought after the loss: the level goes on with the item's 15 seconds.
             int balls = Chain().Count;
             Messenger.Broadcast("TimeContinue");
@@ -167,7 +167,7 @@ public class LevelRuleTests
             Assert.Equal(balls - 10, Chain().Count);
             Program.Frames(3f);
             Assert.Null(GameObject.Find("UIRoot/Camera/Panel/Lost"));
-            Assert.Equal("0:13", GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
+            Assert.Equal("0:13", Text("UIRoot/Camera/Panel/Top/Time"));
         });
     }
 
@@ -216,9 +216,9 @@ public class LevelRuleTests
             levelUp.SetUp(0, 0, 0, 0);
             Assert.Equal("", levelUp.rewardText1.text);
             InGameUI.Instance.detailPanel.SetUp(1234, 5, 12);
-            Assert.Equal("1234", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
-            Assert.Equal("5", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Gold").GetComponent<UILabel>().text);
-            Assert.Equal("12", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Exp").GetComponent<UILabel>().text);
+            Assert.Equal("1234", Text("UIRoot/Camera/Panel/Win/Detail/Score"));
+            Assert.Equal("5", Text("UIRoot/Camera/Panel/Win/Detail/Gold"));
+            Assert.Equal("12", Text("UIRoot/Camera/Panel/Win/Detail/Exp"));
         });
     }
 

@@ -35,9 +35,7 @@ public class PaymentTests
     /// <summary>The main scene's PlatformPay, the tutorial prompt closed.</summary>
     static PlatformPay MainScene()
     {
-        Host.FreshStart();
-        Open("MainScene");
-        Tap("UIRoot/Camera/Panel/TutorialModule/CloseButton");
+        Host.MainScene();
         return GameObject.Find("PlatformPay").GetComponent<PlatformPay>();
     }
 
@@ -95,7 +93,7 @@ public class PaymentTests
             BuyInShop(true);
             Assert.Equal(110, Player.Instance.GetDiamond());
             Assert.Equal(new[] { "MoneyShopClose", "GoldShopCloseAll", "PurchaseSuccess" }, heard);
-            Assert.Equal("钻石 x60", GameObject.Find("PlatformPay/BonusDialog/Item(Clone)").GetComponent<UILabel>().text);
+            Assert.Equal("钻石 x60", Text("PlatformPay/BonusDialog/Item(Clone)"));
 
             heard.Clear();
             Pay(pay, 85, true);

@@ -14,10 +14,8 @@ public class ShopTests
     /// <summary>The main scene as the start builds it, for a new player who closes the tutorial prompt.</summary>
     static Player MainScene()
     {
-        Host.FreshStart();
-        Open("MainScene");
-        Program.Frames(0.9f);
-        Tap(Panel + "TutorialModule/CloseButton");
+        Host.MainScene();
+        Program.Frames(1f);
         return Player.Instance;
     }
 

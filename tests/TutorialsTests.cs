@@ -175,9 +175,9 @@ public class TutorialsTests
             Play("7", 2, 7f);
             Assert.Equal("我们来尝试使用技 frozen mask", Shown());
             Assert.NotNull(GameObject.Find(Panel + "PaySkillHand"));
-            Assert.Equal("1", GameObject.Find(Panel + "SkillButton1/Num").GetComponent<UILabel>().text);
+            Assert.Equal("1", Text(Panel + "SkillButton1/Num"));
             Tap("SkillButton1");
-            Assert.Equal("0", GameObject.Find(Panel + "SkillButton1/Num").GetComponent<UILabel>().text);
+            Assert.Equal("0", Text(Panel + "SkillButton1/Num"));
             Assert.Equal(3, SkillBonusMgr.Instance.GetNumBonus());
             TouchAt(new Vector3(-400, 250, 0));
             Program.Frames(2f);

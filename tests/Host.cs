@@ -59,14 +59,6 @@ public static class Host
         Program.Frames(0.1f);
     }
 
-    /// <summary>The main scene for a new player who closes the tutorial prompt.</summary>
-    public static void MainScene()
-    {
-        FreshStart();
-        Open("MainScene");
-        Tap("UIRoot/Camera/Panel/TutorialModule/CloseButton");
-    }
-
     /// <summary>A fresh player in stage level of chapter, loaded as the Loading scene loads it.</summary>
     public static void StartLevel(string level, int chapter = 1)
     {

@@ -35,7 +35,9 @@ public class PaymentTests
     /// <summary>The main scene's PlatformPay, the tutorial prompt closed.</summary>
     static PlatformPay MainScene()
     {
-        Host.MainScene();
+        Host.FreshStart();
+        Open("MainScene");
+        Tap("UIRoot/Camera/Panel/TutorialModule/CloseButton");
         return GameObject.Find("PlatformPay").GetComponent<PlatformPay>();
     }
 

@@ -14,8 +14,10 @@ public class ShopTests
     /// <summary>The main scene as the start builds it, for a new player who closes the tutorial prompt.</summary>
     static Player MainScene()
     {
-        Host.MainScene();
-        Program.Frames(1f);
+        Host.FreshStart();
+        Open("MainScene");
+        Program.Frames(0.9f);
+        Tap(Panel + "TutorialModule/CloseButton");
         return Player.Instance;
     }
 

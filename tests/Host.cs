@@ -86,7 +86,7 @@ public static class Host
     /// <summary>A tap on the object at path; then seconds run.</summary>
     public static void Tap(string path, float seconds = 0f)
     {
-        GameObject.Find(path).SendMessage("OnClick");
+        GameObject.Find(path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         Program.Frames(seconds);
     }
 

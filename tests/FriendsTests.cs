@@ -59,7 +59,11 @@ public class FriendsSceneTests
     static void Tap(string path)
     {
         Host.Tap(P + path, 0.1f);
-        RunUntil(() => GameObject.Find(P + "Load") == null);
+        for (int i = 0; i < 500 && GameObject.Find(P + "Load") != null; i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            Program.Frames(Program.FrameTime);
+        }
     }
 
     static string Text(string path) { return Host.Text(P + path); }

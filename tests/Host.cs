@@ -97,18 +97,6 @@ public static class Host
         return go == null ? null : go.GetComponent<UILabel>().text;
     }
 
-    /// <summary>Frames, with real time for requests, until done (at most seconds of game time).</summary>
-    public static bool RunUntil(Func<bool> done, float seconds = 20f)
-    {
-        for (int i = 0; i < seconds * 30; i++)
-        {
-            if (done()) return true;
-            Engine.Frame(1f / 30f);
-            Thread.Sleep(10);
-        }
-        return done();
-    }
-
     public static int FreePort()
     {
         TcpListener l = new TcpListener(IPAddress.Loopback, 0);

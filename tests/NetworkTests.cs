@@ -40,6 +40,18 @@ public class NetworkTests
         return server;
     }
 
+    /// <summary>Frames, with real time for requests, until done (at most seconds of game time).</summary>
+    static bool RunUntil(Func<bool> done, float seconds = 20f)
+    {
+        for (int i = 0; i < seconds * 30; i++)
+        {
+            Engine.Frame(1f / 30f);
+            if (done()) return true;
+            Thread.Sleep(10);
+        }
+        return false;
+    }
+
     static void End(params GameServer[] servers)
     {
         foreach (GameObject g in Engine.SceneObjects())

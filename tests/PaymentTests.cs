@@ -138,7 +138,7 @@ public class PaymentTests
             string log = Host.Capture(() =>
             {
                 AndroidPurchaseController.Instance.PurchaseUseCash(ResourcesMgr.Instance.GetGoods(74), load);
-                RunUntil(() => heard.Count > 0);
+                for (int i = 0; i < 100 && heard.Count == 0; i++) { Thread.Sleep(20); Program.Frames(0.1f); }
             });
             Assert.StartsWith("/project-queryserver/query?openid=OPENID&", query);
             Assert.Contains("&goods_id=74&id=" + player.Id, query);

@@ -51,8 +51,9 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     /// <summary>Swaps in another chain (a ring round's balls); the balls keep their own steps.</summary>
     public void ChangeMyList(List<Monster> list)
     {
-        // The ring run's next round: the balls left of the round over go.
-        if (ringOver && LevelMgr.Instance.IsRing)
+        // A ring round over (the ring run's next round, or the endless level's path again): the
+        // balls left of it, shots that joined the ring among them, go.
+        if (ringOver)
         {
             foreach (Monster m in myList.ToArray())
             {

@@ -2,10 +2,26 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class BossesTests
 {
+    static void StartLevel(string level)
+    {
+        Host.FreshStart();
+        Scenes.Register();
+        Player.Instance.CurChapter = int.Parse(level) > 6 ? 2 : 1;
+        LevelMgr.Instance.LevelToLoad = level;
+        Engine.LoadScene(level);
+    }
+
+    /// <summary>A touch aimed at a world point (the game camera shows world x, y at screen x + 480, y + 320).</summary>
+    static void ShootAt(float x, float y)
+    {
+        FingerGestures.Touch(x + 480, y + 320);
+    }
+
+    static List<Monster> Chain() { return MonsterListMgr.Instance.GetMyList(); }
+
     static T One<T>() where T : Object { return ((T[])Object.FindSceneObjectsOfType(typeof(T))).Single(); }
 
     static T[] All<T>() where T : Object { return (T[])Object.FindSceneObjectsOfType(typeof(T)); }
@@ -29,7 +45,7 @@ public class BossesTests
             tk2dClippedSprite hp = One<BadTower>().mySlider;
             for (int i = 0; i < 3; i++)
             {
-                TouchAt(new Vector3(-400, -180, 0));
+                ShootAt(-400, -180);
                 Program.Frames(0.5f);
             }
             Assert.Equal(0f, hp.ClipRect.width, 2);
@@ -48,7 +64,7 @@ public class BossesTests
             Transform bonus = GameObject.Find("BonusPool").transform.GetChild(0);
             Assert.True(bonus.gameObject.activeSelf);
             int score = ScoreMgr.Instance.GetScore();
-            TouchAt(bonus.position);
+            ShootAt(bonus.position.x, bonus.position.y);
             Program.Frames(0.5f);
             Assert.Equal(score + 1000, ScoreMgr.Instance.GetScore());
             Assert.False(bonus.gameObject.activeSelf);
@@ -78,7 +94,7 @@ public class BossesTests
         {
             StartLevel("3");
             Program.Frames(5f);
-            TouchAt(new Vector3(200, -130, 0));
+            ShootAt(200, -130);
             Monster ball = All<Monster>().Single(m => m.myState == MonsterState.FLYING && !m.IsEnemy);
             Assert.True(ball.Velocity.x > 0);
             Program.Frames(0.3f);
@@ -105,7 +121,7 @@ public class BossesTests
             Assert.Equal(at, boss.transform.position);
             Assert.Contains(Chain(), m => m.IsEnemy);
 
-            TouchAt(at);
+            ShootAt(at.x, at.y);
             Program.Frames(0.3f);
             Assert.True(Stunned(boss));
             Assert.Equal(2f / 3, Health(boss), 2);
@@ -163,7 +179,7 @@ public class BossesTests
     {
         Host.Capture(() =>
         {
-            StartLevel("9", 2);
+            StartLevel("9");
             Program.Frames(4.1f);
             BullBoss boss = One<BullBoss>();
             float y = boss.transform.position.y;
@@ -181,7 +197,7 @@ public class BossesTests
     {
         Host.Capture(() =>
         {
-            StartLevel("12", 2);
+            StartLevel("12");
             Program.Frames(4.1f);
             TweenBoss[] pair = All<TweenBoss>();
             Assert.Equal(2, pair.Length);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class FriendsTests
 {
@@ -56,9 +55,17 @@ public class FriendsSceneTests
         FriendsTests.Friends(rows.ToArray());
     }
 
+    static void Start()
+    {
+        Scenes.Register();
+        Engine.LoadScene("MainScene");
+        Program.Frames(0.1f);
+    }
+
     static void Tap(string path)
     {
-        Host.Tap(P + path, 0.1f);
+        GameObject.Find(P + path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        Program.Frames(0.1f);
         for (int i = 0; i < 500 && GameObject.Find(P + "Load") != null; i++)
         {
             System.Threading.Thread.Sleep(10);
@@ -66,14 +73,18 @@ public class FriendsSceneTests
         }
     }
 
-    static string Text(string path) { return Host.Text(P + path); }
+    static string Text(string path)
+    {
+        GameObject go = GameObject.Find(P + path);
+        return go == null ? null : go.GetComponent<UILabel>().text;
+    }
 
     [Fact]
     public void FriendsModuleSwitchesTabsAndShowsRankedRows()
     {
         Seed(250, 250, 3);
         ScoreRankInfoMgr.isShowed = true;
-        Open("MainScene");
+        Start();
         string sport = "MainModuleFrame/FriendPanel/SportList/ScrollView/Grid/";
         Assert.Equal("运动会", Text("MainModuleFrame/SportTab/WeekLabel"));
         Assert.Equal("nf0", Text(sport + "0000/NameLabel"));
@@ -96,7 +107,7 @@ public class FriendsSceneTests
     {
         Seed(0, 0, 0);
         ScoreRankInfoMgr.isShowed = true;
-        Open("MainScene");
+        Start();
         Tap("MainModuleFrame/AddFriendButton");
         Assert.Equal(Player.Instance.Id, Text("MainModuleFrame/AddFriend/GameId"));
         UILabel input = GameObject.Find(P + "MainModuleFrame/AddFriend/Input/Label").GetComponent<UILabel>();
@@ -124,7 +135,7 @@ public class FriendsSceneTests
     public void RankRewardsAreClaimedWeekThenDay(int myScore, int friends, string screen, int gold)
     {
         Seed(myScore, myScore, friends);
-        Open("MainScene");
+        Start();
         Assert.Equal("每周排行", Text(Reward + "RankList/Title"));
         ScoreRankInfo mine = GameObject.Find(P + Reward + "RankList/ScrollView/Grid").transform.Cast<Transform>().Select(t => t.GetComponent<ScoreRankInfo>()).Single(r => r.playerFriend.PlayerId == Player.Instance.Id);
         Assert.Equal("bottom-orange", mine.bottom.spriteName);
@@ -143,7 +154,7 @@ public class FriendsSceneTests
     public void AClaimRefusedShowsTheErrorAndClosesTheModule()
     {
         Seed(0, 0, 24);
-        Open("MainScene");
+        Start();
         Player.Instance.GetPlayerDao().ReceiveRankReward(Player.Instance, 1);
         Tap(Reward + "RankList/ReceiveButton");
         Assert.Equal("奖励已领取", Text("Dialog/Message"));
@@ -155,7 +166,7 @@ public class FriendsSceneTests
     public void ScrollViewsKeepTheirRowsWithinBoundsAndCullThoseOutside()
     {
         Seed(0, 0, 24);
-        Open("MainScene");
+        Start();
         UISelfScrollView ranks = GameObject.Find(P + Reward + "RankList/ScrollView").GetComponent<UISelfScrollView>();
         float top = ranks.transform.localPosition.y;
         ranks.MoveRelative(new Vector3(0f, -5000f, 0f));
@@ -164,7 +175,7 @@ public class FriendsSceneTests
 
         Seed(0, 0, 9);
         ScoreRankInfoMgr.isShowed = true;
-        Open("MainScene");
+        Start();
         string grid = "MainModuleFrame/FriendPanel/SportList/ScrollView/Grid/";
         Assert.NotNull(GameObject.Find(P + grid + "0002"));
         Assert.Null(GameObject.Find(P + grid + "0004"));

@@ -3,10 +3,32 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class LevelTests
 {
+    /// <summary>A fresh player in stage level, loaded as the Loading scene loads it.</summary>
+    static void StartLevel(string level)
+    {
+        Host.FreshStart();
+        Scenes.Register();
+        LevelMgr.Instance.LevelToLoad = level;
+        Engine.LoadScene(level);
+    }
+
+    /// <summary>The chain's kinds, front first: the stage's balls get kinds, the pusher closes them.</summary>
+    static void Script(params int[] kinds)
+    {
+        List<int> list = kinds.ToList();
+        list.Add(UtilAlgorithm.PUSHKIND);
+        list.Reverse();
+        MonsterListMgr.Instance.SetRemoveListForTutorial(list);
+    }
+
+    static List<Monster> Chain()
+    {
+        return MonsterListMgr.Instance.GetMyList();
+    }
+
     [Fact]
     public void AStageLoadsThroughLoadingItsChainRollsAndATouchFiresIntoIt()
     {
@@ -17,7 +39,7 @@ public class LevelTests
             LevelMgr.Instance.LoadLevelByLoading("1");
             Program.Frames(2.5f);
             Assert.Equal("1", Application.loadedLevelName);
-            Script(Enumerable.Range(0, 30).Select(i => 1 + i % 2));
+            Script(Enumerable.Range(0, 30).Select(i => 1 + i % 2).ToArray());
             ShootPoint.Instance.SetNowKind(3);
             Program.Frames(5f);
             Assert.Equal(GameState.RUN, GameStateController.Instance.GetGameState());
@@ -36,8 +58,19 @@ public class LevelRuleTests
 {
     static void StartLevel(string level, params int[] kinds)
     {
-        Host.StartLevel(level);
-        Script(kinds);
+        Host.FreshStart();
+        Scenes.Register();
+        LevelMgr.Instance.LevelToLoad = level;
+        Engine.LoadScene(level);
+        List<int> list = kinds.ToList();
+        list.Add(UtilAlgorithm.PUSHKIND);
+        list.Reverse();
+        MonsterListMgr.Instance.SetRemoveListForTutorial(list);
+    }
+
+    static List<Monster> Chain()
+    {
+        return MonsterListMgr.Instance.GetMyList();
     }
 
     /// <summary>n balls of kinds 1 and 2 in turn: no three of a kind.</summary>
@@ -94,7 +127,7 @@ public class LevelRuleTests
             ShootBeside(1, 1, 1);
             Assert.StartsWith("222313", Kinds());
             Assert.Equal(30, ScoreMgr.Instance.GetScore());
-            Assert.Equal("30", Text("UIRoot/Camera/Panel/Top/Score"));
+            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Top/Score").GetComponent<UILabel>().text);
             Assert.True(Chain()[0].GetStep() - Chain()[1].GetStep() > Monster.Size * 2);
             MonsterListMgr.Instance.DisFrozen();
             Program.Frames(1f);
@@ -119,9 +152,9 @@ public class LevelRuleTests
             Assert.True(GameStateController.Instance.IsWin);
             Assert.Equal("1", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
             Program.Frames(2f);
-            Assert.Equal("30", Text("UIRoot/Camera/Panel/Win/Detail/Score"));
-            Assert.Equal("Ann", Text("UIRoot/Camera/Panel/Win/OverFriend/Other/Name"));
-            Assert.Equal("30", Text("UIRoot/Camera/Panel/Win/OverFriend/Own/Score"));
+            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
+            Assert.Equal("Ann", GameObject.Find("UIRoot/Camera/Panel/Win/OverFriend/Other/Name").GetComponent<UILabel>().text);
+            Assert.Equal("30", GameObject.Find("UIRoot/Camera/Panel/Win/OverFriend/Own/Score").GetComponent<UILabel>().text);
             PlayerStage stage = Player.Instance.GetPlayerStage(1);
             Assert.Equal(1, stage.Star);
             Assert.Equal(30, stage.Score);
@@ -141,10 +174,10 @@ public class LevelRuleTests
             Assert.False(GameStateController.Instance.IsWin);
             Assert.Equal("3", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/WinLose").GetComponent<UISprite>().spriteName);
             string lost = "UIRoot/Camera/Panel/Lost/";
-            Assert.Equal("得分:0", Text(lost + "Score"));
-            Assert.Equal("0/30", Text(lost + "Mission0/Text"));
+            Assert.Equal("得分:0", GameObject.Find(lost + "Score").GetComponent<UILabel>().text);
+            Assert.Equal("0/30", GameObject.Find(lost + "Mission0/Text").GetComponent<UILabel>().text);
             Assert.Equal("failed", GameObject.Find(lost + "Mission0/State").GetComponent<UISprite>().spriteName);
-            Assert.Equal("300", Text(lost + "Mission1/Text"));
+            Assert.Equal("300", GameObject.Find(lost + "Mission1/Text").GetComponent<UILabel>().text);
             Assert.Equal("failed", GameObject.Find(lost + "Mission1/State").GetComponent<UISprite>().spriteName);
             Assert.Null(Player.Instance.GetPlayerStage(1));
 
@@ -153,13 +186,13 @@ public class LevelRuleTests
             float left = GameStateController.Instance.GetLeftTime();
             Program.Frames(1f);
             Assert.InRange(GameStateController.Instance.GetLeftTime(), left - 1.05f, left - 0.95f);
-            Assert.Equal("1:" + Mathf.CeilToInt(left - 61), Text("UIRoot/Camera/Panel/Top/Time"));
+            Assert.Equal("1:" + Mathf.CeilToInt(left - 61), GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
             GameStateController.Instance.AddTime(1.5f - GameStateController.Instance.GetLeftTime());
             Program.Frames(1f);
             Assert.False(GameStateController.Instance.IsOver());
             Program.Frames(1f);
             Assert.True(GameStateController.Instance.IsOver());
-            Assert.Equal("0:00", Text("UIRoot/Camera/Panel/Top/Time"));
+            Assert.Equal("0:00", GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
             // Time bought after the loss: the level goes on with the item's 15 seconds.
             int balls = Chain().Count;
             Messenger.Broadcast("TimeContinue");
@@ -167,7 +200,7 @@ public class LevelRuleTests
             Assert.Equal(balls - 10, Chain().Count);
             Program.Frames(3f);
             Assert.Null(GameObject.Find("UIRoot/Camera/Panel/Lost"));
-            Assert.Equal("0:13", Text("UIRoot/Camera/Panel/Top/Time"));
+            Assert.Equal("0:13", GameObject.Find("UIRoot/Camera/Panel/Top/Time").GetComponent<UILabel>().text);
         });
     }
 
@@ -216,9 +249,9 @@ public class LevelRuleTests
             levelUp.SetUp(0, 0, 0, 0);
             Assert.Equal("", levelUp.rewardText1.text);
             InGameUI.Instance.detailPanel.SetUp(1234, 5, 12);
-            Assert.Equal("1234", Text("UIRoot/Camera/Panel/Win/Detail/Score"));
-            Assert.Equal("5", Text("UIRoot/Camera/Panel/Win/Detail/Gold"));
-            Assert.Equal("12", Text("UIRoot/Camera/Panel/Win/Detail/Exp"));
+            Assert.Equal("1234", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
+            Assert.Equal("5", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Gold").GetComponent<UILabel>().text);
+            Assert.Equal("12", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Exp").GetComponent<UILabel>().text);
         });
     }
 

@@ -1,11 +1,15 @@
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class MapTests
 {
     const string Map = "UIRoot/LevelChooseMap/";
     const string Panel = "UIRoot/BackgroundCamera/FighterPreparedPanel/";
+
+    static void Tap(string path)
+    {
+        GameObject.Find(path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
 
     static void Stage(int stageId, int star, int gold)
     {
@@ -15,8 +19,11 @@ public class MapTests
     /// <summary>The level map of chapter 1, through the chapter screen.</summary>
     static void OpenMap()
     {
-        Open("ChapterChooseScene");
-        Tap("UIRoot/Camera/Panel/Chapter1", 0.1f);
+        Scenes.Register();
+        Engine.LoadScene("ChapterChooseScene");
+        Program.Frames(0.1f);
+        Tap("UIRoot/Camera/Panel/Chapter1");
+        Program.Frames(0.1f);
     }
 
     static string Clip(string path)
@@ -25,19 +32,30 @@ public class MapTests
         return go == null ? null : go.GetComponent<tk2dSpriteAnimator>().CurrentClip.name;
     }
 
+    static string Text(string path)
+    {
+        return GameObject.Find(path).GetComponent<UILabel>().text;
+    }
+
     [Fact]
     public void Chapter1OpensTheLevelMapAndBackReturnsToTheMenu()
     {
         Host.FreshStart();
         Host.Capture(() =>
         {
-            Open("MainScene");
-            Tap("UIRoot/Camera/Panel/MainModuleFrame/PlayButton", 0.1f);
-            Tap("UIRoot/Camera/Panel/Chapter1", 0.1f);
+            Scenes.Register();
+            Engine.LoadScene("MainScene");
+            Program.Frames(0.1f);
+            Tap("UIRoot/Camera/Panel/MainModuleFrame/PlayButton");
+            Program.Frames(0.1f);
+            Tap("UIRoot/Camera/Panel/Chapter1");
+            Program.Frames(0.1f);
             Assert.Equal("LevelChooseScene", Application.loadedLevelName);
-            Tap("UIRoot/ForegroundCamera/UIPanel/BackButton", 0.1f);
+            Tap("UIRoot/ForegroundCamera/UIPanel/BackButton");
+            Program.Frames(0.1f);
             Assert.Equal("ChapterChooseScene", Application.loadedLevelName);
-            Tap("UIRoot/Camera/Panel/BackButton", 0.1f);
+            Tap("UIRoot/Camera/Panel/BackButton");
+            Program.Frames(0.1f);
             Assert.Equal("MainScene", Application.loadedLevelName);
             Assert.NotNull(GameObject.Find("UIRoot/Camera/Panel/MainModuleFrame/PlayButton"));
         });
@@ -84,7 +102,8 @@ public class MapTests
         string output = Host.Capture(() =>
         {
             OpenMap();
-            Tap(Map + "Level2", 0.1f);
+            Tap(Map + "Level2");
+            Program.Frames(0.1f);
             Assert.Equal(Vector3.zero, GameObject.Find(Panel).transform.localPosition);
             Assert.Equal("Level  2", Text(Panel + "Level"));
             UISprite thumbnail = GameObject.Find(Panel + "Map").GetComponent<UISprite>();
@@ -99,7 +118,8 @@ public class MapTests
             Assert.Equal(new Vector3(0, 1000, 0), GameObject.Find(Panel).transform.localPosition);
             Tap(Map + "Level1");
             Assert.Equal("Level  1", Text(Panel + "Level"));
-            Tap(Panel + "PlayButton", 0.1f);
+            Tap(Panel + "PlayButton");
+            Program.Frames(0.1f);
         });
         Assert.Equal(29, Player.Instance.Live);
         Assert.Equal("1", LevelMgr.Instance.LevelToLoad);
@@ -144,9 +164,12 @@ public class MapTests
         Host.FreshStart();
         Host.Capture(() =>
         {
-            Open("ChapterChooseScene");
+            Scenes.Register();
+            Engine.LoadScene("ChapterChooseScene");
+            Program.Frames(0.1f);
             Messenger<string, int>.Broadcast("NetLoadingOpen", CommandConstants.AUTH, 1);
-            Tap("UIRoot/Camera/Panel/Chapter1", 0.1f);
+            Tap("UIRoot/Camera/Panel/Chapter1");
+            Program.Frames(0.1f);
             Tap(Map + "Level1");
             Assert.Equal("", Text(Panel + "Level"));
             Messenger.Broadcast("NetLoadingClose");

@@ -8,7 +8,6 @@ using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class NetworkTests
 {
@@ -18,6 +17,13 @@ public class NetworkTests
         l.Start();
         port = ((IPEndPoint)l.LocalEndpoint).Port;
         return l;
+    }
+
+    static int FreePort()
+    {
+        int port;
+        Peer(out port).Stop();
+        return port;
     }
 
     /// <summary>A fresh start (with the main scene) talking to the server stand-in's port.</summary>

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 /// <summary>Records the messages broadcast while it lives.</summary>
 sealed class Heard : List<string>, IDisposable
@@ -36,8 +36,10 @@ public class PaymentTests
     static PlatformPay MainScene()
     {
         Host.FreshStart();
-        Open("MainScene");
-        Tap("UIRoot/Camera/Panel/TutorialModule/CloseButton");
+        Scenes.Register();
+        Engine.LoadScene("MainScene");
+        Program.Frames(0.1f);
+        GameObject.Find("UIRoot/Camera/Panel/TutorialModule/CloseButton").SendMessage("OnClick");
         return GameObject.Find("PlatformPay").GetComponent<PlatformPay>();
     }
 
@@ -62,7 +64,10 @@ public class PaymentTests
             return Host.Capture(() =>
             {
                 foreach (string path in new[] { "UIRoot/Camera/Panel/Top/ShopButton", Shop + "Titles/DiamondTab", Shop + "List/ScrollView/Grid(Clone)/Row(Clone)/BuyButton" })
-                    Tap(path, 0.5f);
+                {
+                    GameObject.Find(path).SendMessage("OnClick");
+                    Program.Frames(0.5f);
+                }
             });
         }
         finally { AndroidJavaObject.PurchasesPaid = false; }
@@ -95,7 +100,7 @@ public class PaymentTests
             BuyInShop(true);
             Assert.Equal(110, Player.Instance.GetDiamond());
             Assert.Equal(new[] { "MoneyShopClose", "GoldShopCloseAll", "PurchaseSuccess" }, heard);
-            Assert.Equal("钻石 x60", Text("PlatformPay/BonusDialog/Item(Clone)"));
+            Assert.Equal("钻石 x60", GameObject.Find("PlatformPay/BonusDialog/Item(Clone)").GetComponent<UILabel>().text);
 
             heard.Clear();
             Pay(pay, 85, true);
@@ -116,7 +121,10 @@ public class PaymentTests
         Player player = Player.Instance;
         player.PlatformId = "OPENID";
         Assert.Equal("127.0.0.1", player.payserverIp);
-        player.payserverPort = FreePort();
+        TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        player.payserverPort = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
         string query = null;
         HttpListener server = new HttpListener();
         server.Prefixes.Add("http://" + player.payserverIp + ":" + player.payserverPort + "/");

@@ -2,15 +2,23 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class RingTests
 {
     /// <summary>A fresh player in chapter 3 (the endless stage 13, the ring run 14), loaded as the Loading scene loads it.</summary>
     static void StartStage(string level)
     {
-        StartLevel(level, 3);
+        Host.FreshStart();
+        Scenes.Register();
+        Player.Instance.CurChapter = 3;
+        LevelMgr.Instance.LevelToLoad = level;
+        Engine.LoadScene(level);
         Program.Frames(0.5f);
+    }
+
+    static List<Monster> Chain()
+    {
+        return MonsterListMgr.Instance.GetMyList();
     }
 
     static string PathClip()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class ShopTests
 {
@@ -15,13 +14,24 @@ public class ShopTests
     static Player MainScene()
     {
         Host.FreshStart();
-        Open("MainScene");
-        Program.Frames(0.9f);
+        Scenes.Register();
+        Engine.LoadScene("MainScene");
+        Program.Frames(1f);
         Tap(Panel + "TutorialModule/CloseButton");
         return Player.Instance;
     }
 
-    static void Tap(string path) { Host.Tap(path, 1f); }
+    static void Tap(string path)
+    {
+        GameObject.Find(path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        Program.Frames(1f);
+    }
+
+    static string Text(string path)
+    {
+        GameObject go = GameObject.Find(path);
+        return go == null ? null : go.GetComponent<UILabel>().text;
+    }
 
     static List<T> Shown<T>() where T : Component
     {

@@ -2,18 +2,28 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class SkillsTests
 {
     static void StartLevel(string level, params int[] kinds)
     {
-        Host.StartLevel(level);
-        Script(kinds.Concat(Enumerable.Range(0, 30 - kinds.Length).Select(i => 2 + i % 2)));
+        Host.FreshStart();
+        Scenes.Register();
+        LevelMgr.Instance.LevelToLoad = level;
+        Engine.LoadScene(level);
+        List<int> list = kinds.Concat(Enumerable.Range(0, 30 - kinds.Length).Select(i => 2 + i % 2)).ToList();
+        list.Add(UtilAlgorithm.PUSHKIND);
+        list.Reverse();
+        MonsterListMgr.Instance.SetRemoveListForTutorial(list);
         Program.Frames(5f);
     }
 
+    static List<Monster> Chain() { return MonsterListMgr.Instance.GetMyList(); }
+
     static float Front() { return Chain()[0].GetStep(); }
+
+    /// <summary>A finger lifted over a world point (the game camera shows 960 x 640 units around 0).</summary>
+    static void TouchAt(Vector3 p) { FingerGestures.Touch(p.x + 480, p.y + 320); }
 
     static void Cast(Skill skill) { SkillBonusMgr.Instance.CastSkill(skill, Vector3.zero); }
 

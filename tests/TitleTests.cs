@@ -1,13 +1,23 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class TitleTests
 {
     const string Panel = "UIRoot/Camera/Panel/";
 
-    static void Tap(string path) { Host.Tap(path, 0.1f); }
+    static void Open(string scene)
+    {
+        Scenes.Register();
+        Engine.LoadScene(scene);
+        Program.Frames(0.1f);
+    }
+
+    static void Tap(string path)
+    {
+        GameObject.Find(path).SendMessage("OnClick");
+        Program.Frames(0.1f);
+    }
 
     [Fact]
     public void TheStartShowsTheTitleAndItsStartButtonEntersTheMainMenu()
@@ -62,7 +72,7 @@ public class TitleTests
         {
             Engine.UnitySendMessage("PlatformLogin", "LoginMessage", reply);
             Program.Frames(0.1f);
-            Assert.Equal("QQ 拉取信息失败，请重试", Text(Panel + "Dialog/Message"));
+            Assert.Equal("QQ 拉取信息失败，请重试", GameObject.Find(Panel + "Dialog/Message").GetComponent<UILabel>().text);
             Tap(Panel + "Dialog/OkButton");
             Assert.Null(GameObject.Find(Panel + "Dialog"));
         }
@@ -125,12 +135,12 @@ public class TitleTests
         Assert.Equal(0, PlayerPrefs.GetInt("voiceFlag"));
 
         Tap(menu + "SettingPanel/Button-Help");
-        Assert.Equal("技能1", Text(menu + "SettingHelp/List/ScrollView/Grid/0000/NameLabel"));
-        Assert.Equal("技能1的说明", Text(menu + "SettingHelp/List/ScrollView/Grid/0000/DescriptionLabel"));
+        Assert.Equal("技能1", GameObject.Find(menu + "SettingHelp/List/ScrollView/Grid/0000/NameLabel").GetComponent<UILabel>().text);
+        Assert.Equal("技能1的说明", GameObject.Find(menu + "SettingHelp/List/ScrollView/Grid/0000/DescriptionLabel").GetComponent<UILabel>().text);
         Assert.Equal("skill_1", GameObject.Find(menu + "SettingHelp/List/ScrollView/Grid/0000/ItemSkill").GetComponent<UISprite>().spriteName);
         Tap(menu + "SettingHelp/CloseButton");
         Tap(menu + "SettingPanel/Button-Info");
-        Assert.Equal("当前版本：1.0.0", Text(menu + "SettingInfo/Version"));
+        Assert.Equal("当前版本：1.0.0", GameObject.Find(menu + "SettingInfo/Version").GetComponent<UILabel>().text);
         Tap(menu + "SettingInfo/CloseButton");
 
         FingerGestures.Touch(10, 10);

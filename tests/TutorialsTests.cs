@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
-using static Host;
 
 public class TutorialsTests
 {
@@ -21,13 +20,25 @@ public class TutorialsTests
         Program.Frames(seconds);
     }
 
+    static List<Monster> Chain() { return MonsterListMgr.Instance.GetMyList(); }
+
+    /// <summary>The talk's text, null while it is hidden.</summary>
+    static string Talk()
+    {
+        GameObject label = GameObject.Find(Panel + "Talking/Label");
+        return label == null ? null : label.GetComponent<UILabel>().text;
+    }
+
     /// <summary>What the tutorial shows: the talk (its start), the chain frozen, the hand, the mask.</summary>
     static string Shown(int chars = 8)
     {
-        string talk = Text(Panel + "Talking/Label");
+        string talk = Talk();
         return (talk == null ? "-" : talk.Substring(0, System.Math.Min(chars, talk.Length))) + (MonsterListMgr.Instance.IsFrozen ? " frozen" : "")
             + (InGameUI.Instance.inGameHand.gameObject.activeSelf ? " hand" : "") + (GameObject.Find("MaskCamera/Background") != null ? " mask" : "");
     }
+
+    /// <summary>A finger lifted over a world point (the game camera shows 960 x 640 units around 0).</summary>
+    static void TouchAt(Vector3 p) { FingerGestures.Touch(p.x + 480, p.y + 320); }
 
     /// <summary>A finger lifted toward ball index, where the tutorials aim; then seconds run.</summary>
     static void TouchBall(int index, float seconds = 3f)
@@ -36,7 +47,11 @@ public class TutorialsTests
         Program.Frames(seconds);
     }
 
-    static void Tap(string path, float seconds = 1f) { Host.Tap(Panel + path, seconds); }
+    static void Tap(string path, float seconds = 1f)
+    {
+        GameObject.Find(Panel + path).SendMessage("OnClick");
+        Program.Frames(seconds);
+    }
 
     /// <summary>A tap away from what the tutorial waits for changes nothing.</summary>
     static void TouchElsewhere()
@@ -175,9 +190,9 @@ public class TutorialsTests
             Play("7", 2, 7f);
             Assert.Equal("我们来尝试使用技 frozen mask", Shown());
             Assert.NotNull(GameObject.Find(Panel + "PaySkillHand"));
-            Assert.Equal("1", Text(Panel + "SkillButton1/Num"));
+            Assert.Equal("1", GameObject.Find(Panel + "SkillButton1/Num").GetComponent<UILabel>().text);
             Tap("SkillButton1");
-            Assert.Equal("0", Text(Panel + "SkillButton1/Num"));
+            Assert.Equal("0", GameObject.Find(Panel + "SkillButton1/Num").GetComponent<UILabel>().text);
             Assert.Equal(3, SkillBonusMgr.Instance.GetNumBonus());
             TouchAt(new Vector3(-400, 250, 0));
             Program.Frames(2f);

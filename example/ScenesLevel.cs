@@ -11,7 +11,7 @@ public static partial class Scenes
         Engine.RegisterScene("-2", LevelScene);
         foreach (Dictionary<string, object> stage in Stages())
         {
-            if (System.Convert.ToInt32(stage["chapterId"]) > 0)
+            if (System.Convert.ToInt32(stage["chapterId"]) >= 0)
                 Engine.RegisterScene(stage["stageId"].ToString(), LevelScene);
         }
     }

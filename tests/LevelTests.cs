@@ -52,6 +52,30 @@ public class LevelTests
             Assert.Equal(1, Chain().Count(m => m.GetKind() == 3));
         });
     }
+
+    [Fact]
+    public void TheEndlessStagesEndIsItsFinishWithTheStarsItsScoreEarnsAndOpensStage14()
+    {
+        Host.Capture(() =>
+        {
+            Host.FreshStart();
+            Scenes.Register();
+            Player.Instance.CurChapter = 3;
+            LevelMgr.Instance.LevelToLoad = "13";
+            Engine.LoadScene("13");
+            Program.Frames(1f);
+            ScoreMgr.Instance.AddScore(1200);
+            GameStateController.Instance.AddTime(1 - GameStateController.Instance.GetLeftTime());
+            Program.Frames(4f);
+            Assert.Equal("4", GameObject.Find("UIRoot/Camera/Panel/GameOverReminder/TimeBonus").GetComponent<UISprite>().spriteName);
+            Assert.Equal("1200", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
+            Assert.Equal(2, Player.Instance.GetPlayerStage(13).Star);
+            GameObject.Find("UIRoot/Camera/Panel/Win/QuitButton").SendMessage("OnClick");
+            Program.Frames(0.1f);
+            GameObject.Find("UIRoot/LevelChooseMap/Level14").SendMessage("OnClick");
+            Assert.Equal("Level  14", GameObject.Find("UIRoot/BackgroundCamera/FighterPreparedPanel/Level").GetComponent<UILabel>().text);
+        });
+    }
 }
 
 public class LevelRuleTests
@@ -163,6 +187,39 @@ public class LevelRuleTests
     }
 
     [Fact]
+    public void ColoursClearedBeforeThePusherRollsInWinWhenItHas()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1", Alternating(22));
+            Program.Frames(5f);
+            // The speed-up is over with the pusher still to come; a colour bomb clears every ball.
+            Assert.True(MonsterCreator.Instance.HasNext());
+            ShootBeside(0, ShootPoint.STRONGCOLORERASEKIND, 1);
+            MonsterListMgr.Instance.DisFrozen();
+            Program.Frames(2f);
+            Assert.True(GameStateController.Instance.IsWin);
+        });
+    }
+
+    [Fact]
+    public void TheWinScreenTheStarsAndTheRecordTakeTheScoreWithTheCoinsLanded()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1", 2, 1, 1, 2, 2);
+            Program.Frames(5f);
+            ShootBeside(1, 1, 1);
+            MonsterListMgr.Instance.DisFrozen();
+            Program.Frames(4f);
+            Assert.Equal(590, ScoreMgr.Instance.GetScore());
+            Assert.Equal("590", GameObject.Find("UIRoot/Camera/Panel/Win/Detail/Score").GetComponent<UILabel>().text);
+            Assert.Equal(590, Player.Instance.GetPlayerStage(1).Score);
+            Assert.Equal(2, Player.Instance.GetPlayerStage(1).Star);
+        });
+    }
+
+    [Fact]
     public void TheChainAtThePathsEndOrTheTimeRunOutLoses()
     {
         Host.Capture(() =>
@@ -224,6 +281,7 @@ public class LevelRuleTests
             Assert.Equal(1, Player.Instance.CurChapter);
             ShootBeside(0, 1, 1);
             Assert.True(GameStateController.Instance.IsWin);
+            Program.Frames(2f);
             Assert.Equal(2, Player.Instance.CurChapter);
             Assert.Equal(6, Player.Instance.MaxStageId);
         });

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,40 @@ public class MapTests
     static string Text(string path)
     {
         return GameObject.Find(path).GetComponent<UILabel>().text;
+    }
+
+    /// <summary>Stage level played from a chain of two 1s, won by a 1 shot; the win screen's quit goes to the map.</summary>
+    static void Win(int level)
+    {
+        Scenes.Register();
+        LevelMgr.Instance.LevelToLoad = level.ToString();
+        Engine.LoadScene(level.ToString());
+        MonsterListMgr.Instance.SetRemoveListForTutorial(new List<int> { 0, 1, 1 });
+        Program.Frames(3f);
+        ShootPoint.Instance.SetNowKind(1);
+        ShootPoint.Instance.ShootTo(MonsterListMgr.Instance.GetMyList()[0].transform.position);
+        Program.Frames(3f);
+        Tap("UIRoot/Camera/Panel/Win/QuitButton");
+        Program.Frames(0.1f);
+    }
+
+    [Fact]
+    public void EachStageWonFrom16To20OpensTheNextStage17ThenChapter4AndStage21()
+    {
+        Host.FreshStart();
+        Player.Instance.CurChapter = 3;
+        for (int i = 1; i <= 15; i++)
+            Stage(i, 1, 0);
+        Host.Capture(() =>
+        {
+            for (int level = 16; level <= 20; level++)
+            {
+                Win(level);
+                Tap(Map + "Level" + (level + 1));
+                Assert.Equal("Level  " + (level + 1), Text(Panel + "Level"));
+            }
+        });
+        Assert.Equal(4, Player.Instance.CurChapter);
     }
 
     [Fact]

@@ -206,7 +206,7 @@ public class TutorialsTests
     [InlineData("6", 1, 2, 11, "在情况危机的时刻")]
     [InlineData("17", 3, 2, 10, "想做连消但小球走")]
     [InlineData("21", 4, 2, 21, "小球太多消不过来")]
-    [InlineData("10001", 4, 1, 23, "炸弹不足时，可以")]
+    [InlineData("10001", 0, 1, 23, "炸弹不足时，可以")]
     public void PaySkillTutorialsFollowTheSkillReminderAndGiveFreeUses(string level, int chapter, int free, int item, string talk)
     {
         Host.Capture(() =>

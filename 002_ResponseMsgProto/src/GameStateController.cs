@@ -182,7 +182,7 @@ public class GameStateController : SingletonDestroyable<GameStateController>
         InGameUI.Instance.RefreshMissions();
     }
 
-    /// <summary>Won: the time left becomes score, the stars are counted and recorded, the banner shows, then the win screen.</summary>
+    /// <summary>Won: the time left becomes score, the banner shows, then the win screen.</summary>
     public void OnWin()
     {
         if (state == GameState.OVER)
@@ -195,29 +195,42 @@ public class GameStateController : SingletonDestroyable<GameStateController>
             ScoreMgr.Instance.AddScore((int)leftTime * timeBonusScore);
             ExplosionMgr.Instance.MakeTimeVFXPar();
         }
-        int score = ScoreMgr.Instance.GetScore();
-        star = GetStar(score);
-        Record(score, star);
         Broadcast("ShowWinLose", true);
         Invoke("ShowWin", overDelay);
     }
 
-    /// <summary>Lost: the chain stops, the score is recorded without stars, the banner shows, then the lost screen.</summary>
+    /// <summary>
+    /// Lost: the chain stops, the score is recorded without stars, the banner shows, then the lost
+    /// screen. The endless level has no last wave: its end is its finish, and the win screen follows.
+    /// </summary>
     public void OnLost()
     {
         if (state == GameState.OVER)
             return;
         state = GameState.OVER;
-        isWin = false;
+        isWin = LevelMgr.Instance.IsEndlessLevel();
         MonsterListMgr.Instance.OnGameLost();
-        Record(ScoreMgr.Instance.GetScore(), 0);
+        if (!isWin)
+            Record(ScoreMgr.Instance.GetScore(), 0);
         Broadcast("ShowOverReminder", Player.Instance.GetPlayerItem(17) != null);
-        Invoke("ShowLost", overDelay);
+        Invoke(isWin ? "ShowWin" : "ShowLost", overDelay);
     }
 
+    /// <summary>The coins still flying land first; the win screen's score is the one its stars and the record take.</summary>
     void ShowWin()
     {
-        InGameUI.Instance.ShowWin(ScoreMgr.Instance.GetScore(), star, passed);
+        foreach (FlyMonster fly in FindSceneObjectsOfType(typeof(FlyMonster)))
+        {
+            if (fly.gameObject.activeInHierarchy)
+            {
+                Invoke("ShowWin", 0.1f);
+                return;
+            }
+        }
+        int score = ScoreMgr.Instance.GetScore();
+        star = GetStar(score);
+        Record(score, star);
+        InGameUI.Instance.ShowWin(score, star, passed);
     }
 
     void ShowLost()

@@ -380,6 +380,8 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
             Monster m = Spawn(MonsterCreator.Instance.Next());
             m.SetStep(step);
             myList.Add(m);
+            if (!MonsterCreator.Instance.HasNext())
+                CheckCleared();
         }
     }
 

@@ -44,13 +44,13 @@ public class FriendsSceneTests
     const string P = "UIRoot/Camera/Panel/";
     const string Reward = "WeekRankRewardModule/";
 
-    /// <summary>A fresh player "me" among friends f0.. scoring 100 less each from 100 x count.</summary>
+    /// <summary>A fresh player "me" among friends f0.. scoring 100 less each from 100 x count in the week, 100 more each from 100 today.</summary>
     static void Seed(int myWeek, int myDay, int count)
     {
         Host.FreshStart();
         ScoreRankInfoMgr.isShowed = false;
         Player.Instance.GetPlayerDao().SaveData(Player.Instance);
-        List<Tuple<string, int, int>> rows = Enumerable.Range(0, count).Select(i => Tuple.Create("f" + i, 100 * (count - i), 100 * (count - i))).ToList();
+        List<Tuple<string, int, int>> rows = Enumerable.Range(0, count).Select(i => Tuple.Create("f" + i, 100 * (count - i), 100 * (i + 1))).ToList();
         rows.Add(Tuple.Create(Player.Instance.Id, myWeek, myDay));
         FriendsTests.Friends(rows.ToArray());
     }
@@ -87,7 +87,7 @@ public class FriendsSceneTests
         Start();
         string sport = "MainModuleFrame/FriendPanel/SportList/ScrollView/Grid/";
         Assert.Equal("运动会", Text("MainModuleFrame/SportTab/WeekLabel"));
-        Assert.Equal("nf0", Text(sport + "0000/NameLabel"));
+        Assert.Equal("nf2", Text(sport + "0000/NameLabel"));
         Assert.Equal("300", Text(sport + "0000/ScoreLabel"));
         Assert.Equal("[f3f230]我", Text(sport + "0001/NameLabel"));
         Assert.Equal("[f3f230]250", Text(sport + "0001/ScoreLabel"));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class PlayerTests
@@ -115,8 +116,7 @@ public class PlayerTests
         Player player = Player.Instance;
         PlayerDAO dao = player.GetPlayerDao();
         dao.DoneNewerGuide(player);
-        Dictionary<int, int> tier = ResourcesMgr.Instance.StarList[1].ItemDic;
-        Assert.Same(tier, dao.StarBonus(player, tier));
+        dao.StarBonus(player, ResourcesMgr.Instance.StarList[1].ItemDic);
         dao.SendAddFriend(player, "friend-1");
         dao.SendAddFriend(player, "friend-1");
         dao.SendAddFriend(player, "friend-2");
@@ -125,8 +125,28 @@ public class PlayerTests
         Host.Restart();
         Assert.True(Player.Instance.GuideDone);
         Assert.Equal(60, Player.Instance.GetDiamond());
-        Assert.Equal(1, Player.Instance.GetPlayerItem(40).Amount);
+        Assert.Equal(1, Player.Instance.GetPlayerItem(22).Amount);
         Assert.Equal("friend-1,friend-2", UnityEngine.PlayerPrefs.GetString(LocalPlayerDAOImpl.FriendRequestsKey));
         Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt(LocalPlayerDAOImpl.RankRewardsKey + 1, 0));
+    }
+
+    [Fact]
+    public void ALifeSpentFromFullStartsTheClock()
+    {
+        Host.FreshStart();
+        Player.Instance.LiveUpdateTime = System.DateTime.Now.AddHours(-2);
+        Host.Capture(() =>
+        {
+            Scenes.Register();
+            Engine.LoadScene("ChapterChooseScene");
+            foreach (string path in new[] { "Camera/Panel/Chapter1", "LevelChooseMap/Level1", "BackgroundCamera/FighterPreparedPanel/PlayButton", "", "Camera/Panel/TutorialModule/CloseButton", "Camera/Panel/Top/LiveButton" })
+            {
+                Program.Frames(0.1f);
+                if (path == "") Engine.LoadScene("MainScene");
+                else GameObject.Find("UIRoot/" + path).SendMessage("OnClick");
+            }
+            Program.Frames(1f);
+        });
+        Assert.Equal("29", GameObject.Find("UIRoot/Camera/Panel/CenterAnchor/Shop/BuyLiveDialog/Lives").GetComponent<UILabel>().text);
     }
 }

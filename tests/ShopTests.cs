@@ -38,6 +38,11 @@ public class ShopTests
         return UnityEngine.Object.FindSceneObjectsOfType(typeof(T)).Cast<T>().Where(c => c.gameObject.activeInHierarchy).ToList();
     }
 
+    static IEnumerable<string> Bonus()
+    {
+        return Shown<UILabel>().Where(l => l.name == "Item(Clone)").Select(l => l.text);
+    }
+
     static string[] Rows<T>() where T : ItemInfo
     {
         return Shown<T>().Where(r => r.GetType() == typeof(T)).Select(r => r.nameLabel.text).ToArray();
@@ -75,8 +80,9 @@ public class ShopTests
         Tap(Shop + "SureBuyDialog/BuyButton");
         Assert.Equal(10, player.GetDiamond());
         Assert.Equal("10", Text(Top + "Diamond"));
-        Assert.Equal(1, player.GetPlayerItem(61).Amount);
-        Assert.Equal("超值礼包 x1", Text("PlatformPay/BonusDialog/Item(Clone)"));
+        Assert.Null(player.GetPlayerItem(61));
+        Assert.Equal(3, player.GetPlayerItem(23).Amount);
+        Assert.Equal(new[] { "技能22 x3", "技能23 x3" }, Bonus());
         Assert.Null(GameObject.Find(Shop + "SureBuyDialog"));
     }
 
@@ -185,6 +191,13 @@ public class ShopTests
         Assert.Equal("20", Text(Stars + "Title"));
         Assert.Equal("需要再收集5颗星星哦!", Text(Stars + "Surplus"));
         Assert.Null(GameObject.Find(Top + "StarButton/Tip"));
+
+        AddStars(player, 7);
+        Tap(Stars + "CloseButton");
+        Tap(Top + "StarButton");
+        Tap(Stars + "GetButton");
+        Assert.Equal(new[] { "钻石 x10", "技能21 x1", "技能22 x1" }, Bonus());
+        Assert.Null(player.GetPlayerItem(40));
     }
 
     [Fact]

@@ -37,8 +37,9 @@ public class LocalPlayerDAOImpl : PlayerDAO
     }
 
     /// <summary>
-    /// Type 2 pages the sport list by today's score, any other type the friend list by score; ranks
-    /// count from the page's start. With needMyPosition the page is the one holding the player.
+    /// Type 2 pages the sport list by today's score, which its rows carry as Score, any other type
+    /// the friend list by score; ranks count from the page's start. With needMyPosition the page is
+    /// the one holding the player.
     /// </summary>
     public PlayerFriendsInfo LoadPlayerFriends(Player player, int type, int pageNum, int pageSize, bool needMyPosition)
     {
@@ -53,6 +54,7 @@ public class LocalPlayerDAOImpl : PlayerDAO
         int totalPage = (ranked.Count + pageSize - 1) / pageSize;
         if (type == 2)
         {
+            page.ForEach(f => f.Score = f.DailyScore);
             info.SportFriendList = page;
             info.SportFriendTotalPage = totalPage;
             info.SportFriendPageNum = pageNum;
@@ -137,11 +139,9 @@ public class LocalPlayerDAOImpl : PlayerDAO
                 player.AddGold(-price);
             }
         }
-        player.AddItem(goods.ItemId, goods.Amount);
-        SaveData(player);
         Dictionary<int, int> rewardDic = new Dictionary<int, int>();
         rewardDic.Add(goods.ItemId, goods.Amount);
-        return rewardDic;
+        return Grant(player, rewardDic);
     }
 
     public Dictionary<int, int> BuyGoods(Player player, Goods goods, bool isOpenGift)
@@ -370,13 +370,27 @@ public class LocalPlayerDAOImpl : PlayerDAO
     }
 
     /// <summary>
-    /// Grants each item id its amount, keeps the player and returns what was granted.
+    /// Grants each item id its amount, a gift pack (the catalogue's itemGifts) as its contents,
+    /// keeps the player and returns what was granted.
     /// </summary>
     private Dictionary<int, int> Grant(Player player, Dictionary<int, int> dic)
     {
+        Dictionary<int, int> granted = new Dictionary<int, int>();
         foreach (KeyValuePair<int, int> kv in dic)
+            Unpack(kv.Key, kv.Value, granted);
+        foreach (KeyValuePair<int, int> kv in granted)
             player.AddItem(kv.Key, kv.Value);
         SaveData(player);
-        return dic;
+        return granted;
+    }
+
+    private static void Unpack(int itemId, int amount, Dictionary<int, int> granted)
+    {
+        ItemGift gift = ResourcesMgr.Instance.GetItemGiftByItemId(itemId);
+        if (gift == null)
+            granted[itemId] = (granted.ContainsKey(itemId) ? granted[itemId] : 0) + amount;
+        else
+            foreach (KeyValuePair<Item, int> kv in gift.ItemDic)
+                Unpack(kv.Key.Id, kv.Value * amount, granted);
     }
 }

@@ -129,6 +129,9 @@ public class Player
 
     public void AddLive(int amount)
     {
+        // Leaving the cap of 30 starts the life clock.
+        if (live >= 30 && live + amount < 30)
+            LiveUpdateTime = DateTime.Now;
         live += amount;
         needRefreshLive = true;
     }

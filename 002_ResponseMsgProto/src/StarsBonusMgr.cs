@@ -262,8 +262,7 @@ public class StarsBonusMgr : BaseDialog
                 Debugger.Log(starList[chooseNumber + 1].Amount);
                 Player.Instance.StarBonus = starList[chooseNumber].Amount;
             }
-            bonusDialog.Open(starList[chooseNumber].ItemDic);
-            Player.Instance.GetPlayerDao().StarBonus(Player.Instance, starList[chooseNumber].ItemDic);
+            bonusDialog.Open(Player.Instance.GetPlayerDao().StarBonus(Player.Instance, starList[chooseNumber].ItemDic));
             // Rebuilds the dialog so the next tier appears after the claim.
             SetUp(); 
     }

@@ -125,6 +125,42 @@ public class NetworkTests
     }
 
     [Fact]
+    public void WithTheServerDownAndThenUpTheFileAndTheUploadCarryEachLineOnce()
+    {
+        int port = FreePort();
+        Start(port, false);
+        LogFactory.Init();
+        LogFactory.logPath = Path.Combine(Application.persistentDataPath, "log.txt");
+        Debug.Log("one");
+        new GameObject("LogUploader").AddComponent<LogUploader>();
+        RunUntil(() => false, 16f);
+        Assert.Single(File.ReadAllLines(LogFactory.logPath), l => l == "one");
+        GameServer server = new GameServer(Path.Combine(Application.persistentDataPath, "server"));
+        server.Start(port);
+        try
+        {
+            Assert.True(RunUntil(() => File.ReadAllText(LogFactory.logPath) == ""));
+            Assert.Single(File.ReadAllLines(server.LogFile(Player.Instance.Id)), l => l == "one");
+        }
+        finally { End(server); }
+    }
+
+    [Fact]
+    public void TheServerAnswersTheNextClientWhenOneDropsItsConnection()
+    {
+        int port = FreePort(), succ = 0;
+        GameServer server = StartServer(port);
+        byte[] body = new byte[4].Concat(ZipUtil.Compress(Encoding.UTF8.GetBytes("{\"cmd\":\"auth\",\"playerId\":\"p\"}"))).ToArray();
+        byte[] post = Encoding.ASCII.GetBytes("POST / HTTP/1.1\r\nHost: 127.0.0.1:" + port + "\r\nContent-Length: " + body.Length + "\r\n\r\n").Concat(body).ToArray();
+        for (int i = 0; i < 4; i++)
+            using (TcpClient c = new TcpClient("127.0.0.1", port) { LingerState = new LingerOption(true, 0) })
+                c.GetStream().Write(post, 0, post.Length);
+        CommandExecutor.Execute(CommandConstants.HEARTBEAT, new Map<string, object>(), o => succ++, null, null);
+        Assert.True(RunUntil(() => succ == 1));
+        End(server);
+    }
+
+    [Fact]
     public void TheHeartbeatEvery30sSetsTheLotteryTheTaskButtonTheDailyLoginPointAndTheMails()
     {
         GameServer server = StartServer(FreePort(), true);

@@ -125,7 +125,7 @@ public class GameServer
             catch (Exception e)
             {
                 Console.WriteLine("bad request: " + e.Message);
-                context.Response.StatusCode = 400;
+                try { context.Response.StatusCode = 400; } catch (InvalidOperationException) { }
             }
             context.Response.Close();
         }

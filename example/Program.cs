@@ -1,6 +1,7 @@
 // The start: the host's part, as the Unity player would be. It registers the scenes, loads the
 // title scene and runs the frame loop at 30 frames a second of game time, reading commands:
-//   tap PATH   sends OnClick to the active object at PATH, as NGUI's touch dispatch does
+//   tap PATH   a finger on the active object at PATH: OnClick, as NGUI's touch dispatch sends it,
+//              and FingerGestures' down, up and tap at the object's screen point, as touch sends them
 //   touch X Y  a finger pressed and lifted at screen point (X, Y), in pixels from the bottom left
 //   type PATH TEXT  types the text into the active input at PATH
 //   show       prints each active label's path and text (NGUI labels, 2D Toolkit text meshes),
@@ -77,7 +78,9 @@ public static class Program
             GUI.Click(x, y, args.Length > 2 ? args[2] : null);
     }
 
-    static void Tap(string path)
+    /// <summary>A finger on the object: its OnClick, then FingerGestures' down, up and tap at its
+    /// screen point through its camera (the nearest above it).</summary>
+    public static void Tap(string path)
     {
         GameObject go = GameObject.Find(path);
         if (go == null)
@@ -85,7 +88,11 @@ public static class Program
             Console.WriteLine("tap: no active object at " + path);
             return;
         }
+        Transform t = go.transform;
+        while (t != null && t.GetComponent<Camera>() == null) t = t.parent;
+        Vector3 point = t == null ? Vector3.zero : t.GetComponent<Camera>().WorldToScreenPoint(go.transform.position);
         go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+        if (t != null) FingerGestures.Touch(point.x, point.y);
     }
 
     static void Touch(string point)

@@ -75,7 +75,8 @@ public static partial class Scenes
     }
 
     /// <summary>The settings corner menu: its button, the sliding panel with music, voice, help and
-    /// about, taps on the panel closing it; the help list and the about page, hidden.</summary>
+    /// about (a finger finds each by its collider), taps on the panel closing it; the help list and
+    /// the about page, hidden.</summary>
     static void SettingMenu(Transform anchor)
     {
         GameObject setting = Child(anchor, "Setting");
@@ -84,11 +85,13 @@ public static partial class Scenes
         TapRecognizer tap = panel.AddComponent<TapRecognizer>();
         tap.Raycaster = panel.AddComponent<ScreenRaycaster>();
         tap.EventMessageTarget = setting;
+        float y = 0;
         foreach (string name in new[] { "Button-Music", "Button-Voice", "Button-Info", "Button-Help" })
         {
-            GameObject button = Child(panel.transform, name);
+            GameObject button = Place(Child(panel.transform, name), 0, y -= 70);
             button.AddComponent<UIButton>();
             button.AddComponent<UISprite>();
+            button.AddComponent<BoxCollider>();
         }
 
         SettingHelp help = Child(setting.transform, "SettingHelp").AddComponent<SettingHelp>();

@@ -32,6 +32,22 @@ public class SkillsTests
         return GameObject.Find(pool).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
     }
 
+    static void Load(string level, float seconds = 1f)
+    {
+        LevelMgr.Instance.LevelToLoad = level;
+        Engine.LoadScene(level);
+        Program.Frames(seconds);
+    }
+
+    static Transform Button(int i) { return GameObject.Find("UIRoot/Camera/Panel/SkillButton" + i).transform; }
+
+    static string Num(int i) { return Button(i).Find("Num").GetComponent<UILabel>().text; }
+
+    static void Tap(int i) { Button(i).gameObject.SendMessage("OnClick"); }
+
+    /// <summary>The effects of that prefab the BombExp pool has made.</summary>
+    static int Fx(string prefab) { return GameObject.Find("BombExp").transform.Cast<Transform>().Count(t => t.name.StartsWith(prefab)); }
+
     [Fact]
     public void SlowFrozenAndEraseActOnTheChainForTheCannonsTime()
     {
@@ -222,5 +238,122 @@ public class SkillsTests
         Assert.Equal(0.05f, PlayerTool.GetLevelScoreAdd(2));
         Assert.Equal(2, PlayerTool.GetCannonById(2).Id);
         Assert.Null(PlayerTool.GetCannonById(99));
+    }
+
+    [Fact]
+    public void OwnedSkillItemsReachTheButtonsCappedAndAUseIsKept()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            Tap(0);
+            Assert.False(MonsterListMgr.Instance.IsFrozen);
+            Player.Instance.GetPlayerDao().StarBonus(Player.Instance, new Dictionary<int, int> { { 10, 5 }, { 11, 5 }, { 12, 5 } });
+            Load("1");
+            Assert.Equal("3 3 1", Num(0) + " " + Num(1) + " " + Num(2));
+            Tap(0);
+            Assert.Equal("2", Num(0));
+            Host.Restart();
+            Assert.Equal(4, Player.Instance.GetPlayerItem(10).Amount);
+        });
+    }
+
+    [Fact]
+    public void TheButtonsFreezeTheChainAndTimerClearThePathAndAjust()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("-2");
+            foreach (int item in new[] { 10, 11, 12 })
+                Player.Instance.AddPlayerGameItem(item, 1);
+            float f = Front(), left = GameStateController.Instance.GetLeftTime();
+            Tap(0);
+            Program.Frames(9.8f);
+            Assert.Equal(f, Front());
+            Assert.Equal(left, GameStateController.Instance.GetLeftTime());
+            Program.Frames(0.5f);
+            Assert.True(Front() > f);
+            Tap(2);
+            Program.Frames(2f);
+            Assert.Equal(Chain()[2].GetKind(), Chain()[3].GetKind());
+            Tap(1);
+            Assert.DoesNotContain(Chain(), m => UtilAlgorithm.IsNormalBird(m.GetKind()));
+        });
+    }
+
+    [Fact]
+    public void BallsClearedBySkillsCountTowardTheMission()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1");
+            MonsterListMgr.Instance.Pause = true;
+            int count = Chain().Count;
+            Cast(Skill.ERASE);
+            Cast(Skill.ERASE2);
+            TouchAt(Chain()[2].transform.position);
+            Program.Frames(1f);
+            Cast(Skill.COLORERASE);
+            TouchAt(Chain()[2].transform.position);
+            Program.Frames(1f);
+            Assert.Equal(count - Chain().Count + "/30", LevelConfig.Current.textList[0]);
+        });
+    }
+
+    [Fact]
+    public void Stage2sFrozenPickupHoldsTheChainThroughTheTutorial()
+    {
+        Host.Capture(() =>
+        {
+            Host.FreshStart();
+            Scenes.StageTutorials = true;
+            Scenes.Register();
+            Load("2", 8f);
+            Vector3 cannon = ShootPoint.Instance.transform.position;
+            TouchAt(cannon);
+            Program.Frames(2f);
+            TouchAt(LevelMgr.Instance.GetPosByStep(Front() - 10));
+            Program.Frames(3f);
+            TouchAt(cannon);
+            Program.Frames(2f);
+            // The guided shot, within the tutorial's 10 degrees of ball 4, through the FROZEN pickup.
+            TouchAt(new Vector3(-294, 260, 0));
+            Program.Frames(3f);
+            float f = Front();
+            Program.Frames(8f);
+            Assert.Equal(f, Front());
+        });
+    }
+
+    [Fact]
+    public void TheChainsAndSkillsEventsPlayTheirEffects()
+    {
+        Host.Capture(() =>
+        {
+            StartLevel("1", 2, 1, 1, 2, 2);
+            int bird = Fx("birdPar"), elc = Fx("electricPar");
+            ShootPoint.Instance.SetNowKind(1);
+            TouchAt(Chain()[1].transform.position);
+            Program.Frames(1f);
+            Assert.Equal(bird + 7, Fx("birdPar"));
+            Assert.Equal(1, Fx("comboPar0"));
+            Cast(Skill.ERASE2);
+            TouchAt(Chain()[2].transform.position);
+            Cast(Skill.COLORERASE);
+            Program.Frames(1f);
+            TouchAt(Chain()[2].transform.position);
+            Program.Frames(1f);
+            Assert.Equal(elc + 1, Fx("electricPar"));
+            Assert.Equal(1, Fx("colorErasePar"));
+            Cast(Skill.FROZEN);
+            Assert.True(ExplosionMgr.Instance.icePar.isPlaying);
+            Program.Frames(10.5f);
+            Assert.False(ExplosionMgr.Instance.icePar.isPlaying);
+            Player.Instance.AddPlayerGameItem(11, 1);
+            int count = Chain().Count(m => m.GetKind() > 0);
+            Tap(1);
+            Assert.True(ExplosionMgr.Instance.fireBombPar.isPlaying);
+            Assert.Equal(count, Fx("bombPar"));
+        });
     }
 }

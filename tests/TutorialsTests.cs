@@ -111,7 +111,7 @@ public class TutorialsTests
             TouchBall(0);
             TouchAt(ShootPoint.Instance.transform.position);
             Program.Frames(2f);
-            TouchBall(4);
+            TouchBall(4, 13f);
             AssertEnded();
         });
     }
@@ -269,7 +269,7 @@ public class TutorialsTests
             Assert.Equal(count, Chain().Count);
             Player.Instance.AddPlayerGameItem(11, 1);
             Tap("SkillButton1");
-            Assert.Equal(count - 10, Chain().Count);
+            Assert.Empty(Chain());
         });
     }
 }

@@ -75,6 +75,7 @@ public class BonusTower : Tower {
 				
 				ScoreMgr.Instance.AddScore(1000);
 				ScoreMgr.Instance.ShowScoreAt(pos1, 1000);
+				ExplosionMgr.Instance.DispGoldCoin();
 				
 				
 				// SelfDespawn removes the item from bonusList, so the loop must stop right here.
@@ -94,8 +95,7 @@ public class BonusTower : Tower {
 			CreateBonus();
 		}
 		
-		// Nothing in this class clears this flag, so the idle frame holds only while it is false
-		// elsewhere.
+		// A collected pickup clears this flag (ExplosionMgr.DispGoldCoin), and the idle frame holds.
 		if(!isBonusTowerMoving)
 		{
 			BonusTowerAnim.SetFrame(1);

@@ -42,6 +42,7 @@ public class GameStateController : SingletonDestroyable<GameStateController>
 
     void Start()
     {
+        Player.Instance.GetPlayerDao().StartGame(Player.Instance, LevelMgr.Instance.CurChapter, LevelMgr.Instance.GetCurLevel());
         LevelConfig config = LevelConfig.Current;
         if (config != null)
         {

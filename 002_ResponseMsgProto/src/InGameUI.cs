@@ -213,9 +213,9 @@ public class InGameUI : SingletonDestroyable<InGameUI>
     }
 
     /// <summary>
-    /// A pay skill acts: one of the level's skills casts as its number says; the random-skill ones
-    /// (21, 25) drop three pickups of random skills that wait on the field to be hit; 23 loads an
-    /// electric ball.
+    /// A pay skill acts: 1 freezes the chain and the timer, 2 blows up every ball on the path, 9
+    /// recolours the chain (AJUST); the random-skill ones (21, 25) drop three pickups of random
+    /// skills that wait on the field to be hit; 23 loads an electric ball.
     /// </summary>
     static void CastPaySkill(int skillId)
     {
@@ -227,8 +227,15 @@ public class InGameUI : SingletonDestroyable<InGameUI>
         }
         else if (skillId == 23)
             SkillBonusMgr.Instance.CastSkill(Skill.ERASE2, pos);
-        else if (System.Enum.IsDefined(typeof(Skill), skillId))
-            SkillBonusMgr.Instance.CastSkill((Skill)skillId, pos);
+        else if (skillId == 1)
+            SkillBonusMgr.Instance.CastSkill(Skill.FROZEN, pos);
+        else if (skillId == 2)
+        {
+            ExplosionMgr.Instance.MakeFireBombPar();
+            MonsterListMgr.Instance.ClearFront(MonsterListMgr.Instance.GetMyList().Count);
+        }
+        else if (skillId == 9)
+            SkillBonusMgr.Instance.CastSkill(Skill.AJUST, pos);
     }
 
     /// <summary>Tutorial mode: the timer waits while a tutorial leads.</summary>

@@ -163,8 +163,19 @@ public class LocalPlayerDAOImpl : PlayerDAO
         return BuyGoods(player, goodsList);
     }
 
+    /// <summary>
+    /// The stage's loadout is rebuilt from the bag on each start: the items whose skill is of type
+    /// 1, skills 1 and 2 at most 3, skill 9 at most 1.
+    /// </summary>
     public object StartGame(Player player, int chapterId, int stageId)
     {
+        player.GetPlayerGameItemDic().Clear();
+        foreach (PlayerItem playerItem in player.GetPlayerItemDic().Values)
+        {
+            SkillInfo skillInfo = ResourcesMgr.Instance.GetSkillInfo(ResourcesMgr.Instance.GetItem(playerItem.ItemId).SkillId);
+            if (skillInfo != null && skillInfo.SkillType == 1)
+                player.AddPlayerGameItem(playerItem.ItemId, Math.Min(playerItem.Amount, skillInfo.Id == 9 ? 1 : skillInfo.Id == 1 || skillInfo.Id == 2 ? 3 : playerItem.Amount));
+        }
         return null;
     }
 
@@ -309,8 +320,12 @@ public class LocalPlayerDAOImpl : PlayerDAO
         return gold;
     }
 
+    /// <summary>
+    /// The item was taken off the bag and the loadout; the player is kept.
+    /// </summary>
     public void UseItem(Player player, int stageId, int itemId, int amount)
     {
+        SaveData(player);
     }
 
     public void UseItem(Player player, int stageId, Dictionary<int, int> itemDic)

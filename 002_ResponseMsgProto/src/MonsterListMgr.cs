@@ -125,12 +125,12 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     public void DisFrozen()
     {
         frozenByTutorial = false;
-        frozenTime = 0;
     }
 
     public void OnFrozen(float seconds)
     {
         frozenTime = Mathf.Max(frozenTime, seconds);
+        ExplosionMgr.Instance.PlayIce(true);
     }
 
     /// <summary>The chain slows to factor of its speed over rampTime seconds, for duration seconds.</summary>
@@ -158,7 +158,11 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     void Drop(Vector3 pos, int cleared)
     {
         if (combo > 1)
+        {
             ExplosionMgr.Instance.MakeCoins(pos, 1, combo - 1);
+            ExplosionMgr.Instance.MakeComboPar(combo - 2, pos);
+            ExplosionMgr.Instance.PlayNice();
+        }
         if (LevelConfig.IsGoldStage)
             ExplosionMgr.Instance.MakeCoins(pos, cleared);
         if (GameStateController.Instance.NeedTiming)
@@ -217,10 +221,12 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
                 i++;
                 continue;
             }
+            ExplosionMgr.Instance.MakeBombExp(myList[i].transform.position);
             RemoveAt(i);
             n++;
         }
         ScoreMgr.Instance.AddScore(n * ballScore);
+        GameStateController.Instance.OnCleared(0, n, combo);
         CheckCleared();
     }
 
@@ -230,6 +236,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         int index = myList.IndexOf(target);
         if (index < 0)
             return;
+        ExplosionMgr.Instance.MakeCrystalPar(target.transform.position);
         for (int i = index; i < myList.Count && i < index + count; i++)
         {
             if (myList[i].GetKind() != UtilAlgorithm.PUSHKIND)
@@ -316,7 +323,11 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
             return;
         float dt = UtilAlgorithm.GetDeltaTime();
         if (frozenTime > 0)
+        {
             frozenTime -= dt;
+            if (frozenTime <= 0)
+                ExplosionMgr.Instance.PlayIce(false);
+        }
         if (restTime > 0)
             restTime -= dt;
         UpdateSlow(dt);
@@ -540,8 +551,10 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
             if (myList[i].Special == SpecialState.SHEILD)
             {
                 myList[i].SetSpecial(SpecialState.NULL);
+                ExplosionMgr.Instance.PlayIceBreakPar(myList[i].transform.position);
                 continue;
             }
+            ExplosionMgr.Instance.MakeBirdExp(myList[i].transform.position, kind);
             RemoveAt(i);
             cleared++;
         }
@@ -562,6 +575,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
     /// <summary>Erases count balls from index back along the chain, whatever their kinds (the electric ball).</summary>
     void Erase(int index, int count)
     {
+        ExplosionMgr.Instance.MakeElectric(myList[index].transform.position);
         int cleared = 0;
         for (int i = Mathf.Min(index + count - 1, myList.Count - 1); i >= index; i--)
         {
@@ -571,6 +585,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
             cleared++;
         }
         ScoreMgr.Instance.AddScore(cleared * ballScore);
+        GameStateController.Instance.OnCleared(0, cleared, combo);
         CheckCleared();
     }
 
@@ -584,6 +599,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         if (strong && index < myList.Count - 1)
             kinds.Add(myList[index + 1].GetKind());
         kinds.Remove(UtilAlgorithm.PUSHKIND);
+        ExplosionMgr.Instance.MakeColorEraseExp(myList[index].transform.position, myList[index].GetKind());
         int cleared = 0;
         for (int i = myList.Count - 1; i >= 0; i--)
         {
@@ -594,6 +610,7 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
             }
         }
         ScoreMgr.Instance.AddScore(cleared * ballScore);
+        GameStateController.Instance.OnCleared(0, cleared, combo);
         CheckCleared();
     }
 

@@ -43,7 +43,7 @@ public class ResourcesMgr : Singleton<ResourcesMgr>
         }
         foreach (Dictionary<string, object> d in List("skillInfos"))
         {
-            skillInfoList.Add(new SkillInfo { Id = Int(d, "id"), Name = Str(d, "name"), Description = Str(d, "description") });
+            skillInfoList.Add(new SkillInfo { Id = Int(d, "id"), Name = Str(d, "name"), Description = Str(d, "description"), SkillType = Int(d, "skillType") });
         }
         foreach (Dictionary<string, object> d in List("cannons"))
         {

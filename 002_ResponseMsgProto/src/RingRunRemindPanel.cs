@@ -121,6 +121,7 @@ public class RingRunRemindPanel : MonoBehaviour
         {
             pingJiaSprs[_numRound-1].spriteName = "C";
         }
+        ExplosionMgr.Instance.MakePingJiaPar(_numRound - 1, InGameUI.Instance.GetPosByUIPos(pingJiaSprs[_numRound - 1].transform.position));
 	}
 
     /// <summary>

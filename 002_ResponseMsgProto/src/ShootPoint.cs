@@ -304,10 +304,11 @@ public class ShootPoint : SingletonDestroyable<ShootPoint>
         RefreshLook();
     }
 
-    /// <summary>A boss's bullet stuns the shooter for a while.</summary>
+    /// <summary>A boss's bullet stuns the shooter for a while; the shooter answers with a counter missile.</summary>
     public void ShootedByBoss()
     {
         stunnedUntil = Time.time + stunTime;
+        ExplosionMgr.Instance.MakeCounterMissile(transform.position);
     }
 
     public bool IsStunned

@@ -125,7 +125,7 @@ public class PlayerTests
         Host.Restart();
         Assert.True(Player.Instance.GuideDone);
         Assert.Equal(60, Player.Instance.GetDiamond());
-        Assert.Equal(1, Player.Instance.GetPlayerItem(22).Amount);
+        Assert.Equal(1, Player.Instance.GetPlayerItem(11).Amount);
         Assert.Equal("friend-1,friend-2", UnityEngine.PlayerPrefs.GetString(LocalPlayerDAOImpl.FriendRequestsKey));
         Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt(LocalPlayerDAOImpl.RankRewardsKey + 1, 0));
     }

@@ -70,7 +70,7 @@ public class ShopTests
         Player player = MainScene();
         Tap(Top + "GiftPackButton");
         Assert.Equal("超值礼包", Text(Shop + "SureBuyDialog/Name"));
-        Assert.Equal("技能22x3  技能23x3", Text(Shop + "SureBuyDialog/Items"));
+        Assert.Equal("冻结x3  火焰x3  瞄准x1", Text(Shop + "SureBuyDialog/Items"));
         Tap(Shop + "SureBuyDialog/BuyButton");
         Assert.Equal(50, player.GetDiamond());
         Assert.Null(player.GetPlayerItem(61));
@@ -81,8 +81,8 @@ public class ShopTests
         Assert.Equal(10, player.GetDiamond());
         Assert.Equal("10", Text(Top + "Diamond"));
         Assert.Null(player.GetPlayerItem(61));
-        Assert.Equal(3, player.GetPlayerItem(23).Amount);
-        Assert.Equal(new[] { "技能22 x3", "技能23 x3" }, Bonus());
+        Assert.Equal(3, player.GetPlayerItem(11).Amount);
+        Assert.Equal(new[] { "冻结 x3", "火焰 x3", "瞄准 x1" }, Bonus());
         Assert.Null(GameObject.Find(Shop + "SureBuyDialog"));
     }
 
@@ -196,7 +196,7 @@ public class ShopTests
         Tap(Stars + "CloseButton");
         Tap(Top + "StarButton");
         Tap(Stars + "GetButton");
-        Assert.Equal(new[] { "钻石 x10", "技能21 x1", "技能22 x1" }, Bonus());
+        Assert.Equal(new[] { "钻石 x10", "冻结 x1", "火焰 x1" }, Bonus());
         Assert.Null(player.GetPlayerItem(40));
     }
 

@@ -142,7 +142,7 @@ public class PlayerTests
             foreach (string path in new[] { "Camera/Panel/Chapter1", "LevelChooseMap/Level1", "BackgroundCamera/FighterPreparedPanel/PlayButton", "", "Camera/Panel/TutorialModule/CloseButton", "Camera/Panel/Top/LiveButton" })
             {
                 Program.Frames(0.1f);
-                if (path == "") Engine.LoadScene("MainScene");
+                if (path == "") { Program.Frames(3f); Host.Restart(); Engine.LoadScene("MainScene"); }
                 else GameObject.Find("UIRoot/" + path).SendMessage("OnClick");
             }
             Program.Frames(1f);

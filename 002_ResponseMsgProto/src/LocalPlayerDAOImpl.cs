@@ -165,7 +165,7 @@ public class LocalPlayerDAOImpl : PlayerDAO
 
     /// <summary>
     /// The stage's loadout is rebuilt from the bag on each start: the items whose skill is of type
-    /// 1, skills 1 and 2 at most 3, skill 9 at most 1.
+    /// 1, skills 1 and 2 at most 3, skill 9 at most 1. The player, with the life the start spent, is kept.
     /// </summary>
     public object StartGame(Player player, int chapterId, int stageId)
     {
@@ -176,6 +176,7 @@ public class LocalPlayerDAOImpl : PlayerDAO
             if (skillInfo != null && skillInfo.SkillType == 1)
                 player.AddPlayerGameItem(playerItem.ItemId, Math.Min(playerItem.Amount, skillInfo.Id == 9 ? 1 : skillInfo.Id == 1 || skillInfo.Id == 2 ? 3 : playerItem.Amount));
         }
+        SaveData(player);
         return null;
     }
 

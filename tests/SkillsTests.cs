@@ -108,6 +108,20 @@ public class SkillsTests
     }
 
     [Fact]
+    public void AjustCastWhileTheChainRollsInComesToItsEnd()
+    {
+        Host.Capture(() =>
+        {
+            Host.FreshStart();
+            Scenes.Register();
+            Load("1", 1f);
+            Cast(Skill.AJUST);
+            Program.Frames(3f);
+            Assert.False(MonsterListMgr.Instance.GetComponent<BirdAjuster>().IsAjusting);
+        });
+    }
+
+    [Fact]
     public void SkillsLoadTheShootersNextBall()
     {
         Host.Capture(() =>

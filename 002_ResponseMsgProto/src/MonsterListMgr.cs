@@ -141,12 +141,13 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
         slowTime = duration;
     }
 
-    /// <summary>The AJUST skill: the chain's colour balls are recoloured in pairs of two colours.</summary>
+    /// <summary>The AJUST skill: the chain's colour balls, as they are at the cast (the chain goes on
+    /// changing while they are recoloured), are recoloured in pairs of two colours.</summary>
     public void OnAjustBird()
     {
         BirdAjuster ajuster = GetComponent<BirdAjuster>();
         if (!ajuster.IsAjusting)
-            ajuster.ReTideBirds(myList);
+            ajuster.ReTideBirds(new List<Monster>(myList));
     }
 
     int clearedAll;

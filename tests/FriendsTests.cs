@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -172,6 +173,11 @@ public class FriendsSceneTests
         ranks.MoveRelative(new Vector3(0f, -5000f, 0f));
         Assert.True(ranks.RestrictWithinBounds(true));
         Assert.Equal(top, ranks.transform.localPosition.y);
+        // A glide moves the rows by its momentum once a frame.
+        Vector3 glide = ranks.transform.TransformPoint(new Vector3(0f, 5f, 0f)) - ranks.transform.position, before = ranks.transform.position;
+        typeof(UIScrollView).GetField("mMomentum", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ranks, glide);
+        Program.Frames(1 / 30f);
+        Assert.Equal(before.y + glide.y, ranks.transform.position.y, 3);
 
         Seed(0, 0, 9);
         ScoreRankInfoMgr.isShowed = true;

@@ -151,6 +151,11 @@ public class RingTests
             Assert.Equal(2, ShootPoint.Instance.GetNowKind());
             Waste();
             Assert.Null(ShootPoint.Instance.ShootTo(new Vector3(0, -5000, 0)));
+            // A round with more shots than the row has slots hides the ring after the last slot.
+            BallShower row = InGameUI.Instance.ballShower;
+            row.SetUp(new List<int> { 1, 2, 3, 4, 5, 6 });
+            for (int i = 0; i < 6; i++) row.AddIndex();
+            Assert.False(row.ring.gameObject.activeSelf);
         });
     }
 }

@@ -55,6 +55,12 @@ public class ShopTests
         Tap(Top + "ShopButton");
         Tap(Tabs + "GoldTab");
         Assert.Equal(new[] { "1000金币", "5000金币" }, Rows<ItemInfo>());
+        ItemInfoMgr list = GameObject.Find(Panel + "BuyModule/List").GetComponent<ItemInfoMgr>();
+        list.DestoryItemInfoList();
+        Program.Frames(0.1f);
+        list.LoadItemInfoList(ItemType.Gold);
+        Program.Frames(0.1f);
+        Assert.Equal(new[] { "1000金币", "5000金币" }, Rows<ItemInfo>());
         Tap(Tabs + "DiamondTab");
         Assert.Equal(new[] { "60钻石", "300钻石" }, Rows<ItemInfo>());
         Tap(Tabs + "LiveTab");

@@ -87,7 +87,7 @@ public class TutorialsTests
             TouchElsewhere();
             TouchBall(0);
             Assert.Equal("再试一次，消除更 frozen hand mask", Shown());
-            TouchBall(1);
+            TouchBall(0);
             TouchBall(4);
             Assert.Equal("消除全部小球，并 frozen mask", Shown());
             Tap("Talking/ContinueBtn");
@@ -128,7 +128,7 @@ public class TutorialsTests
             Play("3", 1, 8f, 2);
             Assert.Equal("发射一个小球造成 frozen mask", Shown());
             Tap("Talking/ContinueBtn");
-            TouchBall(10, 5f);
+            TouchBall(9, 5f);
             Assert.Equal("漂亮！制造[ff frozen", Shown());
             Tap("Talking/ContinueBtn");
             Assert.True(InGameUI.Instance.skillShower.hand.activeSelf);
@@ -137,7 +137,7 @@ public class TutorialsTests
             Program.Frames(1f);
             Assert.Equal(ShootPoint.ELCKIND, ShootPoint.Instance.GetNowKind());
             Assert.Equal("喵喵拥有控制闪电 frozen hand mask", Shown());
-            TouchBall(3);
+            TouchBall(4);
             AssertEnded();
         });
     }

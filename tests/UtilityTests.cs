@@ -31,6 +31,8 @@ public class UtilityTests
         Assert.True(DateUtil.isSameWeek(new DateTime(2026, 12, 13), wednesday));
         Assert.False(DateUtil.isSameWeek(new DateTime(2026, 12, 12), wednesday));
         Assert.False(DateUtil.isSameWeek(new DateTime(2026, 12, 9), wednesday));
+        Assert.True(DateUtil.isSameWeek(new DateTime(2026, 12, 18), wednesday));
+        Assert.True(DateUtil.isSameWeek(new DateTime(2026, 12, 13, 8, 0, 0), new DateTime(2026, 12, 14, 20, 0, 0)));
     }
 
     [Fact]
@@ -49,9 +51,12 @@ public class UtilityTests
         string src = NewFolder(), dst = NewFolder(), zip = Path.Combine(NewFolder(), "configs.zip");
         File.WriteAllText(Path.Combine(src, "1.txt"), "stage one");
         File.WriteAllBytes(Path.Combine(src, "2.bin"), new byte[300000]);
+        Directory.CreateDirectory(Path.Combine(src, "sub"));
+        File.WriteAllText(Path.Combine(src, "sub", "1.txt"), "sub one");
         ZipUtil.ZipFile(src, zip, 6);
         ZipUtil.UnZipFile(zip, dst);
         Assert.Equal("stage one", File.ReadAllText(Path.Combine(dst, "1.txt")));
+        Assert.Equal("sub one", File.ReadAllText(Path.Combine(dst, "sub", "1.txt")));
         Assert.Equal(300000, new FileInfo(Path.Combine(dst, "2.bin")).Length);
     }
 
@@ -94,11 +99,11 @@ public class UtilityTests
     }
 
     [Fact]
-    public void TextFilesJoinLinesUpToTheFirstEmptyOne()
+    public void TextFilesReadBackAsWritten()
     {
         string file = Path.Combine(NewFolder(), "a.txt");
         FileTool.WriteTXTFile(file, "a\nb\n\nc");
-        Assert.Equal("ab", FileTool.ReadTXTFile(file));
+        Assert.Equal("a\nb\n\nc", FileTool.ReadTXTFile(file));
         FileTool.WriteTXTFile(file, "new");
         Assert.Equal("new", FileTool.ReadTXTFile(file));
         Assert.Null(FileTool.ReadTXTFile(file + ".missing"));

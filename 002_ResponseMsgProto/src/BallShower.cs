@@ -65,8 +65,8 @@ balls[index].transform.localScale=Vector3.one*1.3f;
   public void AddIndex()
   {
      balls[index].gameObject.SetActive(false);
-   // Hides the ring after the last ball; the index is never advanced past numBalls-1.
-   if(index>=balls.GetLength(0)||index>=numBalls-1)
+   // Hides the ring after the last ball; the index is never advanced past the last slot or numBalls-1.
+   if(index>=balls.GetLength(0)-1||index>=numBalls-1)
 	{
 	 ring.gameObject.SetActive(false);
      return;

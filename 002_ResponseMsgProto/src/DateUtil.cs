@@ -19,14 +19,14 @@ public class DateUtil
 	public static bool isSameWeek(DateTime a, DateTime b){
 		TimeSpan c;
 		if (a > b) {
-			c = a - b;
+			c = a.Date - b.Date;
 		} else {
-			c = b - a;
+			c = b.Date - a.Date;
 		}
 		double days = c.TotalDays;
-		// The week starts on Sunday: dates count as the same week only if they are under 7 days
-		// apart and no further apart than b's weekday number.
-		int weekdays = Convert.ToInt32(b.DayOfWeek);
+		// The week starts on Sunday: dates count as the same week only if their days are under 7
+		// apart and no further apart than the later one's weekday number.
+		int weekdays = Convert.ToInt32((a > b ? a : b).DayOfWeek);
 		if(days>=7 || days>weekdays){
 			return false;
 		}

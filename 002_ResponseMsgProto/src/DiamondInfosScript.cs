@@ -9,6 +9,7 @@ using UnityEngine;
 public class DiamondInfosScript : MonoBehaviour 
 {
 	public UILabel diamondLabel;
+	private static int refreshFrame = -1;
 
 	// Use this for initialization
 	void Start () 
@@ -19,12 +20,12 @@ public class DiamondInfosScript : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// The flag is cleared after one refresh, so with several instances only the first to
-		// update that frame sees it.
-		if(Player.Instance.needRefreshDiamond)
+		// The first instance to see the flag clears it; the others refresh in the same frame.
+		if(Player.Instance.needRefreshDiamond || refreshFrame == Time.frameCount)
 		{
 			Refresh();
 			Player.Instance.needRefreshDiamond = false;
+			refreshFrame = Time.frameCount;
 		}
 	}
 

@@ -26,11 +26,11 @@ public class FileTool
                 while (true)
                 {
                     readTemp = streamReader.ReadLine();
-                    // Reading stops at the first empty line as well as at end of file, and lines
-                    // are joined with no separator, so "a\nb" returns "ab".
-                    if (readTemp != null && !string.Empty.Equals(readTemp))
+                    // Reading stops at end of file; lines are joined with "\n", so "a\n\nb" comes back
+                    // as it is (a last line break is dropped).
+                    if (readTemp != null)
                     {
-                        readString += readTemp;
+                        readString += streamReader.Peek() >= 0 ? readTemp + "\n" : readTemp;
                     }
                     else
                     {

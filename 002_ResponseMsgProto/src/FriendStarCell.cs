@@ -9,6 +9,7 @@ public class FriendStarCell : Cell
 	private UISprite medalSpr;
 	private UISprite headSpr;
 	private UISprite frameSpr;//因为我的名字需要变为特殊字体
+	private string frameName;
 	private UILabel nameLabel;
 	private UILabel stageLabel;
 	private UILabel starLabel;
@@ -28,6 +29,7 @@ public class FriendStarCell : Cell
 			medalSpr = this.transform.Find("Medal").GetComponent<UISprite>();
 			headSpr = this.transform.Find("Head").GetComponent<UISprite>();
 			frameSpr = this.transform.Find ("Frame").GetComponent<UISprite>();
+			frameName = frameSpr.spriteName;
 			nameLabel = this.transform.Find("NameLabel").GetComponent<UILabel>();
 			stageLabel = this.transform.Find("StageLabel").GetComponent<UILabel>();
 			starLabel = this.transform.Find("StarLabel").GetComponent<UILabel>();
@@ -117,12 +119,16 @@ public class FriendStarCell : Cell
 		}
 		
 		nameLabel.text = renderer.Name;
-		// The own row gets a special frame and a fixed name, but nothing resets the frame for
-		// other players if the cell is reused.
+		// The own row gets a special frame and a fixed name; other players' rows keep the cell's
+		// own frame, also when the cell is reused.
 		if(renderer.PlayerId == Player.Instance.Id)
 		{
 			frameSpr.spriteName = "黄条";
 			nameLabel.text = "我";
+		}
+		else
+		{
+			frameSpr.spriteName = frameName;
 		}
 
 		stageLabel.text = "第 " + renderer.Stage + " 关";

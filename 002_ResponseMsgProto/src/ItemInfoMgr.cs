@@ -29,12 +29,12 @@ public class ItemInfoMgr : MonoBehaviour  {
 
 
     /// <summary>
-    /// If no working grid exists yet, Refresh builds one and loads the list, after which this call
-    /// loads the same goods again.
+    /// If no working grid exists yet, Refresh builds one and loads the list in its place.
     /// </summary>
     public void LoadItemInfoList(ItemType itemType) {
         if (tmpGrid == null) {
             Refresh(itemType);
+            return;
         }
         List<Goods> goodsList = ResourcesMgr.Instance.GoodsList;
         foreach (Goods goods in goodsList) {

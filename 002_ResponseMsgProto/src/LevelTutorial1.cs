@@ -55,7 +55,8 @@ public class LevelTutorial1 : LevelTutorial
 			case 3:
 				break;
 			case 4:
-				CheckPos(e,1);
+				// Index 0 must match the ball the hand and mask point at in step 4.
+				CheckPos(e,0);
 				break;
 			case 5:
 				break;

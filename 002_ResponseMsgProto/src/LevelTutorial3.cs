@@ -49,8 +49,8 @@ public class LevelTutorial3 : LevelTutorial
 			case 1:
 				break;
 			case 2:
-				// Index 10 differs from the index 9 the hand points at in step 2.
-				CheckPos(e,10);
+				// Index 9 must match the ball the hand and mask point at in step 2.
+				CheckPos(e,9);
 				break;
 			case 3:
 				break;
@@ -69,7 +69,8 @@ public class LevelTutorial3 : LevelTutorial
 				}
 				break;
 			case 6:
-				CheckPos(e,3);
+				// Index 4 must match the ball the hand and mask point at in step 6.
+				CheckPos(e,4);
 				break;
 			case 8:
 				if(Time.time - waitTime > 1)

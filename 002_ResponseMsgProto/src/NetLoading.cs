@@ -67,6 +67,7 @@ public class NetLoading : MonoBehaviour {
 	public void CloseDontDisposeWWW () {
 		LevelChooseController.RemoveForbitDic (this.ToString ());
 		this.CancelInvoke ("OpenDelay");
+		this.CancelInvoke ("MoveBall");
 		this.gameObject.SetActive (false);
 	}
 

@@ -125,7 +125,8 @@ public class NormalBoss : InGameBoss
         ExplosionMgr.Instance.MakeRoarExp(transform.position);
         ShootPoint.Instance.OnRoll();
         MonsterListMgr.Instance.OnRoared();
-        // A roar interrupts any pending or running move, then resumes moving after 2 seconds.
+        // A roar interrupts any pending or running move; a moving boss resumes moving after 2
+        // seconds.
         CancelInvoke("StartMove");
 
         try
@@ -135,7 +136,8 @@ public class NormalBoss : InGameBoss
         catch
         {
         }
-        Invoke("StartMove", 2f);
+        if (myBossType == BOSSTYPE.MOVING)
+            Invoke("StartMove", 2f);
 
     }
 

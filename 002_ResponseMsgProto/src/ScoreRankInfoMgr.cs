@@ -132,7 +132,7 @@ public class ScoreRankInfoMgr : MonoBehaviour {
 		}
 		Debug.Log(n);
 		//周排行前5名、每日排行前20名有奖励
-		if ((type == 1 && n > 5) || (type == 2 && n > 20)) {
+		if (!isFind || (type == 1 && n > 5) || (type == 2 && n > 20)) {
 			processor.dialog = dialog;
 			processor.load = load;
 			processor.threadProcess = delegate {

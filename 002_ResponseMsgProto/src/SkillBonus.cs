@@ -71,8 +71,9 @@ public class SkillBonus : MonoBehaviour {
 
     void Update()
     {
-        // Bobs around the spawn point by up to 5 units horizontally and 15 vertically; this
-        // overwrites the position every frame.
-        transform.position = oriPos + new Vector3(Mathf.Cos(Time.time) * 5f, Mathf.Sin(Time.time) * 15f, 0);
+        // A pickup waiting to be hit bobs around the spawn point by up to 5 units horizontally and
+        // 15 vertically; one flying to the corner is left to its tween.
+        if((int)mSkill > 3)
+            transform.position = oriPos + new Vector3(Mathf.Cos(Time.time) * 5f, Mathf.Sin(Time.time) * 15f, 0);
     }
 }

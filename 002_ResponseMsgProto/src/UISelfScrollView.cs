@@ -32,8 +32,6 @@ public class UISelfScrollView : UIScrollView {
 		}else{
 			isCanMove = false;
 		}
-		
-		LateUpdate();
 	}
 	
     void Start()

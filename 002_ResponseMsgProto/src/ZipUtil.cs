@@ -55,8 +55,8 @@ public class ZipUtil
 
         using (ZipInputStream zipInputStream = new ZipInputStream(File.OpenRead(zipFilePath)))
         {
-            // Any exception ends extraction of all remaining entries. It is only logged, so the
-            // caller sees no error, and files already written remain.
+            // Any exception ends extraction of all remaining entries. It is logged and passed on to
+            // the caller; files already written remain.
             try
             {
                 // The trailing "/" makes the prefix check match only inside the folder, so
@@ -112,6 +112,7 @@ public class ZipUtil
             catch (Exception ex)
             {
                 Debugger.LogError(ex.Message + " " + ex.StackTrace);
+                throw;
             }
         }
     }
@@ -146,14 +147,15 @@ public class ZipUtil
         catch (Exception ex)
         {
             Debugger.LogError(ex.Message + " " + ex.StackTrace);
+            throw;
         }
     }
 
     /// <summary>
-    /// Each file entry is named by its file name alone. Each folder entry is named by the directory
-    /// path as passed in.
+    /// Each entry is named by its path within the zipped folder (parent, then its name); a folder
+    /// entry's name ends in "/".
     /// </summary>
-    private static void ZipFile(string fileDirectory, ZipOutputStream s)
+    private static void ZipFile(string fileDirectory, ZipOutputStream s, string parent = "")
     {
         string[] filenames = Directory.GetFiles(fileDirectory);
         byte[] buffer = new byte[1024 * 100]; //100kb  
@@ -162,7 +164,7 @@ public class ZipUtil
         foreach (string file in filenames)
         {
             Debugger.Log(file);
-            ZipEntry entry = new ZipEntry(Path.GetFileName(file));
+            ZipEntry entry = new ZipEntry(parent + Path.GetFileName(file));
             // The timestamp is the time of zipping, not the file's own modification time.
             entry.DateTime = DateTime.Now;
 
@@ -185,9 +187,9 @@ public class ZipUtil
         foreach (string directory in directorys)
         {
             Debugger.Log(directory);
-            ZipEntry entry = new ZipEntry(directory);
+            ZipEntry entry = new ZipEntry(parent + Path.GetFileName(directory) + "/");
             s.PutNextEntry(entry);
-            ZipFile(directory, s);
+            ZipFile(directory, s, entry.Name);
         }
 
     }

@@ -363,7 +363,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        internal static int frameCount { get; private set; }
+        public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
         {

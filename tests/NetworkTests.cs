@@ -113,13 +113,15 @@ public class NetworkTests
             Assert.False(File.Exists(sent));
             Assert.True(RunUntil(() => File.ReadAllLines(LogFactory.logPath)[0] == "line 300"));
             Assert.Equal(Enumerable.Range(0, 300).Select(i => "line " + i), File.ReadAllLines(sent));
-            Assert.True(RunUntil(() => File.ReadAllText(LogFactory.logPath) == ""));
-            Assert.Equal(350, File.ReadAllLines(sent).Length);
+            // The lines logged while an upload is in flight (its replies) stay and go next.
+            Assert.True(RunUntil(() => File.ReadAllLines(LogFactory.logPath).All(l => l.StartsWith("response json"))));
+            Assert.Equal(Enumerable.Range(0, 350).Select(i => "line " + i), File.ReadAllLines(sent).Where(l => l.StartsWith("line")));
+            Assert.Contains(File.ReadAllLines(sent), l => l.Contains("token"));
             // Unsent lines stay while the server is away.
             server.Stop();
             Debug.Log("late");
             RunUntil(() => false, 6f);
-            Assert.StartsWith("late\n", File.ReadAllText(LogFactory.logPath));
+            Assert.Contains("late", File.ReadAllLines(LogFactory.logPath));
         }
         finally { End(); }
     }
@@ -131,15 +133,16 @@ public class NetworkTests
         Start(port, false);
         LogFactory.Init();
         LogFactory.logPath = Path.Combine(Application.persistentDataPath, "log.txt");
-        Debug.Log("one");
         new GameObject("LogUploader").AddComponent<LogUploader>();
+        Program.Frames(5.5f); // the first upload finds no file yet
+        Debug.Log("one");
         RunUntil(() => false, 16f);
         Assert.Single(File.ReadAllLines(LogFactory.logPath), l => l == "one");
         GameServer server = new GameServer(Path.Combine(Application.persistentDataPath, "server"));
         server.Start(port);
         try
         {
-            Assert.True(RunUntil(() => File.ReadAllText(LogFactory.logPath) == ""));
+            Assert.True(RunUntil(() => !File.ReadAllLines(LogFactory.logPath).Contains("one")));
             Assert.Single(File.ReadAllLines(server.LogFile(Player.Instance.Id)), l => l == "one");
         }
         finally { End(server); }
@@ -163,7 +166,11 @@ public class NetworkTests
     [Fact]
     public void TheHeartbeatEvery30sSetsTheLotteryTheTaskButtonTheDailyLoginPointAndTheMails()
     {
-        GameServer server = StartServer(FreePort(), true);
+        int port = FreePort();
+        Start(port, true);
+        RunUntil(() => false, 1f); // no server: the first heartbeat's error, the next 30 s on
+        GameServer server = new GameServer(Path.Combine(Application.persistentDataPath, "server"));
+        server.Start(port);
         GameServer.Account account = server.GetAccount(Player.Instance.Id);
         account.taskId = 3;
         account.taskStatus = 1;
@@ -171,7 +178,7 @@ public class NetworkTests
         string top = "UIRoot/Camera/Panel/Top/";
         try
         {
-            Assert.True(RunUntil(() => Player.Instance.mailCount == 2));
+            Assert.True(RunUntil(() => Player.Instance.mailCount == 2, 35f));
             Assert.True(Player.Instance.IsFreeLottery);
             Assert.Equal(3, DynamicButtonMgr.Instance.TaskId);
             Assert.Equal(1, DynamicButtonMgr.Instance.TaskStatus);
@@ -297,12 +304,15 @@ public class NetworkTests
             Assert.Equal("buy", mgr.GetDataPackage(7, 3000).cmd);
             Assert.Equal("mail", mgr.GetServerPushDataPackage("mail", 3000).cmd);
             Assert.Null(mgr.GetDataPackage(8, 100));
-            // A frame cut off at the end of a read is dropped; the next read is parsed anew.
+            // A frame cut off at the end of a read is completed by the next.
             s.Send(Frame("buy", 9).Concat(Frame("buy", 10).Take(4)).ToArray());
             Assert.Equal(9, mgr.GetDataPackage(9, 3000).seq);
             Assert.Null(mgr.GetDataPackage(10, 300));
-            s.Send(Frame("buy", 11));
+            s.Send(Frame("buy", 10).Skip(4).Concat(Frame("buy", 11)).ToArray());
+            Assert.Equal(10, mgr.GetDataPackage(10, 3000).seq);
             Assert.Equal(11, mgr.GetDataPackage(11, 3000).seq);
+            s.Shutdown(SocketShutdown.Both);
+            Assert.True(SpinWait.SpinUntil(() => !net.IsConnect(), 3000));
             net.CloseConnectAndThread();
         }
         peer.Stop();
@@ -323,6 +333,9 @@ public class NetworkTests
             Assert.Equal(new byte[] { 0, 3, 5, 6, 7 }, Read(s, 5));
             s.Send(new byte[] { 8, 9 });
             Assert.Equal(new byte[] { 8, 9 }, tcp.Receive());
+            // The peer reads nothing: once the socket takes no more, the message goes on a new connection.
+            while (!peer.Pending()) tcp.Send(new byte[1000]);
+            using (Socket s2 = peer.AcceptSocket()) { s2.ReceiveTimeout = 3000; Assert.Equal(1002, Read(s2, 1002).Length); }
             s.Shutdown(SocketShutdown.Both);
             Assert.Null(tcp.Receive());
         }

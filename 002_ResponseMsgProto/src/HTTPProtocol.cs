@@ -25,7 +25,9 @@ public class HTTPProtocol : Protocol
     public void Connect(String ip, int port) {
         this.ip = ip;
         this.port = port;
-        
+        if (socket != null) {
+            socket.Close();
+        }
         socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
         socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, sendTimeout);

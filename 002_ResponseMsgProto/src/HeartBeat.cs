@@ -38,8 +38,7 @@ public class HeartBeat : MonoBehaviour
 		CommandExecutor.Execute(CommandConstants.HEARTBEAT, new Map<string, object>(), (int cmdOrder) =>
 		{
 			// Rescheduling runs before any parsing, so the thirty-second loop survives a malformed
-			// reply. Only this success callback reschedules; after either other callback no
-			// further heartbeat is sent.
+			// reply. The failure and error callbacks reschedule too.
 			StartCoroutine(Schedule());
 			Dictionary<string,object> data = CommandExecutor.GetExecuteSuccData(CommandConstants.HEARTBEAT, cmdOrder);
 			// Update Cached Info
@@ -87,8 +86,10 @@ public class HeartBeat : MonoBehaviour
 			}
 		}, (int cmdOrder) =>
 		{
+			StartCoroutine(Schedule());
 		}, (int cmdOrder) =>
 		{
+			StartCoroutine(Schedule());
 		});
 	}
 }

@@ -49,6 +49,7 @@ public class LogUploader : MonoBehaviour
                                     map,
                                     delegate(int seq)
                                     {
+                                        dataArry = File.ReadAllLines(LogFactory.logPath);
                                         if (index < dataArry.Length - 1)
                                         {
                                             string[] newDataArry = new string[dataArry.Length - index - 1];
@@ -69,6 +70,10 @@ public class LogUploader : MonoBehaviour
                                     {
                                         StartCoroutine(Schedule());
                                     });
+        }
+        else
+        {
+            StartCoroutine(Schedule());
         }
     }
 }

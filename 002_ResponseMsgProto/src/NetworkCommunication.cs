@@ -31,6 +31,8 @@ public class NetworkCommunication
 	private ManualResetEvent sendManualEvent =new ManualResetEvent(false);
 	private int BUFF_SIZE = 1024*20;
 	private bool sendSucc = true;
+	/// <summary>The start of a frame that the last read cut off, read again before the next.</summary>
+	private byte[] rest = new byte[0];
 	
 	public NetworkCommunication(SERVER server)
 	{
@@ -114,8 +116,8 @@ public class NetworkCommunication
 	}
 	
 	/// <summary>
-	/// A connected socket is shut down and replaced; ip and port are kept so ReConnect and Send can
-	/// reconnect to the same endpoint.
+	/// The old socket is closed (shut down first if connected) and replaced; ip and port are kept
+	/// so ReConnect and Send can reconnect to the same endpoint.
 	/// </summary>
 	public void Connect(string ip, int port)
 	{
@@ -126,9 +128,10 @@ public class NetworkCommunication
 				if(socket.Connected)
 				{
 					socket.Shutdown(SocketShutdown.Both);
-					socket.Close();
 				}
+				socket.Close();
 			}
+			rest = new byte[0];
 			socket = new Socket(AddressFamily.InterNetwork,SocketType.Stream,ProtocolType.Tcp);
 			socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, sendTimeout);
 			socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, receiveTimeout);
@@ -233,9 +236,11 @@ public class NetworkCommunication
 			if(bytesRead>0)
 			{
 				//根据读取的长度读取出新表byte[]
-				byte[] recData = new byte[bytesRead];
+				byte[] recData = new byte[rest.Length+bytesRead];
 				byte[] data = dataWrap.Data;
-				Array.Copy(data, recData, bytesRead);
+				Array.Copy(rest, recData, rest.Length);
+				Array.Copy(data, 0, recData, rest.Length, bytesRead);
+				bytesRead = recData.Length;
 				
 				int index = 0;
 				List<byte[]> bytesList = new List<byte[]>();
@@ -257,8 +262,8 @@ public class NetworkCommunication
 					Array.Copy(recData, index, lengthBytes, 0, 2);
 					Array.Reverse(lengthBytes);
 					short length = BitConverter.ToInt16(lengthBytes, 0);
-					// A frame cut off at the end of this read, or with a zero or negative length,
-					// is dropped, as each read is parsed separately.
+					// A frame cut off at the end of this read is kept for the next read; one with a
+					// zero or negative length is dropped with the rest of this read.
 					if(length > 0 && length <= bytesRead - from)
 					{
 						byte[] tmpp = new byte[length];
@@ -268,9 +273,12 @@ public class NetworkCommunication
 					}
 					else
 					{
+						index = length > 0 ? index : bytesRead;
 						break;
 					}
 				}
+				rest = new byte[bytesRead-index];
+				Array.Copy(recData, index, rest, 0, rest.Length);
 				foreach(byte[] tmp in bytesList)
 				{
 					ResponseMsgProto.ResponseMsg response = ProtobufUtility.DeserializeProtobuf<ResponseMsgProto.ResponseMsg>(tmp);
@@ -290,6 +298,7 @@ public class NetworkCommunication
 			else
 			{
 				UnityEngine.Debug.Log(ip+":"+port+" Close connection");
+				CloseConnectAndThread();
 			}
 		}
 		catch(Exception e)

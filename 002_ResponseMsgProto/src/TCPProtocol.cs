@@ -27,10 +27,13 @@ public class TCPProtocol : Protocol
     public void Connect(String ip, int port) {
         this.ip = ip;
         this.port = port;
-        
+        if (socket != null) {
+            socket.Close();
+        }
         socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
         socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, sendTimeout);
+        socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, receiveTimeout);
         socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.NoDelay, true);
         try {
             socket.Connect(ip, port);
@@ -65,6 +68,7 @@ public class TCPProtocol : Protocol
             else
             {
                 ReConnect();
+                socket.Send(allData);
             }
 
             currentLine = 5;

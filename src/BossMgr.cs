@@ -63,9 +63,9 @@ public class BossMgr : SingletonDestroyable<BossMgr>
 
         // The boss is spawned as a NormalBoss component, so the loaded prefab must carry that
         // component.
-        NormalBoss boss = ((Transform)PoolManager.Pools["BombExp"].Spawn(bossPrefab.transform,
+        NormalBoss boss = PoolManager.Pools["BombExp"].Spawn(bossPrefab.transform,
             pos,
-            Quaternion.identity)).GetComponent<NormalBoss>();
+            Quaternion.identity).GetComponent<NormalBoss>();
         boss.SetUp(bossType, fireType, _cd, _fireCount, scale, hideHealth, _maxHealth);
 
         
@@ -102,7 +102,7 @@ public class BossMgr : SingletonDestroyable<BossMgr>
         HasBoss = true;
         if (bullBossPrefab == null)
             bullBossPrefab = Resources.Load("Prefabs/BullBoss") as GameObject;
-        BullBoss boss = ((Transform)PoolManager.Pools["BombExp"].Spawn(bullBossPrefab.transform)).GetComponent<BullBoss>();
+        BullBoss boss = PoolManager.Pools["BombExp"].Spawn(bullBossPrefab.transform).GetComponent<BullBoss>();
         boss.SetUp(1f, health);
         myBosses.Add(boss);
     }
@@ -116,10 +116,10 @@ public class BossMgr : SingletonDestroyable<BossMgr>
         // Resets the shared TweenBoss counters before spawning the linked pair.
         TweenBoss.canHurtId = 0;
         TweenBoss.totalNum = 0;
-        TweenBoss boss = ((Transform)PoolManager.
-            Pools["BombExp"].Spawn(tweenBossPrefab.transform)).GetComponent<TweenBoss>();
+        TweenBoss boss = PoolManager.
+            Pools["BombExp"].Spawn(tweenBossPrefab.transform).GetComponent<TweenBoss>();
         
-        TweenBoss boss1 = ((Transform)PoolManager.Pools["BombExp"].Spawn(tweenBossPrefab.transform)).GetComponent<TweenBoss>();
+        TweenBoss boss1 = PoolManager.Pools["BombExp"].Spawn(tweenBossPrefab.transform).GetComponent<TweenBoss>();
 
         boss.SetUp(BOSSTYPE.MOVING, FIRETYPE.NORMAL, 5f, 1, 1f, false, 3);
         // Level 10006 gives the ice twin a 30-second cooldown instead of 10.

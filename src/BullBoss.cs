@@ -76,7 +76,7 @@ public class BullBoss : InGameBoss
 
     protected override void FireProc()
     {
-        BullBullet bullet = ((Transform)PoolManager.Pools["BulletPool"].Spawn(bulletPrefab.transform, transform.position, Quaternion.identity)).GetComponent<BullBullet>();
+        BullBullet bullet = PoolManager.Pools["BulletPool"].Spawn(bulletPrefab.transform, transform.position, Quaternion.identity).GetComponent<BullBullet>();
         PreFire();
         bullet.Fire();
     }

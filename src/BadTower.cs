@@ -64,16 +64,16 @@ public class BadTower : Tower{
 	/// True when the ball is within 80 units of any live enemy tower (squared distance under 6400).
 	/// </summary>
 	public static bool IfBadTowerCollision(Monster m){
-		bool gg = false;
+		bool collided = false;
 		foreach(BadTower bad in btList)
 		{
 			if(Vector3.SqrMagnitude(bad.transform.position - m.transform.position) < 80*80){
-				gg = true;
+				collided = true;
 				break;
 			}
 		}
 		
-		return gg;
+		return collided;
 	}
 	public void AddHealth(float delta)
 	{
@@ -110,10 +110,10 @@ public class BadTower : Tower{
 		
 		// Random.Range with ints excludes the max, so the start index is 1 to Count-2, never the
 		// first ball or the last two.
-		int tempCount = UnityEngine.Random.Range(1, monsterInList.Count - 1);	//不能发射到最后两个
+		int startIndex = UnityEngine.Random.Range(1, monsterInList.Count - 1);	//不能发射到最后两个
 		Vector3 towerPos = this.transform.position;
 		
-		for(int i=tempCount; i<monsterInList.Count - 1; i++)
+		for(int i=startIndex; i<monsterInList.Count - 1; i++)
 		{
 			int newKind = monsterInList[i].GetKind();
 			if(isRunMonster)
@@ -122,12 +122,12 @@ public class BadTower : Tower{
 				newKind = UnityEngine.Random.Range(1,4);
 			
 			//不孵化和自己一样的
-			int kingPrevious = monsterInList[i].GetKind();
-			int kingAfter = monsterInList[i+1].GetKind();
+			int kindPrevious = monsterInList[i].GetKind();
+			int kindAfter = monsterInList[i+1].GetKind();
 			
 			// Only a kind that differs from both neighbours is fired, so the new ball cannot match
 			// on arrival; kind 0 neighbours are skipped.
-			if(newKind != kingPrevious && newKind != kingAfter && kingPrevious != 0 && kingAfter != 0)
+			if(newKind != kindPrevious && newKind != kindAfter && kindPrevious != 0 && kindAfter != 0)
 			{
 				PreFire();
 				FireTo(monsterInList[i],newKind);

@@ -61,16 +61,16 @@ public class BonusTower : Tower {
 	/// </summary>
 	public static bool CheckBonusCollsion(Monster m)
 	{
-		bool gg = false;
+		bool collided = false;
 		if(bonusList.Count < 1)
-			return gg;
+			return collided;
 		Vector3 pos = m.transform.position;
 		
 		for(int i=0; i<bonusList.Count; i++)
 		{
 			Vector3 pos1 = bonusList[i].transform.position;
 			if(Vector3.SqrMagnitude(pos - pos1) < 60*60){
-				gg = true;
+				collided = true;
 				
 				
 				ScoreMgr.Instance.AddScore(1000);
@@ -84,7 +84,7 @@ public class BonusTower : Tower {
 			}
 		}
 		
-		return gg;
+		return collided;
 	}
 	
 	// Update is called once per frame

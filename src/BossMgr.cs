@@ -185,7 +185,7 @@ public class BossMgr : SingletonDestroyable<BossMgr>
     public bool CheckCollision(Vector3 pos)
     {
         Vector3 p;
-        bool b= false;
+        bool collided= false;
         foreach(var x in myBosses)
         {
             p = x.transform.position;
@@ -194,10 +194,10 @@ public class BossMgr : SingletonDestroyable<BossMgr>
             // gets the collision callback.
             if(Vector3.SqrMagnitude(pos - p) < 80 * 80)
             {
-                b = true;
+                collided = true;
                 x.OnCollision();
             }
         }
-        return b;
+        return collided;
     }
 }

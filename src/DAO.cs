@@ -16,16 +16,16 @@ public class DAO : Singleton<DAO>
     //打开URL地址
     public WWW OpenURL(string url)
     {
-        WWW wWW = null;
+        WWW www = null;
         try
         {
-            wWW = new WWW(url);
+            www = new WWW(url);
         }
         catch (System.Exception ex)
         {
             Debug.LogError(ex.Message);
         }
-        return wWW;
+        return www;
     }
 
     //打开URL地址 - POST方式
@@ -43,16 +43,16 @@ public class DAO : Singleton<DAO>
     //打开URL地址 - POST方式
     public WWW OpenURL(string url, WWWForm form)
     {
-        WWW wWW = null;
+        WWW www = null;
         try
         {
-            wWW = new WWW(url, form);
+            www = new WWW(url, form);
         }
         catch (System.Exception ex)
         {
             Debug.LogError(ex.Message);
         }
-        return wWW;
+        return www;
     }
 
 }

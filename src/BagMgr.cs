@@ -54,9 +54,9 @@ public class BagMgr : BaseDialog {
 		{
 			// Slot i goes to row i/4 and column i%4, so slot 6 sits in row 1, column 2 at (59.61,
 			// 34.7).
-			int chunk=i/4;
-			int row=i%4;
-			switch(chunk)
+			int row=i/4;
+			int column=i%4;
+			switch(row)
 			{
 			case 0:
 				pointY=148.4f;
@@ -71,7 +71,7 @@ public class BagMgr : BaseDialog {
 				pointY=-190.6f;
 				break;
 			}
-			switch(row)
+			switch(column)
 			{
 			case 0:
 				propList[i].transform.localPosition=new Vector3(-172.8f,pointY,0);

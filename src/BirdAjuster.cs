@@ -22,15 +22,15 @@ public class BirdAjuster : MonoBehaviour {
 		float targetPrecent = 100.0f;
 		float minus = 100.0f;
 		float randomPrecent = 100.0f;
-		int bread = choosePool[0];
-		kindList.Add(bread);
+		int lastKind = choosePool[0];
+		kindList.Add(lastKind);
 		// With minus equal to 100, a repeat chance of 100 falls to 0 after one repeat, so each
 		// kind appears in runs of two before it switches.
 		for(int i=1;i<myList.Count;i++)
 		{
 			if(Random.Range(0.0f,100.0f) < randomPrecent)
 			{
-				kindList.Add(bread);
+				kindList.Add(lastKind);
 				randomPrecent -= minus;
 			}
 			else
@@ -41,7 +41,7 @@ public class BirdAjuster : MonoBehaviour {
 					// choosePool holds two entries, so the index wraps over them until it finds
 					// the kind that differs from the last one.
 					tmpIndex %=2;
-					if(choosePool[tmpIndex] != bread)
+					if(choosePool[tmpIndex] != lastKind)
 					{
 						kindList.Add(choosePool[tmpIndex]);
 						break;
@@ -52,7 +52,7 @@ public class BirdAjuster : MonoBehaviour {
 				randomPrecent = targetPrecent;
 				
 			}
-			bread = kindList[i];
+			lastKind = kindList[i];
 		}
 		
 		tmpList = myList;

@@ -92,21 +92,21 @@ public class FriendStarCell : Cell
 			Start();
 		}
 
-		PlayerFriend renderer = (PlayerFriend)obj;
+		PlayerFriend friend = (PlayerFriend)obj;
 
 		// playerID is kept for OnCheckMark and OnDelFriendsButton, so those only make sense after
 		// a Refresh.
-		playerID = renderer.PlayerId;
+		playerID = friend.PlayerId;
 
-		headSpr.spriteName = "btn_cannon_" + renderer.CannonId;
+		headSpr.spriteName = "btn_cannon_" + friend.CannonId;
 
-		placeLabel.text = renderer.Rank.ToString();
+		placeLabel.text = friend.Rank.ToString();
 
 		// Ranks 1 to 3 show a medal sprite ("rank1" to "rank3") and hide the number; higher ranks
 		// show the number on a smaller badge.
-		if(renderer.Rank < 4)
+		if(friend.Rank < 4)
 		{
-			medalSpr.spriteName = "rank"+renderer.Rank;
+			medalSpr.spriteName = "rank"+friend.Rank;
 			medalSpr.width = 80;
 			medalSpr.height = 70;
 			placeLabel.text = string.Empty;
@@ -118,10 +118,10 @@ public class FriendStarCell : Cell
 			medalSpr.height = 43;
 		}
 		
-		nameLabel.text = renderer.Name;
+		nameLabel.text = friend.Name;
 		// The own row gets a special frame and a fixed name; other players' rows keep the cell's
 		// own frame, also when the cell is reused.
-		if(renderer.PlayerId == Player.Instance.Id)
+		if(friend.PlayerId == Player.Instance.Id)
 		{
 			frameSpr.spriteName = "黄条";
 			nameLabel.text = "我";
@@ -131,7 +131,7 @@ public class FriendStarCell : Cell
 			frameSpr.spriteName = frameName;
 		}
 
-		stageLabel.text = "第 " + renderer.Stage + " 关";
-		starLabel.text = renderer.Star.ToString();
+		stageLabel.text = "第 " + friend.Stage + " 关";
+		starLabel.text = friend.Star.ToString();
 	}
 }

@@ -12,7 +12,7 @@ internal class BlockingQueue<T>
 
 	private int capacity = int.MaxValue;
 
-	public BlockingQueue() : this(0x7fffffff) {
+	public BlockingQueue() : this(int.MaxValue) {
 	}
 
 	private BlockingQueue( int capacity ) {

@@ -61,7 +61,7 @@ public class BuyLiveTimeLabel : MonoBehaviour {
                 int liveDetal = 30 - player.Live;
                 // Seconds until full; e.g. 3 lives missing and 100 seconds elapsed gives 3*300-100
                 // = 800, shown as 00:13:20.
-                int timeDetal = liveDetal * 300 - second;
+                int timeDetal = liveDetal * Constants.liveCdTime - second;
                 int hh = timeDetal / (3600);
                 int mm = (timeDetal - hh * 3600) / 60;
                 int ss = timeDetal - hh * 3600 - mm * 60;

@@ -10,8 +10,7 @@ public class DateUtil
 		// Converts epoch milliseconds to ticks (1 ms = 10000 ticks) and adds 8 hours for UTC+8;
 		// e.g. 0 gives 1970-01-01 08:00.
 		long ServerTimeTick = startTick + (milliseconds + 8* 60*60*1000)*10000;
-		DateTime ServerTimeDate = new DateTime(ServerTimeTick);
-		return ServerTimeDate ;
+		return new DateTime(ServerTimeTick);
 	}
 	
 

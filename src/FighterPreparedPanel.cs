@@ -33,7 +33,7 @@ public class FighterPreparedPanel : MonoBehaviour
 		// Atlas path depends on the current chapter, e.g. chapter 2 gives
 		// "MapThumbnail/Chapter2Thumbnail-Atlas"; it is loaded once in Start, so a chapter change
 		// needs a new scene.
-		map.atlas=Resources.Load ("MapThumbnail/Chapter"+Player.Instance.CurChapter+"Thumbnail-Atlas",typeof(UIAtlas)) as UIAtlas;;
+		map.atlas=Resources.Load ("MapThumbnail/Chapter"+Player.Instance.CurChapter+"Thumbnail-Atlas",typeof(UIAtlas)) as UIAtlas;
 
 		UIWidget widget = GameObject.Find("TaskBottom").GetComponent<UIWidget>();
 		// Stretches the task bar to the full screen width in pixels.

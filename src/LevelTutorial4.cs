@@ -74,7 +74,7 @@ public class LevelTutorial4 : LevelTutorial
 
     void CheckAdd(FingerEvent e)
     { 
-	 int _cs=step;
+	 int curStep=step;
 	 switch(step)
 	 {
             case 1:
@@ -96,7 +96,7 @@ public class LevelTutorial4 : LevelTutorial
      }
      // StepCheck only runs when the handler actually moved the step, so taps that leave the step
      // unchanged do not replay the current step's setup.
-     if(_cs!=step) StepCheck();
+     if(curStep!=step) StepCheck();
    }
 
    protected override void StepCheck()

@@ -67,7 +67,7 @@ public class LevelTutorial5 : LevelTutorial
 
     void CheckAdd(FingerEvent e)
     { 
-	 int _cs=step;
+	 int curStep=step;
 	 switch(step)
 	 {
             case 1:
@@ -93,7 +93,7 @@ public class LevelTutorial5 : LevelTutorial
 				}
   				break;
      }
-     if(_cs!=step) StepCheck();
+     if(curStep!=step) StepCheck();
    }
 
    protected override void StepCheck()

@@ -34,7 +34,7 @@ public class LevelTutorial6 : LevelTutorial
 
     void CheckAdd(FingerEvent e)
     { 
-	 int _cs=step;
+	 int curStep=step;
 	 switch(step)
 	 {
             // Unlike the other tutorials, a tap at step 0 advances immediately, alongside the
@@ -63,7 +63,7 @@ public class LevelTutorial6 : LevelTutorial
 				}
   				break;
      }
-     if(_cs!=step) StepCheck();
+     if(curStep!=step) StepCheck();
    }
 
    protected override void StepCheck()

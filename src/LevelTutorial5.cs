@@ -29,29 +29,29 @@ public class LevelTutorial5 : LevelTutorial
 
     void CheckGetSkill(FingerEvent e)
     {
-        Vector3 _center;
+        Vector3 bonusPos;
 
         // Tap position measured from the screen centre, then scaled into world units, e.g. with a
         // camera half-height of 400 on a 1600 px tall screen the ratio is 0.5.
         Vector3 offset=(Vector3)(e.Position-new Vector2(Screen.width/2f,Screen.height/2f));
 
-        _center=new Vector3(300,-100,0);
+        bonusPos=new Vector3(300,-100,0);
 			
-	    _center.z=0;
+	    bonusPos.z=0;
 
         float ratio=BackgroundHeightAdaption.CameraHeight*2/Screen.height;
 
         offset*=ratio;
 
-        Vector3 dir=offset-ShootPoint.Instance.transform.position;
-	    Vector3 dir2=_center-ShootPoint.Instance.transform.position;
+        Vector3 tapDir=offset-ShootPoint.Instance.transform.position;
+	    Vector3 bonusDir=bonusPos-ShootPoint.Instance.transform.position;
 			  
-	    dir.Normalize();
-		dir2.Normalize();
+	    tapDir.Normalize();
+		bonusDir.Normalize();
 
 		// The tap counts only if it aims within 5 degrees of the skill bonus placed at (300,-100)
 		// in step 0; otherwise the pending shot is cancelled.
-		if(Mathf.Abs(Vector3.Angle(dir,dir2))<5)
+		if(Mathf.Abs(Vector3.Angle(tapDir,bonusDir))<5)
 		{
           // Incremented directly so CheckAdd sees the change and calls StepCheck.
           step++;

@@ -30,19 +30,19 @@ public class LevelDebuger : MonoBehaviour
 		{
 			if(GUI.Button(new Rect(10,40,80,30),"LoadConfig"))
 			{
-				GameObject LevelConfig = GameObject.Find("LevelConfig");
-				if(LevelConfig != null)
+				GameObject configObj = GameObject.Find("LevelConfig");
+				if(configObj != null)
 				{
 					// Copies the values from the LevelConfig object in the scene into the static
 					// fields.
-					HasBoss = LevelConfig.GetComponent<global::LevelConfig>().HasBoss;
-					NeedTiming = LevelConfig.GetComponent<global::LevelConfig>().NeedTiming;
-					LimitTimeConfig = LevelConfig.GetComponent<global::LevelConfig>().LimitTimeConfig;
-					TimeDeltaConfig = LevelConfig.GetComponent<global::LevelConfig>().TimeDeltaConfig;
-					FireCD = LevelConfig.GetComponent<global::LevelConfig>().FireCD;
-					FireCount = LevelConfig.GetComponent<global::LevelConfig>().FireCount;
-					BossType = LevelConfig.GetComponent<global::LevelConfig>().BossType;
-					FireType = LevelConfig.GetComponent<global::LevelConfig>().FireType;
+					HasBoss = configObj.GetComponent<LevelConfig>().HasBoss;
+					NeedTiming = configObj.GetComponent<LevelConfig>().NeedTiming;
+					LimitTimeConfig = configObj.GetComponent<LevelConfig>().LimitTimeConfig;
+					TimeDeltaConfig = configObj.GetComponent<LevelConfig>().TimeDeltaConfig;
+					FireCD = configObj.GetComponent<LevelConfig>().FireCD;
+					FireCount = configObj.GetComponent<LevelConfig>().FireCount;
+					BossType = configObj.GetComponent<LevelConfig>().BossType;
+					FireType = configObj.GetComponent<LevelConfig>().FireType;
 				}
 			}
 			
@@ -62,14 +62,14 @@ public class LevelDebuger : MonoBehaviour
 			FireCount = int.Parse(GUI.TextField(new Rect(10,200,80,30), FireCount.ToString()));
 			GUI.Label(new Rect(90,200,80,30),"发射数量");
 			
-			string[] buts1 = new string[]{"普通", "泡泡"};
+			string[] fireTypeButtons = new string[]{"普通", "泡泡"};
 			// The toolbar index is cast straight to the enum, so the button order must match
 			// FIRETYPE.
-			FireType = (FIRETYPE)GUI.Toolbar(new Rect(10,320,210,30), (int)FireType, buts1);
+			FireType = (FIRETYPE)GUI.Toolbar(new Rect(10,320,210,30), (int)FireType, fireTypeButtons);
 			
-			string[] buts2 = new string[]{"移动","固定","闪现"};
+			string[] bossTypeButtons = new string[]{"移动","固定","闪现"};
 			// Button order must match BOSSTYPE values.
-			BossType = (BOSSTYPE)GUI.Toolbar(new Rect(10,360,210,30), (int)BossType, buts2);
+			BossType = (BOSSTYPE)GUI.Toolbar(new Rect(10,360,210,30), (int)BossType, bossTypeButtons);
 			
 			Speed = float.Parse(GUI.TextField(new Rect(10,400,80,30), Speed.ToString()));
 			GUI.Label(new Rect(90,400,80,30),"移动速度");

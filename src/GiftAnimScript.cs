@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class GiftAnimScript : MonoBehaviour {
 	private bool isInited;
-	private bool flag = true;
+	private bool keepPulsing = true;
 	// Use this for initialization
 	void Start () {
 	
@@ -37,7 +37,7 @@ public class GiftAnimScript : MonoBehaviour {
 	{
 		// The loop only ends here, so after Stop() the current tween still finishes before the
 		// pulse halts.
-		if(!flag){
+		if(!keepPulsing){
 			return;
 		}		
 		Hashtable h = new Hashtable();
@@ -50,7 +50,7 @@ public class GiftAnimScript : MonoBehaviour {
 	
 	private void Stop()
 	{
-		flag = false;
+		keepPulsing = false;
 	}
 		
 	// Update is called once per frame
@@ -65,7 +65,7 @@ public class GiftAnimScript : MonoBehaviour {
 				// Resets the squash so the icon rests at normal size.
 				gameObject.transform.localScale = new Vector3(1,1,1);
 			}else{
-				flag = true;
+				keepPulsing = true;
 				Change1();
 			}
 			isInited = true;			

@@ -33,17 +33,17 @@ public class LevelFriendCell : Cell
 			Start();
 		}
 
-		PlayerFriend renderer = (PlayerFriend)obj;
+		PlayerFriend friend = (PlayerFriend)obj;
 
 
-		headSpr.spriteName = "btn_cannon_" + renderer.CannonId;
+		headSpr.spriteName = "btn_cannon_" + friend.CannonId;
 
-		placeLabel.text = renderer.Rank.ToString();
+		placeLabel.text = friend.Rank.ToString();
 		// Ranks 1 to 3 show a medal sprite and hide the number, at a smaller size than
 		// FriendStarCell.
-		if(renderer.Rank < 4)
+		if(friend.Rank < 4)
 		{
-			medalSpr.spriteName = "rank"+renderer.Rank;
+			medalSpr.spriteName = "rank"+friend.Rank;
 			medalSpr.width = 43;
 			medalSpr.height = 33;
 			placeLabel.text = string.Empty;
@@ -55,17 +55,17 @@ public class LevelFriendCell : Cell
 			medalSpr.height = 25;
 		}
 
-		nameLabel.text = renderer.Name;
-		if(renderer.PlayerId == Player.Instance.Id)
+		nameLabel.text = friend.Name;
+		if(friend.PlayerId == Player.Instance.Id)
 		{
 			// The bracketed hex prefix is NGUI colour markup that tints the player's own name and
 			// score.
 			nameLabel.text = "[f3f230]"+"我";
-			scoreLabel.text = "[f3f230]"+renderer.Score.ToString();
+			scoreLabel.text = "[f3f230]"+friend.Score.ToString();
 		}
 		else
 		{
-			scoreLabel.text = renderer.Score.ToString();
+			scoreLabel.text = friend.Score.ToString();
 		}
 
 	}

@@ -115,13 +115,13 @@ public class InGameUI : SingletonDestroyable<InGameUI>
             return;
         for (int i = 0; i < skillIds.Length && i < skillNumTexts.Length; i++)
         {
-            int num = 0;
+            int count = 0;
             foreach (PlayerItem item in Player.Instance.GetPlayerGameItemDic().Values)
             {
                 if (ResourcesMgr.Instance.GetItem(item.ItemId).SkillId == skillIds[i])
-                    num += item.Amount;
+                    count += item.Amount;
             }
-            skillNumTexts[i].text = num.ToString();
+            skillNumTexts[i].text = count.ToString();
         }
     }
 

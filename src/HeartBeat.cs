@@ -67,8 +67,8 @@ public class HeartBeat : MonoBehaviour
 				// Check if should popup daily reward dlg.
 				if (data.ContainsKey("has_dailyTask"))
 				{
-					bool has_task = bool.Parse(data["has_dailyTask"]+"");
-					if (has_task)
+					bool has_dailyTask = bool.Parse(data["has_dailyTask"]+"");
+					if (has_dailyTask)
 					{
 						Messenger.Broadcast("ShowDailyLoginRedPoint");
 					}

@@ -46,8 +46,7 @@ public class HttpClient : MonoBehaviour
         GameObject webObj = new GameObject();
         webObj.name = "HttpClient";
         DontDestroyOnLoad(webObj);
-        HttpClient httpClient = webObj.AddComponent<HttpClient>();
-        return httpClient;
+        return webObj.AddComponent<HttpClient>();
     }
 
     public int Post(String cmd, byte[] postData, object rePostObj, int cmdOrder, CommandExecutor.SuccCallback succCallback, CommandExecutor.FailCallback failCallback, CommandExecutor.ErrorCallback errorCallback)

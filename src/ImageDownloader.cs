@@ -38,8 +38,7 @@ public class ImageDownloader : MonoBehaviour
         }
         GameObject imgObj = new GameObject();
         imgObj.name = "ImageDownload";
-        ImageDownloader imageDownloader = imgObj.AddComponent<ImageDownloader>();
-        return imageDownloader;
+        return imgObj.AddComponent<ImageDownloader>();
     }
 
     //2 byte magic number 文件头标识

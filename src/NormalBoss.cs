@@ -266,7 +266,7 @@ public class NormalBoss : InGameBoss
     //射击，发射方向与怪及终点两点连线平行
     protected void FireTo(Monster m, int kind)
     {
-        mMonster = ((Transform)PoolManager.Pools["MonsterPool"].Spawn(monsterPrefab.transform)).GetComponent<Monster>();
+        mMonster = PoolManager.Pools["MonsterPool"].Spawn(monsterPrefab.transform).GetComponent<Monster>();
 
         mMonster.SetKind(kind);
         mMonster.SetSpecial(SpecialState.NULL);
@@ -293,7 +293,7 @@ public class NormalBoss : InGameBoss
     protected void FireMagic(Monster m, SpecialState _state = SpecialState.EAT)
     {
 
-        ChangeBullet bullet = ((Transform)PoolManager.Pools["BulletPool"].Spawn(bulletPrefab.transform, transform.position, Quaternion.identity)).GetComponent<ChangeBullet>();
+        ChangeBullet bullet = PoolManager.Pools["BulletPool"].Spawn(bulletPrefab.transform, transform.position, Quaternion.identity).GetComponent<ChangeBullet>();
 
         bullet.FireTo(m, _state);
     }

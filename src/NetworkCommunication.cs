@@ -266,9 +266,9 @@ public class NetworkCommunication
 					// zero or negative length is dropped with the rest of this read.
 					if(length > 0 && length <= bytesRead - from)
 					{
-						byte[] tmpp = new byte[length];
-						Array.Copy(recData, from, tmpp, 0, length);
-						bytesList.Add(tmpp);
+						byte[] frame = new byte[length];
+						Array.Copy(recData, from, frame, 0, length);
+						bytesList.Add(frame);
 						index = from+length; 
 					}
 					else
@@ -279,10 +279,10 @@ public class NetworkCommunication
 				}
 				rest = new byte[bytesRead-index];
 				Array.Copy(recData, index, rest, 0, rest.Length);
-				foreach(byte[] tmp in bytesList)
+				foreach(byte[] frame in bytesList)
 				{
-					ResponseMsgProto.ResponseMsg response = ProtobufUtility.DeserializeProtobuf<ResponseMsgProto.ResponseMsg>(tmp);
-					DataPackage dataPackage = new DataPackage(response.cmd, response.ret, tmp, string.Empty, response.seq);
+					ResponseMsgProto.ResponseMsg response = ProtobufUtility.DeserializeProtobuf<ResponseMsgProto.ResponseMsg>(frame);
+					DataPackage dataPackage = new DataPackage(response.cmd, response.ret, frame, string.Empty, response.seq);
 					// A positive seq answers a request waiting in GetDataPackage; seq 0 or less is
 					// a server push queued by cmd.
 					if(dataPackage.seq > 0)

@@ -14,10 +14,9 @@ public class NetworkCommunicationMgr
     
     private NetworkCommunicationMgr()
     {
-        var array = Enum.GetValues(typeof(SERVER));
-        foreach(SERVER ss in array)
+        foreach(SERVER server in Enum.GetValues(typeof(SERVER)))
         {
-            dict.Add(ss, new NetworkCommunication(ss));
+            dict.Add(server, new NetworkCommunication(server));
         }
     }
     
@@ -140,8 +139,7 @@ public class NetworkCommunicationMgr
             else
             {
                 int remainTime = milliseconds-(int)((DateTime.Now-beginTime).TotalMilliseconds);
-                DataPackage data = DequeueBlock(serverPushDatadic, queue, remainTime);
-                return data;
+                return DequeueBlock(serverPushDatadic, queue, remainTime);
             }
         }
     }

@@ -240,9 +240,9 @@ public class Player
     /// </summary>
     public void AddSkill(Skill skill)
     {
-        int num;
-        skillDic.TryGetValue(skill, out num);
-        skillDic[skill] = num + 1;
+        int count;
+        skillDic.TryGetValue(skill, out count);
+        skillDic[skill] = count + 1;
     }
 
     /// <summary>
@@ -250,9 +250,9 @@ public class Player
     /// </summary>
     public int GetSkillCount(Skill skill)
     {
-        int num;
-        skillDic.TryGetValue(skill, out num);
-        return num;
+        int count;
+        skillDic.TryGetValue(skill, out count);
+        return count;
     }
 
     /// <summary>

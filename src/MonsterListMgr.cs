@@ -183,11 +183,11 @@ public class MonsterListMgr : SingletonDestroyable<MonsterListMgr>
             MoveTail(Monster.Size * 2);
     }
 
-    /// <summary>The chain rests a seconds, then rolls on, sped up when b is above 0.</summary>
-    public void WaveRest(int a, int b)
+    /// <summary>The chain rests seconds, then rolls on, sped up when speedUp is above 0.</summary>
+    public void WaveRest(int seconds, int speedUp)
     {
-        restTime = a;
-        isSpeedUp = b > 0;
+        restTime = seconds;
+        isSpeedUp = speedUp > 0;
     }
 
     /// <summary>

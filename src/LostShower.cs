@@ -57,10 +57,10 @@ public class LostShower : MonoBehaviour {
             try
             {
                 // A "done/target" text such as "3/5" counts as failed because 3 < 5. Text without
-                // '/' throws on temp[1] and falls to the catch, which compares the plain number
+                // '/' throws on parts[1] and falls to the catch, which compares the plain number
                 // with the current score.
-                string[] temp = textList[1].Split('/');
-                if (int.Parse(temp[0]) < int.Parse(temp[1]))
+                string[] parts = textList[1].Split('/');
+                if (int.Parse(parts[0]) < int.Parse(parts[1]))
                 {
                     this.xSprs[1].spriteName = "failed";
                 }
@@ -71,8 +71,8 @@ public class LostShower : MonoBehaviour {
             }
             catch
             {
-                int temp = int.Parse(textList[1]);
-                if (ScoreMgr.Instance.GetScore() < temp)
+                int targetScore = int.Parse(textList[1]);
+                if (ScoreMgr.Instance.GetScore() < targetScore)
                 {
                     this.xSprs[1].spriteName = "failed";
                 }
@@ -85,8 +85,8 @@ public class LostShower : MonoBehaviour {
 
         try
         {
-            string[] temp = textList[0].Split('/');
-            if (int.Parse(temp[0]) < int.Parse(temp[1]))
+            string[] parts = textList[0].Split('/');
+            if (int.Parse(parts[0]) < int.Parse(parts[1]))
             {
                 this.xSprs[0].spriteName = "failed";
             }
@@ -100,8 +100,8 @@ public class LostShower : MonoBehaviour {
             // Mission 0 has a last fallback: text that parses neither way is marked failed.
             try
             {
-                int temp = int.Parse(textList[0]);
-                if (ScoreMgr.Instance.GetScore() < temp)
+                int targetScore = int.Parse(textList[0]);
+                if (ScoreMgr.Instance.GetScore() < targetScore)
                 {
                     this.xSprs[0].spriteName = "failed";
                 }

@@ -69,20 +69,16 @@ public class PlayerInfo
         set { goldMedal = value; }
     }
 
-    /// <summary>
-    /// This getter and setter use the cuMedal field, while CuMedal below uses silverMedal. Any
-    /// mapping of values into these two properties follows this pairing.
-    /// </summary>
     public int SilverMedal
     {
-        get { return cuMedal; }
-        set { cuMedal = value; }
+        get { return silverMedal; }
+        set { silverMedal = value; }
     }
 
     public int CuMedal
     {
-        get { return silverMedal; }
-        set { silverMedal = value; }
+        get { return cuMedal; }
+        set { cuMedal = value; }
     }
 
     public int CurCannonId

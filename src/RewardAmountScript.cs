@@ -30,7 +30,7 @@ public class RewardAmountScript : MonoBehaviour {
 		int activeness = 0;//总数
 		// Daily tasks with zero activeness whose threshold is met by the activeness total, e.g.
 		// total 60 meets a Completion of 50.
-		int count2 = 0;
+		int activenessRewardCount = 0;
 		foreach(KeyValuePair<int,PlayerTask> kvp in Player.Instance.playerTaskDict){
 			PlayerTask ps = kvp.Value;			
 			Task t = ResourcesMgr.Instance.GetTask(ps.TaskId);		
@@ -44,16 +44,16 @@ public class RewardAmountScript : MonoBehaviour {
 			PlayerTask ps = kvp.Value;
 			Task t = ResourcesMgr.Instance.GetTask(ps.TaskId);
 			if(t != null && activeness>= t.Completion && t.Activeness == 0 && t.Type== (int)TaskType.Everyday &&!ps.IsComplete)
-				count2++;
+				activenessRewardCount++;
 		}
-		Player.Instance.taskCount = count +count2;
-		if(count+count2 ==0)
+		Player.Instance.taskCount = count +activenessRewardCount;
+		if(count+activenessRewardCount ==0)
 		{			
 			Close();
 			return;
 		}
-		Debug.Log(count + "  "+ count2);
-		label.text = (count + count2) + string.Empty;		
+		Debug.Log(count + "  "+ activenessRewardCount);
+		label.text = (count + activenessRewardCount) + string.Empty;		
 	}
 	
 	public void Open()

@@ -83,7 +83,7 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
         centerPos.x = Mathf.Clamp(centerPos.x, 5f, Screen.width - 5f);
         centerPos.y = Mathf.Clamp(centerPos.y, 5f, Screen.height - 5f);
         // Pickups share the "BombExp" pool with bosses, so despawning has to go to that same pool.
-        SkillBonus suger = ((Transform)PoolManager.Pools["BombExp"].Spawn(skillBonusPrefab.transform)).GetComponent<SkillBonus>();
+        SkillBonus suger = PoolManager.Pools["BombExp"].Spawn(skillBonusPrefab.transform).GetComponent<SkillBonus>();
         suger.transform.position = pos + Vector3.back * 5f;
 
         if(_flag)

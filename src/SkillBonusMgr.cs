@@ -83,18 +83,18 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
         centerPos.x = Mathf.Clamp(centerPos.x, 5f, Screen.width - 5f);
         centerPos.y = Mathf.Clamp(centerPos.y, 5f, Screen.height - 5f);
         // Pickups share the "BombExp" pool with bosses, so despawning has to go to that same pool.
-        SkillBonus suger = PoolManager.Pools["BombExp"].Spawn(skillBonusPrefab.transform).GetComponent<SkillBonus>();
-        suger.transform.position = pos + Vector3.back * 5f;
+        SkillBonus bonus = PoolManager.Pools["BombExp"].Spawn(skillBonusPrefab.transform).GetComponent<SkillBonus>();
+        bonus.transform.position = pos + Vector3.back * 5f;
 
         if(_flag)
         {
-            suger.SetUp(magic, _flag);
+            bonus.SetUp(magic, _flag);
         }
         else
         {
-            suger.SetUp(magic);
+            bonus.SetUp(magic);
         }
-        myBonusList.Add(suger);
+        myBonusList.Add(bonus);
     }
 
     /// <summary>
@@ -103,16 +103,16 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
     /// </summary>
     public bool IfBonusCollision(Monster m)
     {
-        bool b = false;
+        bool collided = false;
         if (myBonusList.Count < 1)
-            return b;
+            return collided;
         Vector3 mPos = m.transform.position;
         for (int i = 0; i < myBonusList.Count; i++)
         {
             Vector3 bonusPos = myBonusList[i].transform.position;
             if (Vector3.SqrMagnitude(mPos - bonusPos) < 10000)
             {
-                b = true;
+                collided = true;
                 lastKind = m.GetKind();
                 // OnCollected removes the pickup from myBonusList, which is why the loop stops
                 // right after it.
@@ -120,7 +120,7 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
                 break;
             }
         }
-        return b;
+        return collided;
     }
 
 
@@ -205,14 +205,14 @@ public class SkillBonusMgr : SingletonDestroyable<SkillBonusMgr> {
             }
             else
             {
-                bool b = false;
+                bool strong = false;
                 // GetSkillAdd is read as a probability from 0 to 1; for example, 0.3 gives a 30%
                 // chance of the stronger erase.
                 if(Random.Range(0f,100f) < Player.Instance.GetSkillAdd(Skill.COLORERASE) * 100)
                 {
-                    b = true;
+                    strong = true;
                 }
-                ShootPoint.Instance.OnColorErase(b);
+                ShootPoint.Instance.OnColorErase(strong);
             }
         }
     }

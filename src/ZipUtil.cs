@@ -17,9 +17,7 @@ public class ZipUtil
 	    // Close flushes the gzip trailer into ms. Calling ToArray before it would give incomplete
 	    // data.
 	    output.Close();
-	    byte[] bytes = ms.ToArray();
-
-	    return bytes;
+	    return ms.ToArray();
 	}
 
 	public static byte[] Decompress(byte[] data)
@@ -36,9 +34,7 @@ public class ZipUtil
 	        outStream.Write(writeData, 0, size);
 	    }
 
-	    byte[] bytes = outStream.ToArray();
-
-	    return bytes;
+	    return outStream.ToArray();
 	}
 
 

@@ -77,7 +77,7 @@ public class LevelTutorial6old : LevelTutorial
 
     void CheckAdd(FingerEvent e)
     { 
-	 int _cs=step;
+	 int curStep=step;
 	 switch(step)
 	 {
             case 1:
@@ -102,7 +102,7 @@ public class LevelTutorial6old : LevelTutorial
 				}
   				break;
      }
-     if(_cs!=step) StepCheck();
+     if(curStep!=step) StepCheck();
    }
 
    protected override void StepCheck()

@@ -47,7 +47,7 @@ public class LevelTutorial7 : LevelTutorial
        }
      }
     void CheckAdd(FingerEvent e)
-    {      int _cs=step;
+    {      int curStep=step;
          switch(step)
      {
             case 1:
@@ -75,7 +75,7 @@ public class LevelTutorial7 : LevelTutorial
                 }
                 break;
      }
-     if(_cs!=step) StepCheck();
+     if(curStep!=step) StepCheck();
    }
 
    protected override void StepCheck()

@@ -32,7 +32,7 @@ public class AndroidUtil {
         }
     }
 
-	public static void GiftConvertPng(string filePath){
+	public static void GifConvertPng(string filePath){
 		try
 		{
 			// Exceptions are caught and logged, so a failed conversion is silent to the caller.
@@ -46,7 +46,7 @@ public class AndroidUtil {
 		}
 	}
 
-    public static void GiftConvertPng(byte[] dataArray, string savePath)
+    public static void GifConvertPng(byte[] dataArray, string savePath)
     {
         try
         {

@@ -6,7 +6,7 @@ public class FileTool
 {
     public static void GifConvertPNG(string filePath)
     {
-        AndroidUtil.GiftConvertPng(filePath);
+        AndroidUtil.GifConvertPng(filePath);
     }
 
     public static string ReadTXTFile(string filePath)

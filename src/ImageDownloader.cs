@@ -84,7 +84,7 @@ public class ImageDownloader : MonoBehaviour
             //检测图片类型
             if (CheckGifFile(downloadImage.bytes))
             {
-                AndroidUtil.GiftConvertPng(downloadImage.bytes, path + fileName);
+                AndroidUtil.GifConvertPng(downloadImage.bytes, path + fileName);
                 StartCoroutine(LoadLocalImage(fileName, texture));
             }
             else

@@ -75,7 +75,7 @@ internal class BlockingQueue<T>
 	}
 	
 	
-	public bool TryDequeue(T element) {
+	public bool TryEnqueue(T element) {
 	    if (Monitor.TryEnter(queue)) {
 		    try {
 		        this.Enqueue(element);

@@ -38,7 +38,7 @@ public class FinalistRewardScript : MonoBehaviour {
 		processor.Process ();
 	}
 	
-	public void Rrefresh(int type,int rank){
+	public void Refresh(int type,int rank){
 		Debug.Log("player.id=" + Player.Instance.PlayerId);
 		gameObject.SetActive (true);
 		this.type = type;

@@ -166,7 +166,7 @@ public class ScoreRankInfoMgr : MonoBehaviour {
 				cupReward.Refresh(type,n);
 			}else{
 				//进入决赛圈排名的配置
-				finalistReward.Rrefresh(type,n);
+				finalistReward.Refresh(type,n);
 			}
 		}
 		

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class PositionConvert
 {
-    #region Nued
+    #region NGUI
 
     public static Vector3 DefaultTk2dPosConvertNguiPos(Vector3 tookit2dPosition)
     {

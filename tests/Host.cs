@@ -35,9 +35,29 @@ public static class Host
         return dir;
     }
 
+    /// <summary>Runs frames that take no game time, waiting in real time (10 s at most) until no
+    /// request to a server is in flight, as a player waits out the sign-in's spinner.</summary>
+    public static void AwaitRequests()
+    {
+        HttpClient client = (HttpClient)typeof(HttpClient).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        FieldInfo inFlight = typeof(HttpClient).GetField("wwwFlagMap", BindingFlags.NonPublic | BindingFlags.Instance);
+        for (int i = 0; i < 1000 && client != null && ((System.Collections.IDictionary)inFlight.GetValue(client)).Count > 0; i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            Engine.Frame(0f);
+        }
+    }
+
     /// <summary>Forgets what the program holds in memory, as a new run of it would.</summary>
     public static void Restart()
     {
+        // A new run has none of the objects an earlier one kept across scene loads, nor their
+        // schedules and requests in flight: the heartbeat's and the log upload's sign-ins lock the map.
+        MethodInfo destroyNow = typeof(Engine).GetMethod("DestroyNow", BindingFlags.NonPublic | BindingFlags.Static);
+        foreach (GameObject g in Engine.SceneObjects())
+            if (g.transform.parent == null) destroyNow.Invoke(null, new object[] { g });
+        foreach (Type t in new[] { typeof(HeartBeat), typeof(LogUploader), typeof(BasePlatformPay) })
+            t.GetField("isStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(Player).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         TutorialModuleScript.Opened = false;

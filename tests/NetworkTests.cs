@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -34,8 +33,6 @@ public class NetworkTests
         TutorialModuleScript.Opened = true;
         if (mainScene) Engine.LoadScene("MainScene");
         HttpClient.authServerAddress = HttpClient.gameServerAddress = new ServerAddress("127.0.0.1", port);
-        foreach (Type t in new[] { typeof(HeartBeat), typeof(LogUploader) })
-            t.GetField("isStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         return dir;
     }
 

@@ -25,6 +25,7 @@ public class ShopTests
     {
         GameObject.Find(path).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
         Program.Frames(1f);
+        Host.AwaitRequests();
     }
 
     static string Text(string path)

@@ -57,9 +57,6 @@ public class NetworkTests
 
     static void End(params GameServer[] servers)
     {
-        foreach (GameObject g in Engine.SceneObjects())
-            if (g.GetComponent<HeartBeat>() != null || g.GetComponent<LogUploader>() != null) UnityEngine.Object.Destroy(g);
-        Engine.Frame(0f);
         foreach (GameServer s in servers) s.Stop();
     }
 
